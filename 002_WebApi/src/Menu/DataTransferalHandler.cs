@@ -1,0 +1,64 @@
+using UnityEngine;
+namespace Menu {
+	/// <summary>
+	/// Requests an account-transfer code and keeps the code and its expiry for display.
+	/// </summary>
+	public class DataTransferalHandler
+	{
+		public bool Wait {
+			get{ return wait_; }
+		}
+		
+		private bool	wait_;
+		private string	code_;
+		private string	expiredAt_;
+
+		public DataTransferalHandler()
+		{
+		}
+	
+		/// <summary>
+		/// wait_ is set after queueing, and stays true if there is no session, because the callback
+		/// then never runs.
+		/// </summary>
+		public void executeCodeIssue()
+		{
+			ServiceLocator<RpcQueue>.Instance.sequential( (sender)=>{
+				WebApi.Client client = (WebApi.Client)sender;
+				if( string.Empty == client.SessionId ) return;
+				
+				client.createHandOffCode( (result)=>{
+					executeCodeIssueCallback( result );
+				} );
+			} );
+			wait_	= true;
+		}
+		
+		private void executeCodeIssueCallback(object result)
+		{
+			WebApi.Decoder.User.CreateHandoffCode retult = (WebApi.Decoder.User.CreateHandoffCode)result;
+				code_		= retult.Result.SerialCode;
+				expiredAt_	= retult.Result.ExpiredAt;
+				wait_		= false;
+		}
+		
+		public string getPlayerId()
+		{
+			return ServiceLocator<UserStatus>.Instance.Player.PlayerId;
+		}
+
+		public string getCode()
+		{
+			return code_;
+		}
+
+		public string getExpiredAt()
+		{
+			return expiredAt_;
+		}
+
+		public void copyClipboard()
+		{
+		}
+	}
+}

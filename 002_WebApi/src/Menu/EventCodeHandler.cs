@@ -1,0 +1,91 @@
+using UnityEngine;
+using System.Collections.Generic;
+namespace Menu {
+	/// <summary>
+	/// Redeems promotional codes and loads the redemption history; wait is true while a request is
+	/// pending.
+	/// </summary>
+	public class EventCodeHandler
+	{
+		public bool	wait;
+
+		private const int SUCCSESS			= 1;
+		private const int REPEATED			= 2;
+
+		private int resultState_;
+		private List<RecordInfo>	historyList_		= new List<RecordInfo>();
+
+		public EventCodeHandler()
+		{
+		}
+		
+		public void executeEventCodeSending( string eventCode )
+		{
+			// Reset before sending so isSuccess and isRepeated read false until the reply arrives;
+			// with no session, wait stays true.
+			wait = true;
+			resultState_	= 0;
+			ServiceLocator<RpcQueue>.Instance.sequential( (sender)=>{
+				WebApi.Client client = (WebApi.Client)sender;
+				if( string.Empty == client.SessionId ) return;
+				
+				client.userRegisterSerialCode( eventCode,(result)=>{
+					executeEventCodeSending( result );
+				} );
+			} );
+		}
+		
+		/// <summary>
+		/// Server state 1 means success and 2 means already used; any other value makes both checks
+		/// false.
+		/// </summary>
+		private void executeEventCodeSending(object result)
+		{
+			WebApi.Decoder.User.RegisterSerialCode retult = (WebApi.Decoder.User.RegisterSerialCode)result;
+			resultState_	= (int)retult.Result.State;
+			wait	= false;
+		}
+
+		public bool isSuccess()
+		{
+			return SUCCSESS == resultState_;
+		}
+
+		public bool isRepeated()
+		{
+			return REPEATED == resultState_;
+		}
+		
+		public void executeEventCodeHistory()
+		{
+			wait = true;
+			resultState_	= 0;
+			ServiceLocator<RpcQueue>.Instance.sequential( (sender)=>{
+				WebApi.Client client = (WebApi.Client)sender;
+				if( string.Empty == client.SessionId ) return;
+				
+				client.userSerialCodeHistory((result)=>{
+					executeEventCodeHistory( result );
+				} );
+			} );
+		}
+		
+		/// <summary>
+		/// History is rebuilt from scratch on each reply, in the dictionary's enumeration order.
+		/// </summary>
+		private void executeEventCodeHistory(object result)
+		{
+			WebApi.Decoder.User.SerialCodeHistory retult = (WebApi.Decoder.User.SerialCodeHistory)result;
+			historyList_.Clear();
+			foreach (KeyValuePair<string, WebApi.Decoder.CommonSerialCodeHistoryType> history in retult.Result) {
+				historyList_.Add(new RecordInfo(history.Value.Time,history.Value.Message));
+			}
+			wait	= false;
+		}
+
+		public List<RecordInfo> getEventCodeRecord()
+		{
+			return historyList_;
+		}
+	}
+}

@@ -1,0 +1,59 @@
+#pragma warning disable 108	// Keyword 'hoge' hides inherited wmember 'fuga'
+#pragma warning disable 114	// different return type
+#pragma warning disable 219	// variable assigned but not used
+
+using System.Collections.Generic;
+
+namespace WebApi.Decoder.User
+{
+	//-----------------------------
+	// GemHistory
+	//
+	public sealed class GemHistory : JsonSchemaBakedClassGenerator.BakedBaseOuter<GemHistory>
+	{
+		/// <summary>
+		/// Reply whose "result" is a keyed map of gem history entries instead of a single object.
+		/// </summary>
+		public GemHistory(object json) : base(json) { }
+		static GemHistory() {}
+
+		public System.Collections.Generic.Dictionary<string, CommonGemHistoryType> Result {
+			get {
+				// A fresh dictionary is built per read, so callers may change it without touching
+				// the reply, and repeated reads cost a full copy.
+				var __d = new System.Collections.Generic.Dictionary<string, CommonGemHistoryType>();
+				// Entries with a null value keep their key and map to null; callers must
+				// null-check each value.
+				foreach (var __p in asMapMapAny ("result")) __d.Add (__p.Key, __p.Value != null ? new CommonGemHistoryType(__p.Value) : null);
+				return __d;
+			}
+		}
+		/// <summary>
+		/// Result never returns null, so only this tells an absent map from an empty one.
+		/// </summary>
+		public bool hasResult() { return hasProperty("result"); }
+
+		public double ResultCode {
+			get { return asMapNumber ("result_code", 0); }
+		}
+
+		public double ErrorCode {
+			get { return asMapNumber ("error_code", 0); }
+		}
+		public bool hasErrorCode() { return hasProperty("error_code"); }
+
+		public double ServerTime {
+			get { return asMapNumber ("server_time", 0); }
+		}
+
+		public string SessionId {
+			get { return asMapString ("session_id", string.Empty); }
+		}
+		public bool hasSessionId() { return hasProperty("session_id"); }
+
+		public double ExpireAt {
+			get { return asMapNumber ("expire_at", 0); }
+		}
+		public bool hasExpireAt() { return hasProperty("expire_at"); }
+	}
+}
