@@ -1,0 +1,100 @@
+// The start: does the engine's part. It fills the scene table, loads the first scene and runs
+// frames; standard input takes one command a line (screen, click N, type N text, wait N, quit).
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+    /// <summary>Frames without a screen change (and no request in flight) before the game counts as idle.</summary>
+    private const int IdleFrames = 30;
+
+    public static int Main(string[] args)
+    {
+        var scene = args.Length > 0 ? args[0] : "login";
+        Scenes.Fill();
+        Console.WriteLine("Player: scene '" + scene + "'. Commands: screen, click N, type N text, wait N, quit");
+        if (!SceneManager.Table.ContainsKey(scene))
+        {
+            Console.WriteLine("Scene '" + scene + "' is not in this build. Scenes: " + string.Join(", ", SceneManager.Table.Keys.DefaultIfEmpty("(none)")));
+        }
+        else
+        {
+            SceneManager.Load(scene);
+        }
+
+        var input = new BlockingCollection<string>();
+        var reader = new Thread(() =>
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null) input.Add(line);
+            input.CompleteAdding();
+        }) { IsBackground = true };
+        reader.Start();
+
+        int shown = -1, quiet = 0;
+        while (!Application.quitRequested)
+        {
+            FrameRunner.Step();
+            if (GuiScreen.Version != shown)
+            {
+                shown = GuiScreen.Version;
+                quiet = 0;
+                Console.WriteLine("--- screen (frame " + Time.frameCount + ")");
+                Console.Write(GuiScreen.Render());
+            }
+            else if (FrameRunner.Pending == 0)
+            {
+                quiet++;
+            }
+            if (quiet < IdleFrames)
+            {
+                Thread.Sleep(1);
+                continue;
+            }
+            if (input.IsCompleted)
+            {
+                if (quiet >= IdleFrames * 4) break;
+                continue;
+            }
+            if (!input.TryTake(out var command, 15)) continue;
+            if (!run(command.Trim())) break;
+            quiet = 0;
+        }
+        Console.WriteLine("Player: exit at frame " + Time.frameCount);
+        return 0;
+    }
+
+    private static bool run(string command)
+    {
+        if (command.Length == 0) return true;
+        Console.WriteLine("> " + command);
+        var parts = command.Split(new[] { ' ' }, 3);
+        int n = 0;
+        var hasNumber = parts.Length > 1 && int.TryParse(parts[1], out n);
+        switch (parts[0])
+        {
+            case "quit":
+                return false;
+            case "screen":
+                Console.Write(GuiScreen.Render());
+                break;
+            case "click":
+                if (!hasNumber || !GuiScreen.Click(n)) Console.WriteLine("no button " + (parts.Length > 1 ? parts[1] : ""));
+                break;
+            case "type":
+                if (!hasNumber || !GuiScreen.Type(n, parts.Length > 2 ? parts[2] : "")) Console.WriteLine("no field " + (parts.Length > 1 ? parts[1] : ""));
+                break;
+            case "wait":
+                for (int i = 0; i < (hasNumber ? n : 1); i++) FrameRunner.Step();
+                break;
+            default:
+                Console.WriteLine("commands: screen, click N, type N text, wait N, quit");
+                break;
+        }
+        return true;
+    }
+}

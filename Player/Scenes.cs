@@ -1,0 +1,10 @@
+// The scene table of this build: scene name -> root game objects and their components.
+using System;
+using UnityEngine.SceneManagement;
+
+public static class Scenes
+{
+    public static void Fill()
+    {
+    }
+}

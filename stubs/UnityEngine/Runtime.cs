@@ -1,0 +1,474 @@
+// Stand-in for the Unity engine: time, log, application paths, scenes, resources, prefs, input.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        private static readonly System.Diagnostics.Stopwatch clock_ = System.Diagnostics.Stopwatch.StartNew();
+        public static float time { get; private set; }
+        public static float deltaTime { get; private set; }
+        public static float unscaledTime { get { return time; } }
+        public static float unscaledDeltaTime { get { return deltaTime; } }
+        public static float timeSinceLevelLoad { get { return time; } }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float timeScale { get; set; } = 1f;
+        public static int frameCount { get; private set; }
+        public static float realtimeSinceStartup { get { return (float)clock_.Elapsed.TotalSeconds; } }
+        internal static void advance(float dt)
+        {
+            deltaTime = dt * timeScale;
+            time += deltaTime;
+            frameCount++;
+        }
+        internal static void reset() { time = 0; deltaTime = 0; frameCount = 0; timeScale = 1f; }
+    }
+
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+
+    public static class Debug
+    {
+        public static bool isDebugBuild { get { return true; } }
+        public static void Log(object message) { write(LogType.Log, message); }
+        public static void Log(object message, Object context) { write(LogType.Log, message); }
+        public static void LogWarning(object message) { write(LogType.Warning, message); }
+        public static void LogWarning(object message, Object context) { write(LogType.Warning, message); }
+        public static void LogError(object message) { write(LogType.Error, message); }
+        public static void LogError(object message, Object context) { write(LogType.Error, message); }
+        public static void LogException(Exception e) { write(LogType.Exception, e); }
+        public static void LogFormat(string format, params object[] args) { write(LogType.Log, string.Format(format, args)); }
+        public static void LogWarningFormat(string format, params object[] args) { write(LogType.Warning, string.Format(format, args)); }
+        public static void LogErrorFormat(string format, params object[] args) { write(LogType.Error, string.Format(format, args)); }
+        public static void Assert(bool condition) { if (!condition) write(LogType.Assert, "Assertion failed"); }
+        public static void Assert(bool condition, object message) { if (!condition) write(LogType.Assert, message); }
+        public static void DrawLine(Vector3 a, Vector3 b) { }
+        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
+        public static void Break() { }
+
+        private static readonly object lock_ = new object();
+        private static void write(LogType type, object message)
+        {
+            var text = message == null ? "Null" : message.ToString();
+            lock (lock_)
+            {
+                var prefix = type == LogType.Log ? "" : type + ": ";
+                if (Application.logToConsole) Console.WriteLine(prefix + text);
+            }
+            Application.raiseLog(text, type);
+        }
+    }
+
+    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, OSXEditor, LinuxPlayer, WindowsPlayer }
+    public enum SystemLanguage { Japanese, English, Unknown }
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+    public static class Application
+    {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        public static event LogCallback logMessageReceived;
+        /// <summary>Stand-in switch: whether Debug lines go to standard output.</summary>
+        public static bool logToConsole = true;
+        internal static void raiseLog(string text, LogType type) { logMessageReceived?.Invoke(text, "", type); }
+
+        private static string dataPath_;
+        /// <summary>The game's data folder, Game/Data of the checkout (or GAME_DATA_PATH).</summary>
+        public static string dataPath
+        {
+            get
+            {
+                if (dataPath_ != null) return dataPath_;
+                var env = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+                if (!string.IsNullOrEmpty(env)) return dataPath_ = env;
+                for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+                {
+                    var p = Path.Combine(dir.FullName, "Game", "Data");
+                    if (Directory.Exists(p)) return dataPath_ = p;
+                }
+                return dataPath_ = Path.Combine(AppContext.BaseDirectory, "Data");
+            }
+            set { dataPath_ = value; }
+        }
+        private static string persistent_;
+        public static string persistentDataPath
+        {
+            get
+            {
+                if (persistent_ != null) return persistent_;
+                var home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+                var p = Path.Combine(string.IsNullOrEmpty(home) ? Path.GetTempPath() : home, ".game-player");
+                Directory.CreateDirectory(p);
+                return persistent_ = p;
+            }
+            set { persistent_ = value; Directory.CreateDirectory(value); }
+        }
+        public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
+        public static string streamingAssetsPath { get { return Path.Combine(dataPath, "assets"); } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static bool isEditor { get { return false; } }
+        public static bool isPlaying { get { return true; } }
+        public static bool isMobilePlatform { get { return true; } }
+        public static string version { get; set; } = "1.0.0";
+        public static string bundleIdentifier { get; set; } = "game.client";
+        public static string identifier { get { return bundleIdentifier; } }
+        public static int targetFrameRate { get; set; } = -1;
+        public static bool runInBackground { get; set; }
+        public static SystemLanguage systemLanguage { get { return SystemLanguage.Japanese; } }
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+        public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
+        public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
+        public static AsyncOperation LoadLevelAsync(string name) { return SceneManagement.SceneManager.LoadSceneAsync(name); }
+        /// <summary>The stand-in has no browser: it logs the address.</summary>
+        public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
+        public static bool quitRequested { get; private set; }
+        public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
+    }
+
+    public class TextAsset : Object
+    {
+        public string text { get; private set; }
+        public byte[] bytes { get; private set; }
+        public TextAsset(string text) { this.text = text; bytes = System.Text.Encoding.UTF8.GetBytes(text); }
+        internal TextAsset(byte[] data) { bytes = data; text = System.Text.Encoding.UTF8.GetString(data); }
+    }
+
+    public class Texture : Object
+    {
+        public int width { get; protected set; }
+        public int height { get; protected set; }
+        public FilterMode filterMode { get; set; }
+        public TextureWrapMode wrapMode { get; set; }
+    }
+    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum TextureWrapMode { Repeat, Clamp }
+    public enum TextureFormat { Alpha8, RGB24, RGBA32, ARGB32 }
+
+    /// <summary>Images are blank placeholders of the asked size.</summary>
+    public class Texture2D : Texture
+    {
+        private Color[] pixels_;
+        public Texture2D(int width, int height) { this.width = width; this.height = height; pixels_ = new Color[width * height]; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+        public Color GetPixel(int x, int y) { return pixels_[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
+        public void SetPixel(int x, int y, Color c) { pixels_[y * width + x] = c; }
+        public Color[] GetPixels() { return (Color[])pixels_.Clone(); }
+        public void SetPixels(Color[] colors) { pixels_ = (Color[])colors.Clone(); }
+        public void Apply() { }
+        public bool LoadImage(byte[] data) { return true; }
+    }
+
+    public class Sprite : Object
+    {
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, name = texture?.name ?? "" }; }
+    }
+
+    public class AudioClip : Object
+    {
+        public float length { get; set; }
+    }
+
+    public class Material : Object
+    {
+        public Color color { get; set; } = Color.white;
+        public Texture mainTexture { get; set; }
+    }
+
+    /// <summary>What a prefab placeholder file holds: game object names and the components the code looks up.</summary>
+    internal sealed class PrefabSpec
+    {
+        public string name;
+        public bool active = true;
+        public List<string> components = new List<string>();
+        public List<PrefabSpec> children = new List<PrefabSpec>();
+
+        internal static PrefabSpec parse(JsonElement e)
+        {
+            var s = new PrefabSpec();
+            if (e.TryGetProperty("name", out var n)) s.name = n.GetString();
+            if (e.TryGetProperty("active", out var a)) s.active = a.GetBoolean();
+            if (e.TryGetProperty("components", out var cs)) foreach (var c in cs.EnumerateArray()) s.components.Add(c.GetString());
+            if (e.TryGetProperty("children", out var ch)) foreach (var c in ch.EnumerateArray()) s.children.Add(parse(c));
+            return s;
+        }
+
+        internal GameObject build(Transform parent, bool asset)
+        {
+            var go = new GameObject(name, asset);
+            go.activeSelf_ = active;
+            if (parent != null) go.transform.SetParent(parent, false);
+            foreach (var c in components)
+            {
+                var t = Resources.findType(c);
+                if (t == null) { Debug.LogWarning("prefab " + name + ": no type " + c); continue; }
+                if (t == typeof(RectTransform)) continue;
+                var comp = (Component)Activator.CreateInstance(t, true);
+                comp.gameObject = go;
+                go.components_.Add(comp);
+            }
+            foreach (var c in children) c.build(go.transform, asset);
+            return go;
+        }
+    }
+
+    public static class Resources
+    {
+        private static readonly Dictionary<string, Type> types_ = new Dictionary<string, Type>();
+        internal static Type findType(string name)
+        {
+            if (types_.TryGetValue(name, out var t)) return t;
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                t = asm.GetType(name, false);
+                if (t != null) break;
+            }
+            return types_[name] = t;
+        }
+
+        private static readonly string[] imageExt_ = { ".png", ".jpg", ".jpeg", ".tga", ".psd" };
+
+        /// <summary>Loads from Game/Data/Resources: text and bytes as TextAsset, images as blank textures, prefab placeholders as game objects.</summary>
+        public static Object Load(string path)
+        {
+            var root = Path.Combine(Application.dataPath, "Resources");
+            var baseName = Path.Combine(root, path);
+            var dir = Path.GetDirectoryName(baseName);
+            if (!Directory.Exists(dir)) return null;
+            var file = Directory.GetFiles(dir).Where(f => Path.GetFileNameWithoutExtension(f) == Path.GetFileName(path) || Path.GetFileName(f) == Path.GetFileName(path)).OrderBy(f => f.Length).FirstOrDefault();
+            if (file == null) return null;
+            var ext = Path.GetExtension(file).ToLowerInvariant();
+            var objName = Path.GetFileName(path);
+            if (ext == ".prefab")
+            {
+                using (var doc = JsonDocument.Parse(File.ReadAllText(file)))
+                {
+                    var spec = PrefabSpec.parse(doc.RootElement);
+                    if (spec.name == null) spec.name = objName;
+                    var go = spec.build(null, true);
+                    go.spec_ = spec;
+                    return go;
+                }
+            }
+            if (imageExt_.Contains(ext)) return new Texture2D(4, 4) { name = objName };
+            if (ext == ".wav" || ext == ".ogg" || ext == ".mp3") return new AudioClip { name = objName, length = 1f };
+            return new TextAsset(File.ReadAllBytes(file)) { name = objName };
+        }
+        public static T Load<T>(string path) where T : Object
+        {
+            var o = Load(path);
+            if (typeof(T) == typeof(Sprite) && o is Texture2D tex) return (T)(Object)Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero);
+            return o as T;
+        }
+        public static Object Load(string path, Type type) { return Load(path); }
+        public static ResourceRequest LoadAsync(string path)
+        {
+            var r = new ResourceRequest { asset = Load(path) };
+            r.finish();
+            return r;
+        }
+        public static void UnloadAsset(Object asset) { }
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            var op = new AsyncOperation();
+            op.finish();
+            return op;
+        }
+    }
+    public class ResourceRequest : AsyncOperation
+    {
+        public Object asset { get; internal set; }
+    }
+
+    /// <summary>Preferences kept in a JSON file under the persistent data path.</summary>
+    public static class PlayerPrefs
+    {
+        private static Dictionary<string, JsonElement> values_;
+        private static string file { get { return Path.Combine(Application.persistentDataPath, "prefs.json"); } }
+        private static Dictionary<string, JsonElement> values
+        {
+            get
+            {
+                if (values_ != null) return values_;
+                values_ = new Dictionary<string, JsonElement>();
+                if (File.Exists(file))
+                {
+                    try { values_ = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(file)); }
+                    catch (JsonException) { }
+                }
+                return values_;
+            }
+        }
+        private static void set(string key, object v) { values[key] = JsonSerializer.SerializeToElement(v); Save(); }
+        public static void SetInt(string key, int value) { set(key, value); }
+        public static void SetFloat(string key, float value) { set(key, value); }
+        public static void SetString(string key, string value) { set(key, value); }
+        public static int GetInt(string key, int defaultValue = 0)
+        {
+            return values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? (int)v.GetDouble() : defaultValue;
+        }
+        public static float GetFloat(string key, float defaultValue = 0f)
+        {
+            return values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? (float)v.GetDouble() : defaultValue;
+        }
+        public static string GetString(string key, string defaultValue = "")
+        {
+            return values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
+        }
+        public static bool HasKey(string key) { return values.ContainsKey(key); }
+        public static void DeleteKey(string key) { values.Remove(key); Save(); }
+        public static void DeleteAll() { values.Clear(); Save(); }
+        public static void Save() { File.WriteAllText(file, JsonSerializer.Serialize(values)); }
+        /// <summary>Stand-in: drops the cached values so the next read comes from the file.</summary>
+        public static void Reload() { values_ = null; }
+    }
+
+    public static class Caching
+    {
+        public static bool ready { get { return true; } }
+        public static bool ClearCache() { return true; }
+        public static bool CleanCache() { return true; }
+        public static long spaceOccupied { get { return 0; } }
+    }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 960;
+        public static int height { get; set; } = 540;
+        public static float dpi { get { return 160f; } }
+        public static bool fullScreen { get; set; }
+        public static int sleepTimeout { get; set; }
+        public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
+
+    public enum KeyCode { None, Escape = 27, Space = 32, Return = 13, Mouse0 = 323, Mouse1 = 324 }
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public struct Touch
+    {
+        public int fingerId;
+        public Vector2 position;
+        public Vector2 deltaPosition;
+        public TouchPhase phase;
+    }
+
+    /// <summary>No device: nothing is pressed unless a test sets it.</summary>
+    public static class Input
+    {
+        public static Vector3 mousePosition { get; set; }
+        public static bool multiTouchEnabled { get; set; }
+        public static int touchCount { get { return 0; } }
+        public static Touch GetTouch(int index) { return default(Touch); }
+        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static bool GetKeyUp(KeyCode key) { return false; }
+        public static bool GetKey(KeyCode key) { return false; }
+        public static bool GetMouseButton(int button) { return false; }
+        public static bool GetMouseButtonDown(int button) { return false; }
+        public static bool GetMouseButtonUp(int button) { return false; }
+        public static bool GetButtonDown(string name) { return false; }
+    }
+
+    public static class Random
+    {
+        private static System.Random rng_ = new System.Random();
+        public static void InitState(int seed) { rng_ = new System.Random(seed); }
+        public static int seed { set { InitState(value); } }
+        public static int Range(int min, int max) { return max <= min ? min : rng_.Next(min, max); }
+        public static float Range(float min, float max) { return min + (float)rng_.NextDouble() * (max - min); }
+        public static float value { get { return (float)rng_.NextDouble(); } }
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceModel { get { return "stand-in"; } }
+        public static string deviceName { get { return Environment.MachineName; } }
+        public static string deviceUniqueIdentifier { get { return "00000000-0000-0000-0000-000000000000"; } }
+        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
+        public static int systemMemorySize { get { return 4096; } }
+        public static int graphicsMemorySize { get { return 0; } }
+        public static string graphicsDeviceName { get { return "none"; } }
+        public static int processorCount { get { return Environment.ProcessorCount; } }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public bool IsValid() { return name != null; }
+    }
+    public enum LoadSceneMode { Single, Additive }
+
+    /// <summary>
+    /// Scenes are built from a table that the start fills: scene name -> root game objects, each
+    /// with the component types it holds.
+    /// </summary>
+    public static class SceneManager
+    {
+        public static readonly Dictionary<string, (string name, Type[] components)[]> Table = new Dictionary<string, (string, Type[])[]>();
+        private static Scene active_ = new Scene { name = "" };
+        public static Scene GetActiveScene() { return active_; }
+        public static event Action<Scene, LoadSceneMode> sceneLoaded;
+
+        public static void LoadScene(string name) { LoadSceneAsync(name); }
+        public static void LoadScene(string name, LoadSceneMode mode) { LoadSceneAsync(name); }
+        public static AsyncOperation LoadSceneAsync(string name)
+        {
+            var op = new AsyncOperation();
+            FrameRunner.endOfFrame_ += () => { Load(name); op.finish(); };
+            return op;
+        }
+        public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode) { return LoadSceneAsync(name); }
+
+        /// <summary>Loads a scene at once: destroys what is not kept and builds the scene's roots.</summary>
+        public static void Load(string name)
+        {
+            if (!Table.TryGetValue(name, out var roots))
+            {
+                Debug.LogWarning("Scene '" + name + "' is not in this build");
+                return;
+            }
+            foreach (var go in GameObject.all_.ToList())
+            {
+                if (go.transform.parent == null && !go.keepOnLoad_) Object.Destroy(go);
+            }
+            active_ = new Scene { name = name };
+            Debug.Log("Scene loaded: " + name);
+            var made = new List<GameObject>();
+            foreach (var (rootName, comps) in roots)
+            {
+                var go = new GameObject(rootName, true);
+                GameObject.all_.Add(go);
+                go.isAsset_ = false;
+                foreach (var t in comps)
+                {
+                    var c = (Component)Activator.CreateInstance(t, true);
+                    c.gameObject = go;
+                    go.components_.Add(c);
+                }
+                made.Add(go);
+            }
+            foreach (var go in made) FrameRunner.awakeTree(go);
+            sceneLoaded?.Invoke(active_, LoadSceneMode.Single);
+        }
+    }
+}
