@@ -40,12 +40,12 @@ namespace TORVATRA.Unity.Api
             {
                 Code = (int)ResponseCode;
                 Data = (JsonData)ErrorMessage;
+                return;
             }
 
             JsonData json = JsonMapper.ToObject(resData);
  
-            // A reply without "result" sets Data to an empty string, and this also replaces the
-            // error data set above.
+            // A reply without "result" sets Data to an empty string.
             Data = json.Contains("result")? json["result"] : (JsonData)(string.Empty);
             Torvatra.Log("Data : " + Data);
         }

@@ -302,11 +302,17 @@ namespace TORVATRA.Unity.Api
 			
 			if (this.Method.Equals("post", StringComparison.OrdinalIgnoreCase) || this.Method.Equals("put", StringComparison.OrdinalIgnoreCase))
 			{
-				// Unlike Execute, this path always sends the serialised Parameters and ignores
-				// BodyParam and ContentType.
-				string body = this.GetJson();
-				Torvatra.Log(body);
-				data = Encoding.UTF8.GetBytes(body);
+				// As in Execute, a BodyParam set by a subclass is sent with its own ContentType.
+				if (this.BodyParam == null)
+				{
+					this.BodyParam = this.GetJson();
+					this.ContentType = "application/json";
+				}
+				if (this.BodyParam != null)
+				{
+					Torvatra.Log(this.BodyParam);
+					data = Encoding.UTF8.GetBytes(this.BodyParam);
+				}
 			}
 
 			// Sign OAuth.
@@ -327,7 +333,7 @@ namespace TORVATRA.Unity.Api
 			
 			if (data != null)
 			{
-				request.ContentType = "application/json";
+				request.ContentType = this.ContentType == null ? "application/json" : this.ContentType;
 				// The body is written on the request-stream callback, and the response is only
 				// requested after that write finishes.
 				request.BeginGetRequestStream((ar) =>

@@ -83,7 +83,7 @@ namespace TORVATRA.Unity.Api
 			}
 			set
 			{
-				this.Parameters["size"] = value;
+				this.Parameters["size"] = (int)value;
 			}
 		}
 

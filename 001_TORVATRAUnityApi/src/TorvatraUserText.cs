@@ -5,6 +5,7 @@ namespace TORVATRA.Unity.Api
 {
 	using LitJson;
 
+	[Obsolete("use TORVATRA.Unity.RestApiHelper instead.")]
 	[Serializable]
 	public class TorvatraUserText
 	{
@@ -12,6 +13,9 @@ namespace TORVATRA.Unity.Api
 		{
 		}
 
+		/// <summary>
+		/// ユーザテキストを識別するID
+		/// </summary>
 		[TorvatraJsonProperty("textId")]
 		public string TextId
 		{
@@ -19,6 +23,9 @@ namespace TORVATRA.Unity.Api
 			set;
 		}
 
+		/// <summary>
+		/// ユーザテキストを作成したアプリケーションのapplication_id
+		/// </summary>
 		[TorvatraJsonProperty("appId")]
 		public string AppId
 		{
@@ -26,6 +33,9 @@ namespace TORVATRA.Unity.Api
 			set;
 		}
 
+		/// <summary>
+		/// ユーザテキストの作成者のユーザID
+		/// </summary>
 		[TorvatraJsonProperty("authorId")]
 		public string AuthorId
 		{
@@ -33,6 +43,9 @@ namespace TORVATRA.Unity.Api
 			set;
 		}
 
+		/// <summary>
+		/// ユーザテキストのオーナーのユーザID
+		/// </summary>
 		[TorvatraJsonProperty("ownerId")]
 		public string OwnerId
 		{
@@ -40,6 +53,9 @@ namespace TORVATRA.Unity.Api
 			set;
 		}
 
+		/// <summary>
+		/// ユーザのテキストデータ（アプリケーション内で記録された結果）
+		/// </summary>
 		[TorvatraJsonProperty("data")]
 		public string Data
 		{
@@ -47,6 +63,9 @@ namespace TORVATRA.Unity.Api
 			set;
 		}
 
+		/// <summary>
+		/// ステータス
+		/// </summary>
 		[TorvatraJsonProperty("status")]
 		public UserTextStatus Status
 		{
@@ -55,6 +74,7 @@ namespace TORVATRA.Unity.Api
 		}
 
 		/// <summary>
+		/// 作成日時
 		/// Timestamps are parsed with the fixed format below and are nullable when absent.
 		/// </summary>
 		[TorvatraJsonProperty("ctime")]
@@ -65,6 +85,9 @@ namespace TORVATRA.Unity.Api
 			set;
 		}
 
+		/// <summary>
+		/// 最終更新日時
+		/// </summary>
 		[TorvatraJsonProperty("mtime")]
 		[TypeConverter(typeof(CustomDateTimeConverter))]
 		public DateTime? ModifiedTime
@@ -103,6 +126,26 @@ namespace TORVATRA.Unity.Api
 					base.FormatString = value;
 				}
 			}
+		}
+
+		/// <summary>
+		/// UserText 構造体からの変換用の定義です。
+		/// TorvatraUserText同様の機能を提供します。
+		/// </summary>
+		public static implicit operator TorvatraUserText(UserText other)
+		{
+			// other.status must hold a value, or this conversion throws before any field is set.
+			return new TorvatraUserText()
+			{
+				TextId = other.textId,
+				AppId = other.appId,
+				AuthorId = other.authorId,
+				OwnerId = other.ownerId,
+				Data = other.data,
+				Status = (UserTextStatus)other.status.Value,
+				CreatedTime = other.ctime,
+				ModifiedTime = other.mtime
+			};
 		}
 	}
 }

@@ -377,16 +377,22 @@ namespace TORVATRA.Unity
 		#region Widgetメニュー部
 
 		#region ショートカット表示・非表示
+		private static GameObject menuButton;
+
 		public static void ShowMenuButton(bool isShow)
 		{
-			// The menu button is looked up by name each time, and the call is a no-op when no such
-			// object exists.
-			if (GameObject.Find("MenuButton")==null)
+			// The menu button is looked up by name once (Find skips it while hidden), and the call
+			// is a no-op when no such object exists.
+			if (menuButton==null)
+			{
+				menuButton = GameObject.Find("MenuButton");
+			}
+			if (menuButton==null)
 			{
 				return;
 			}
 
-			GameObject.Find("MenuButton").SetActive(isShow);
+			menuButton.SetActive(isShow);
 		}
 
 		#endregion

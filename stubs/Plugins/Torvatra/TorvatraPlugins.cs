@@ -1,0 +1,82 @@
+// Stand-in for the platform SDK's native (Java) side, com.torvatra.asdk.unity: a plain device side.
+// On start it routes the platform's hosts to the platform stand-in and sends the SDK its config, both from
+// Game/Data/torvatra.json; its dialogs and web views only log, and close unused (no invite, no payment).
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text.Json;
+using UnityEngine;
+
+namespace com.torvatra.asdk.unity
+{
+    public class TorvatraSdkPlugin
+    {
+        /// <summary>The platform stand-in's address; null takes "server" from the settings file.</summary>
+        public static string Server;
+
+        private readonly string objectName_;
+
+        public TorvatraSdkPlugin(string objectName)
+        {
+            objectName_ = objectName;
+            using (var doc = JsonDocument.Parse(File.ReadAllText(Path.Combine(Application.dataPath, "torvatra.json"))))
+            {
+                var s = doc.RootElement;
+                WebRequest.DefaultWebProxy = new Route(new Uri(Server ?? s.GetProperty("server").GetString()), s.GetProperty("hosts").EnumerateArray().Select(h => h.GetString()).ToArray());
+                AndroidJavaObject.UnitySendMessage(objectName, "ReceiveConfig", s.GetProperty("config").GetRawText());
+            }
+            AndroidJavaObject.UnitySendMessage(objectName, "ReceiveNetwork", "{\"connected\":true}");
+            AndroidJavaObject.UnitySendMessage(objectName, "InitCallback", "");
+        }
+
+        public static void log(string message) { Debug.Log("[TORVATRA] " + message); }
+        public static void logException(string message) { Debug.LogWarning("[TORVATRA] " + message); }
+
+        public void showNetworkErrorDialog(string title, string message) { Debug.Log("[TORVATRA] network error dialog: " + title + ": " + message); }
+
+        public void openInviteDialog()
+        {
+            Debug.Log("[TORVATRA] invite dialog (closed, nobody invited)");
+            taskEvent(0, 1);
+        }
+
+        public void openWebView(int page, string url)
+        {
+            Debug.Log("[TORVATRA] web view " + page + ": " + url + " (closed)");
+            taskEvent(1, 1);
+        }
+
+        private void taskEvent(int classType, int eventType)
+        {
+            AndroidJavaObject.UnitySendMessage(objectName_, "ReceiveTaskEvent", "{\"classType\":" + classType + ",\"eventType\":" + eventType + ",\"result\":null,\"error\":null}");
+        }
+
+        /// <summary>The device network: the listed hosts (on their default port) reach the platform stand-in.</summary>
+        private sealed class Route : IWebProxy
+        {
+            private readonly Uri server_;
+            private readonly string[] hosts_;
+            public Route(Uri server, string[] hosts) { server_ = server; hosts_ = hosts; }
+            public ICredentials Credentials { get; set; }
+            public Uri GetProxy(Uri destination) { return IsBypassed(destination) ? destination : server_; }
+            public bool IsBypassed(Uri host) { return !host.IsDefaultPort || !hosts_.Contains(host.Host); }
+        }
+    }
+
+    public class TorvatraMenuPlugin
+    {
+        private readonly string objectName_;
+
+        public TorvatraMenuPlugin(string objectName) { objectName_ = objectName; }
+
+        /// <summary>Shows the widget at the top right corner and reports its edges.</summary>
+        public void showTorvatraUIWidget()
+        {
+            Debug.Log("[TORVATRA] widget shown");
+            AndroidJavaObject.UnitySendMessage(objectName_, "ReceiveWidgetLayout", "{\"left\":" + (Screen.width - 96) + ",\"top\":0,\"right\":" + Screen.width + ",\"bottom\":96}");
+        }
+
+        public void hideTorvatraUIWidget(bool isGone) { Debug.Log("[TORVATRA] widget hidden" + (isGone ? " (gone)" : "")); }
+    }
+}

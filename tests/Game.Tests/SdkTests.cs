@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using TORVATRA.Unity;
+using TORVATRA.Unity.Api;
+using UnityEngine;
+using Xunit;
+
+public class SdkTests : IDisposable
+{
+    private readonly PlatformServer.Server server_ = new PlatformServer.Server(port: 0);
+    private bool initialized_;
+
+    public SdkTests()
+    {
+        FrameRunner.Reset();
+        server_.Start();
+        com.torvatra.asdk.unity.TorvatraSdkPlugin.Server = "http://127.0.0.1:" + server_.Port + "/";
+        typeof(Torvatra).GetProperty("IsInitialized").SetValue(null, false);
+        Torvatra.Initialized += (s, e) => initialized_ = true;
+        new GameObject("Torvatra", typeof(Torvatra));
+        stepUntil(() => Torvatra.IsInitialized);
+    }
+
+    public void Dispose() { server_.Dispose(); }
+
+    private static void stepUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 500 && !done(); i++)
+        {
+            FrameRunner.Step();
+            Thread.Sleep(2);
+        }
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void StartUpTakesTheNativeConfig()
+    {
+        Assert.True(initialized_);
+        Assert.Equal("100001", Torvatra.Settings.AppId);
+        Assert.Equal(DevelopmentMode.Sandbox, Torvatra.Settings.DevelopmentMode);
+        Assert.True(Torvatra.IsNetworkAvailable);
+    }
+
+    [Fact]
+    public void FriendsWithTheAppAndAnActivityPost()
+    {
+        var request = Torvatra.RequestApi.RequestFriends();
+        request.HasApp = true;
+        var friends = request.Execute();
+        Assert.True(friends.IsSuccess);
+        Assert.Equal(new[] { "1002", "1004" }, friends.Persons.Select(p => p.Id));
+        Assert.Equal("Aoi", friends.Persons[0].Nickname);
+
+        var posted = Torvatra.RequestApi.PostActivity("Stage 3 cleared", "http://127.0.0.1/a", "http://127.0.0.1/m", "http://127.0.0.1/t").Execute();
+        Assert.True(posted.IsSuccess);
+        var activity = Assert.Single(server_.Activities);
+        Assert.Equal("Stage 3 cleared", (string)activity["title"]);
+        Assert.Equal("1001", (string)activity["userId"]);
+    }
+
+    [Fact]
+    public void TaskEventReachesItsListener()
+    {
+        TaskEventArgs got = null;
+        TaskEventHandler listener = (s, e) => got = e;
+        Torvatra.RegisterTaskEventListener(listener);
+        Torvatra.OpenInviteDialog();
+        stepUntil(() => got != null);
+        Torvatra.UnregisterTaskEventListener(listener);
+        Assert.Equal(TaskEventClassType.Invite, got.ClassType);
+        Assert.Null(got.Error);
+    }
+
+    [Fact]
+    public void MenuButtonHidesAndShowsAndTheMenuSlides()
+    {
+        var button = new GameObject("MenuButton");
+        var animator = new GameObject("Container").AddComponent<Animator>();
+        Torvatra.ShowMenuButton(false);
+        Assert.False(button.activeSelf);
+        Torvatra.ShowMenuButton(true);
+        Assert.True(button.activeSelf);
+
+        var sdk = UnityEngine.Object.FindObjectOfType<Torvatra>();
+        sdk.OnClickMenuButton();
+        Assert.True(animator.GetBool("isCenter"));
+        sdk.OnClickMenuButton();
+        Assert.False(animator.GetBool("isCenter"));
+    }
+
+    [Fact]
+    public void ASignatureMadeWithAnotherSecretIsRefused()
+    {
+        Assert.True(Torvatra.RequestApi.RequestProfile().Execute().IsSuccess);
+        server_.ConsumerSecret = "another secret";
+        Assert.Equal(HttpStatusCode.Unauthorized, Torvatra.RequestApi.RequestProfile().Execute().ResponseCode);
+    }
+
+    [Fact]
+    public void NullMembersAreLeftOutOfTheMessageSent()
+    {
+        var sent = Torvatra.RequestApi.PostMessage("Hi", "Come and play", new List<string> { "1002" }, null).Execute();
+        Assert.True(sent.IsSuccess);
+        var message = Assert.Single(server_.Messages);
+        Assert.Equal("1002", (string)message["recipients"][0]);
+        Assert.False(message.ContainsKey("urls"));
+    }
+
+    [Fact]
+    public void AnErrorReplyGivesTheErrorText()
+    {
+        var reply = Torvatra.BatchApi.PostCommandRequest("User.Unknown", new Dictionary<string, string>()).Execute();
+        Assert.False(reply.IsSuccess);
+        Assert.Equal("{\"error\":\"unknown command\"}", (string)reply.Data);
+    }
+
+    [Fact]
+    public void MakeRequestRefreshesAnExpiredTokenAndPostsItsForm()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        using (var game = new HttpListener())
+        {
+            game.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            game.Start();
+            Task.Run(async () =>
+            {
+                while (true)
+                {
+                    var c = await game.GetContextAsync();
+                    var body = new System.IO.StreamReader(c.Request.InputStream).ReadToEnd();
+                    var bytes = System.Text.Encoding.UTF8.GetBytes(c.Request.Url.AbsolutePath + "?" + body);
+                    c.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    c.Response.Close();
+                }
+            });
+            server_.RelayBase = "http://127.0.0.1:" + port + "/";
+            Torvatra.StUpdateTime = DateTime.Now.AddMinutes(-31);
+            var form = new Dictionary<string, string> { { "unit", "7" }, { "count", "2" } };
+
+            var reply = Torvatra.RequestApi.PostMakeRequest("http://game/api/raid", form).Execute();
+            Assert.Equal(200, reply.Code);
+            Assert.Equal("/api/raid?unit=7&count=2", reply.Data);
+            Assert.True(Torvatra.StUpdateTime > DateTime.Now.AddMinutes(-1));
+
+            TorvatraMakeResponse async = null;
+            Torvatra.RequestApi.PostMakeRequest("http://game/api/raid", form).ExecuteAsync(r => async = r);
+            stepUntil(() => async != null);
+            Assert.Equal("/api/raid?unit=7&count=2", async.Data);
+        }
+    }
+}
