@@ -7,7 +7,7 @@ public static class Scenes
 {
     public static void Fill()
     {
-        AddGlobal("Torvatra", typeof(TORVATRA.Unity.Torvatra));
+        AddGlobal("Torvatra", typeof(TORVATRA.Unity.Torvatra), typeof(TouchScript));
     }
 
     /// <summary>

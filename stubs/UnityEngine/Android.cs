@@ -13,11 +13,16 @@ namespace UnityEngine
 
         public AndroidJavaObject(string className, params object[] args)
         {
-            type_ = Resources.findType(className);
-            if (type_ == null) throw new AndroidJavaException("java.lang.ClassNotFoundException: " + className);
+            type_ = javaClass(className);
             instance_ = Activator.CreateInstance(type_, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args ?? new object[0], null);
         }
         protected AndroidJavaObject(Type type) { type_ = type; }
+
+        /// <summary>The type of a Java class name: in the loaded assemblies, else in the native plugin stand-ins (Plugins).</summary>
+        protected static Type javaClass(string className)
+        {
+            return Resources.findType(className) ?? Assembly.Load("Plugins").GetType(className) ?? throw new AndroidJavaException("java.lang.ClassNotFoundException: " + className);
+        }
         internal AndroidJavaObject(object instance) { instance_ = instance; type_ = instance.GetType(); }
 
         private object invoke(string name, bool isStatic, object[] args)
@@ -59,7 +64,7 @@ namespace UnityEngine
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        public AndroidJavaClass(string className) : base(Resources.findType(className) ?? throw new AndroidJavaException("java.lang.ClassNotFoundException: " + className)) { }
+        public AndroidJavaClass(string className) : base(javaClass(className)) { }
     }
 
     public class AndroidJavaException : Exception
