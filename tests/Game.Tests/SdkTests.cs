@@ -7,6 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using TORVATRA.Unity;
 using TORVATRA.Unity.Api;
+using UniRx;
 using UnityEngine;
 using Xunit;
 
@@ -28,7 +29,7 @@ public class SdkTests : IDisposable
 
     public void Dispose() { server_.Dispose(); }
 
-    private static void stepUntil(Func<bool> done)
+    internal static void stepUntil(Func<bool> done)
     {
         for (int i = 0; i < 500 && !done(); i++)
         {
@@ -156,5 +157,42 @@ public class SdkTests : IDisposable
             stepUntil(() => async != null);
             Assert.Equal("/api/raid?unit=7&count=2", async.Data);
         }
+    }
+}
+
+public class SdkBridgeTests
+{
+    public SdkBridgeTests() { FrameRunner.Reset(); }
+
+    [Fact]
+    public void AWebViewCompletesWithTheNativeResult()
+    {
+        WebViewEvent? got = null;
+        var done = false;
+        SdkPlugin.OpenSettingsViewAsObservable().Subscribe(e => got = e, () => done = true);
+        SdkTests.stepUntil(() => done);
+        Assert.Equal(WebViewEvent.Closed, got);
+    }
+
+    [Fact]
+    public void RecommendedGamesFillTheLabels()
+    {
+        var label1 = new GameObject("RecommendedLabel1").AddComponent<UnityEngine.UI.Text>();
+        var label2 = new GameObject("RecommendedLabel2").AddComponent<UnityEngine.UI.Text>();
+        new GameObject("Recommended", typeof(RecommendedGamesScript));
+        SdkTests.stepUntil(() => label2.text != "");
+        Assert.Equal("Sky Harbor", label1.text);
+        Assert.Equal("Mole Kingdom", label2.text);
+    }
+
+    [Fact]
+    public void AFailedNativeCallReachesTheSubscriberAsAnError()
+    {
+        var bridge = SdkPlugin.nativeBridge;
+        UnityEngine.Object.Destroy(GameObject.Find("TORVATRA SDK Plugin Android Bridge"));
+        Exception error = null;
+        bridge.GetRecommendedGamesAsObservable().Subscribe(x => { }, e => error = e);
+        SdkTests.stepUntil(() => error != null);
+        Assert.IsType<AndroidJavaException>(error);
     }
 }

@@ -1,11 +1,12 @@
 // Stand-in for the platform SDK's native (Java) side, com.torvatra.asdk.unity: a plain device side.
 // On start it routes the platform's hosts to the platform stand-in and sends the SDK its config, both from
-// Game/Data/torvatra.json; its dialogs and web views only log, and close unused (no invite, no payment).
+// Game/Data/torvatra.json; its dialogs, stores and web views only log, and close unused (no invite, no payment).
 using System;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using UnityEngine;
 
 namespace com.torvatra.asdk.unity
@@ -78,5 +79,67 @@ namespace com.torvatra.asdk.unity
         }
 
         public void hideTorvatraUIWidget(bool isGone) { Debug.Log("[TORVATRA] widget hidden" + (isGone ? " (gone)" : "")); }
+    }
+}
+
+namespace com.torvatra.asdk.unity
+{
+    /// <summary>
+    /// The newer native bridge: answers with the login info, settings and social API info of the settings file,
+    /// and calls back with web view results (closed) and the recommended games listed there.
+    /// Calls before setUp or after tearDown fail, as on a device.
+    /// </summary>
+    public class NativePlugin
+    {
+        private readonly string objectName_;
+        private bool up_;
+
+        public NativePlugin(string objectName) { objectName_ = objectName; }
+
+        private JsonNode settings(string name)
+        {
+            if (!up_) throw new InvalidOperationException("java.lang.IllegalStateException: NativePlugin is not set up");
+            return JsonNode.Parse(File.ReadAllText(Path.Combine(Application.dataPath, "torvatra.json")))[name];
+        }
+
+        public void setUp() { up_ = true; }
+        public void tearDown() { up_ = false; }
+        public void reboot() { Debug.Log("[TORVATRA] reboot"); }
+
+        public string getLoginInfoAsJson()
+        {
+            var c = settings("config");
+            return new JsonObject
+            {
+                ["userId"] = (string)c["coreSettings"]["userId"],
+                ["exploitId"] = (string)c["coreSettings"]["uniqueId"],
+                ["accessToken"] = new JsonObject { ["TokenValue"] = (string)c["consumer"]["token"], ["TokenSecret"] = (string)c["consumer"]["tokenSecret"] },
+                ["securityToken"] = new JsonObject { ["token"] = (string)c["coreSettings"]["st"] },
+            }.ToJsonString();
+        }
+        public string getSdkSettingsAsJson() { return settings("config")["settings"].ToJsonString(); }
+        public string getSocialApiInfoAsJson() { return settings("config")["socialApiEndpoint"].ToJsonString(); }
+
+        public void openWebView(int kind, string url, string subjectId)
+        {
+            settings("config");
+            Debug.Log("[TORVATRA] web view " + kind + (url != null ? ": " + url : "") + " (closed)");
+            AndroidJavaObject.UnitySendMessage(objectName_, "OnWebViewResult", new JsonObject { ["subjectId"] = subjectId, ["webViewEvent"] = 0 }.ToJsonString());
+        }
+
+        private void open(string what) { settings("config"); Debug.Log("[TORVATRA] " + what + " (closed)"); }
+        public void openGameStore() { open("game store"); }
+        public void openMyGames() { open("my games"); }
+        public void openInformation() { open("information"); }
+        public void openTermsOfService() { open("terms of service"); }
+        public void openRecommendedGame(string appId) { open("recommended game " + appId); }
+        public void openUpgradeDialogForGuest() { open("guest upgrade dialog"); }
+
+        public void getRecommendedGames(string subjectId)
+        {
+            var games = settings("recommendedGames");
+            AndroidJavaObject.UnitySendMessage(objectName_, "OnGetRecommendedGamesResult",
+                new JsonObject { ["subjectId"] = subjectId, ["isError"] = games == null, ["games"] = games?.DeepClone() ?? new JsonArray() }.ToJsonString());
+        }
     }
 }

@@ -8,11 +8,11 @@ using System.Text;
 namespace TORVATRA.Unity
 {
 	/// <summary>
-	/// The user's access token (the login info's name for it).
+	/// The user's access token (the login info's name for it; read from JSON by its property names).
 	/// </summary>
 	public class AccessToken : OAuth.Token
 	{
-		public AccessToken(string token, string secret) : base(token, secret)
+		public AccessToken(string tokenValue, string tokenSecret) : base(tokenValue, tokenSecret)
 		{
 		}
 	}
