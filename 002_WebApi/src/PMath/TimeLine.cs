@@ -251,6 +251,7 @@ namespace PMath
         public class Binder : Stepper
         {
             private List<Stepper> steppers_ = new List<Stepper>();
+            private List<Stepper> all_ = new List<Stepper>();
 
             public Binder() : base()
             {
@@ -259,6 +260,20 @@ namespace PMath
             public void and(Stepper stepper)
             {
                 steppers_.Add(stepper);
+                all_.Add(stepper);
+            }
+            /// <summary>
+            /// Brings back and resets every bound stepper, so a looped group runs on each pass.
+            /// </summary>
+            public override void reset()
+            {
+                base.reset();
+                steppers_.Clear();
+                foreach (var stepper in all_)
+                {
+                    stepper.reset();
+                    steppers_.Add(stepper);
+                }
             }
 
 
@@ -281,6 +296,7 @@ namespace PMath
         {
             private Action func_;
             private int times_ = -1;
+            private int timesSetup_ = -1;
 
 
             public FuncExector()
@@ -290,7 +306,12 @@ namespace PMath
             public void setup(Action func, int times = -1)
             {
                 func_ = func;
-                times_ = times;
+                times_ = timesSetup_ = times;
+            }
+            public override void reset()
+            {
+                base.reset();
+                times_ = timesSetup_;
             }
 
 

@@ -77,8 +77,8 @@ namespace StateMachineBase.SimpleHFSM
                 var enter = new SignalEnter(currentStateTree_.Last.Value, nextState);
 
                 var nextItr = nextTree.First;
-                // If the current tree is shorter than nextTree and shares its whole path, currItr
-                // becomes null first and throws a NullReferenceException.
+                // When nextTree runs on below the whole current path (a move to a descendant),
+                // currItr becomes null first and only the new lower states are entered.
                 var currItr = currentStateTree_.First;
                 while (true)
                 {
@@ -86,16 +86,21 @@ namespace StateMachineBase.SimpleHFSM
                     if (nextItr == null)
                     {
                         nextState.invProcessEvent(exit);
+                        // A move up to an ancestor leaves it as the deepest state, so its old child
+                        // is not entered again.
+                        nextState.currentState_ = null;
                         nextState.processEvent(enter);
                         break;
                     }
 
                     // 分岐点がヒットしたら処理開始
-                    if (nextItr.Value != currItr.Value)
+                    if (currItr == null || nextItr.Value != currItr.Value)
                     {
+                        var first = nextItr.Value;
                         // invProcessEvent runs children before the state itself, so exits fire
                         // from the deepest state upward.
-                        currItr.Value.invProcessEvent(exit);
+                        if (currItr != null)
+                            currItr.Value.invProcessEvent(exit);
 
                         for (; nextItr != null; nextItr = nextItr.Next)
                         {
@@ -104,9 +109,8 @@ namespace StateMachineBase.SimpleHFSM
                             nextItr.Value.Parent.currentState_ = nextItr.Value;
                         }
 
-                        // currItr's parent now points at the new branch, so enter goes from the
-                        // first new state downward.
-                        currItr.Value.Parent.currentState_.processEvent(enter);
+                        // Enter goes from the first new state downward.
+                        first.processEvent(enter);
                         break;
                     }
 

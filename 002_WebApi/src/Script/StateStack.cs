@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+
+namespace Script
+{
+    /// <summary>
+    /// The story script's state: only the variable environment that Messages reads.
+    /// </summary>
+    public class StateStack
+    {
+        public class State
+        {
+            public readonly Environment Env = new Environment();
+        }
+
+        public class Environment
+        {
+            private readonly Dictionary<string, object> variables_ = new Dictionary<string, object>();
+
+            /// <summary>
+            /// The variable's value, or null when there is none of that name.
+            /// </summary>
+            public object getVariable(string name)
+            {
+                object value;
+                return variables_.TryGetValue(name, out value) ? value : null;
+            }
+
+            public void setVariable(string name, object value)
+            {
+                variables_[name] = value;
+            }
+        }
+    }
+}
