@@ -6,5 +6,6 @@ public static class Scenes
 {
     public static void Fill()
     {
+        SceneManager.Table["login"] = new[] { ("Login", new[] { typeof(Login) }), ("WindowSystem", new[] { typeof(WindowSystem), typeof(WindowMonoBehaviour) }) };
     }
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using WebApi;
 using WebApi.Decoder;
+using Decoder = WebApi.Decoder;
 
 /// <summary>
 /// Login scene driver. Awake builds the services and queues server discovery. Start waits for
@@ -531,7 +532,10 @@ public class Login : MonoBehaviour
                         // The maintenance response also sets the asset version, before any login
                         // is attempted.
                         this.maintenance_ = ((Decoder.Server.MaintenanceStatus)result).Result;
-                        Configs.AssetVersion = this.maintenance_.AssetVersion.ToString();
+                        if (null != this.maintenance_)
+                        {
+                            Configs.AssetVersion = this.maintenance_.AssetVersion.ToString();
+                        }
                         this.isRunning_ = false;
                     });
                 });

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The asset loader service.
+/// </summary>
+public class Loader : MonoBehaviour
+{
+}

@@ -1,0 +1,9 @@
+namespace Script
+{
+    /// <summary>
+    /// The event scripts' environment.
+    /// </summary>
+    public class Environment
+    {
+    }
+}

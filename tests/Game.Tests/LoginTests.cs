@@ -1,0 +1,92 @@
+extern alias server;
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using WebApi;
+using Xunit;
+
+/// <summary>The login scene run by the frame runner against the server stand-in.</summary>
+public class LoginTests : IDisposable
+{
+    private readonly server::GameServer.Server server_ = new server::GameServer.Server();
+
+    public LoginTests()
+    {
+        server_.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server_.Port.ToString());
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests");
+        PlayerPrefs.DeleteAll();
+        FrameRunner.Reset();
+        Scenes.Fill();
+        SceneManager.Table["firstRead"] = new (string, Type[])[0];
+    }
+
+    public void Dispose()
+    {
+        FrameRunner.Reset();
+        server_.Dispose();
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+    }
+
+    /// <summary>Runs frames until the condition holds (10 s at most).</summary>
+    internal static bool runUntil(Func<bool> done)
+    {
+        var clock = Stopwatch.StartNew();
+        while (!done() && clock.Elapsed.TotalSeconds < 10)
+        {
+            FrameRunner.Step();
+            Thread.Sleep(1);
+        }
+        return done();
+    }
+
+    private static bool shown(string text) { return GuiScreen.Render().Contains(text); }
+
+    internal static Client client()
+    {
+        Client c = null;
+        ServiceLocator<RpcQueue>.Instance.sequential(s => c = (Client)s);
+        runUntil(() => c != null);
+        return c;
+    }
+
+    internal static void normalStart()
+    {
+        SceneManager.Load("login");
+        Assert.True(runUntil(() => GuiScreen.Click("Normal Start")));
+    }
+
+    [Fact]
+    public void NormalStartMakesAnAccountLogsInAndChangesScene()
+    {
+        normalStart();
+        Assert.True(runUntil(() => SceneManager.GetActiveScene().name == "firstRead"));
+
+        var account = server_.Store.BySession(client().SessionId);
+        Assert.NotNull(account);
+        Assert.Equal(account.LoginId, ServiceLocator<Configs>.Instance.LoginId);
+        Assert.Equal(account.UserId, ServiceLocator<UserStatus>.Instance.Player.userId);
+    }
+
+    [Theory]
+    [InlineData("maintenance", "under maintenance")]
+    [InlineData("unknown", "Login failed")]
+    [InlineData("banned", "suspended")]
+    public void FailureOpensItsDialogAndClosingItReturnsToIdle(string kind, string message)
+    {
+        server_.Maintenance = kind == "maintenance";
+        var account = server_.Store.Create();
+        if (kind == "banned") server_.Store.Ban(account.LoginId);
+        PlayerPrefs.SetString("LoginId", kind == "unknown" ? "1" : account.LoginId.ToString());
+        PlayerPrefs.SetString("PassCode", account.PassCode);
+
+        normalStart();
+        Assert.True(runUntil(() => shown(message)));
+        Assert.True(GuiScreen.Click("CloseButton"));
+        Assert.True(runUntil(() => shown("Normal Start")));
+        Assert.Equal("login", SceneManager.GetActiveScene().name);
+    }
+}
