@@ -39,6 +39,11 @@ namespace GameServer
                 a.PassCode = Random(16);
                 return D("state", 1, "login_id", a.LoginId, "pass_code", a.PassCode, "user_id", a.UserId, "name", a.Name, "level", a.Level);
             },
+            ["session/rotate"] = c =>
+            {
+                c.Store.Login(c.A);
+                return D();
+            },
             ["tutorial/modify_tutorial_state"] = c => D("tutorial_state", c.A.TutorialState = c.Num("tutorial_state", c.A.TutorialState)),
 
             ["user/get_profile"] = c => D("units", Units(c.A.Units.Values), "tanks", D(), "decks", c.A.Decks, "items", c.A.Items,

@@ -8,12 +8,12 @@ using UnityEngine.SceneManagement;
 using WebApi;
 using Xunit;
 
-/// <summary>The login scene run by the frame runner against the server stand-in.</summary>
-public class LoginTests : IDisposable
+/// <summary>A test against the server stand-in, started on a free port; the engine world and the prefs start empty.</summary>
+public abstract class ServerTest : IDisposable
 {
-    private readonly server::GameServer.Server server_ = new server::GameServer.Server();
+    protected readonly server::GameServer.Server server_ = new server::GameServer.Server();
 
-    public LoginTests()
+    protected ServerTest()
     {
         server_.Start();
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server_.Port.ToString());
@@ -32,7 +32,7 @@ public class LoginTests : IDisposable
     }
 
     /// <summary>Runs frames until the condition holds (10 s at most).</summary>
-    internal static bool runUntil(Func<bool> done)
+    protected static bool runUntil(Func<bool> done)
     {
         var clock = Stopwatch.StartNew();
         while (!done() && clock.Elapsed.TotalSeconds < 10)
@@ -43,9 +43,9 @@ public class LoginTests : IDisposable
         return done();
     }
 
-    private static bool shown(string text) { return GuiScreen.Render().Contains(text); }
+    protected static bool shown(string text) { return GuiScreen.Render().Contains(text); }
 
-    internal static Client client()
+    protected static Client client()
     {
         Client c = null;
         ServiceLocator<RpcQueue>.Instance.sequential(s => c = (Client)s);
@@ -53,12 +53,16 @@ public class LoginTests : IDisposable
         return c;
     }
 
-    internal static void normalStart()
+    protected static void normalStart()
     {
         SceneManager.Load("login");
         Assert.True(runUntil(() => GuiScreen.Click("Normal Start")));
     }
+}
 
+/// <summary>The login scene run by the frame runner against the server stand-in.</summary>
+public class LoginTests : ServerTest
+{
     [Fact]
     public void NormalStartMakesAnAccountLogsInAndChangesScene()
     {
