@@ -1,10 +1,35 @@
 // The scene table of this build: scene name -> root game objects and their components.
 using System;
+using System.Collections.Generic;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 
 public static class Scenes
 {
     public static void Fill()
     {
+        SceneManager.Table["battle"] = new[] { ("BattleStart", new Type[] { typeof(BattleStart) }) };
+    }
+}
+
+/// <summary>
+/// Opens the "battle" scene prefab; with no deck chosen yet it plays the default one: one tank and
+/// one soldier against stage 1.
+/// </summary>
+public class BattleStart : MonoBehaviour
+{
+    public static BattleExecParam DefaultDeck()
+    {
+        var param = new BattleExecParam { stageId = "1" };
+        param.playerParams[0].deckInfo.tankBaseId = "tank_01";
+        param.playerParams[0].deckInfo.soldierIds = new List<string> { "soldier_01" };
+        return param;
+    }
+
+    void Start()
+    {
+        var status = ServiceLocator<UserStatus>.Instance;
+        if (status.BattleParam == null) status.BattleParam = DefaultDeck();
+        ServiceLocator<ScenePrefabChanger>.Instance.changeScene("battle");
     }
 }

@@ -156,8 +156,8 @@ public class BaseUnitManager : MonoBehaviour
 			time_ += TimeKeeper.DeltaTime;
 			BattleEventQueue e = peekEvent();
 			// The queue is kept sorted by time, so every event that is due runs in this frame. An
-			// empty slot has sender type NONE, which ends the loop.
-			while (e.Sender.Type != ObjID.OBJTYPE.NONE && e.time <= time_)
+			// empty slot has sender type None, which ends the loop.
+			while (e.Sender.Type != ObjID.OBJTYPE.None && e.time <= time_)
 			{
 				doAction(e);
 				eraseTop();

@@ -10,8 +10,6 @@ public class BattleLogicalLocationMap
     private int width_;
     // 逻辑场景高
     private int height_;
-    // width的2的幂，用于移位操作
-    private int zLog2_;
 
     public BattleLogicalLocationMap()
     {
@@ -31,10 +29,6 @@ public class BattleLogicalLocationMap
 
         width_ = width;
         height_ = height;
-
-        // Row index is z shifted by log2(width), so set, get and getFromLast are only correct when
-        // width is a power of two; e.g. width 64 gives shift 6.
-        zLog2_ = (int)Mathf.Log(width_, 2);
 
         // Every cell starts at -1, meaning empty.
         clear();
@@ -63,7 +57,7 @@ public class BattleLogicalLocationMap
 
     unsafe public void @set(int id, int side, int x, int z)
     {
-        int index = (z << zLog2_) + x;
+        int index = z * width_ + x;
         *(cells_ + index) = id;
     }
 
@@ -111,7 +105,7 @@ public class BattleLogicalLocationMap
     {
         if (size == 1)
         {
-            int index = (z << zLog2_) + x;
+            int index = z * width_ + x;
             return *(cells_ + index);
         }
         else
@@ -138,7 +132,7 @@ public class BattleLogicalLocationMap
 
     unsafe public int getFromLast(int x, int z)
     {
-        return *(lastCells_ + ((z << zLog2_) + x));
+        return *(lastCells_ + (z * width_ + x));
     }
 
     unsafe public bool isSpace(int id, int side, int x, int z, int size)

@@ -371,6 +371,14 @@ public class BattleLogicalSoldierManager
 	}
 
 	/// <summary>
+	/// A one-shot particle on the soldier's own node.
+	/// </summary>
+	public virtual bool playParticle( int handle, uint hash )
+	{
+		return playParticle( handle, hash, 0, false );
+	}
+
+	/// <summary>
 	/// An effect hash of 0 is used to signal a stop for that soldier's particle.
 	/// </summary>
 	public virtual bool stopParticle( int handle )

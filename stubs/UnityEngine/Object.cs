@@ -220,6 +220,15 @@ namespace UnityEngine
                 go.components_.Add(copy);
             }
             foreach (var child in transform.children_.ToArray()) child.gameObject.cloneTree(go.transform);
+            if (parent == null)
+            {
+                // References between the original's components point at the copies, as in Unity.
+                var from = GetComponentsInChildren<Component>(true).ToList();
+                var to = go.GetComponentsInChildren<Component>(true);
+                foreach (var c in to)
+                    foreach (var f in FrameRunner.fieldsOf(c.GetType()))
+                        if (f.GetValue(c) is Component r && from.IndexOf(r) >= 0) f.SetValue(c, to[from.IndexOf(r)]);
+            }
             if (parent == null && go.activeInHierarchy) FrameRunner.awakeTree(go);
             return go;
         }

@@ -185,6 +185,8 @@ namespace UnityEngine
         public bool active = true;
         public List<string> components = new List<string>();
         public List<PrefabSpec> children = new List<PrefabSpec>();
+        /// <summary>Fields of this object's components that the editor would point at a component of the prefab (found by the field's type).</summary>
+        public List<string> links = new List<string>();
 
         internal static PrefabSpec parse(JsonElement e)
         {
@@ -193,6 +195,7 @@ namespace UnityEngine
             if (e.TryGetProperty("active", out var a)) s.active = a.GetBoolean();
             if (e.TryGetProperty("components", out var cs)) foreach (var c in cs.EnumerateArray()) s.components.Add(c.GetString());
             if (e.TryGetProperty("children", out var ch)) foreach (var c in ch.EnumerateArray()) s.children.Add(parse(c));
+            if (e.TryGetProperty("links", out var ls)) foreach (var l in ls.EnumerateArray()) s.links.Add(l.GetString());
             return s;
         }
 
@@ -211,7 +214,16 @@ namespace UnityEngine
                 go.components_.Add(comp);
             }
             foreach (var c in children) c.build(go.transform, asset);
+            if (parent == null) link(go, go);
             return go;
+        }
+
+        private void link(GameObject root, GameObject go)
+        {
+            foreach (var comp in go.components_)
+                foreach (var f in FrameRunner.fieldsOf(comp.GetType()).Where(f => links.Contains(f.Name)))
+                    f.SetValue(comp, root.GetComponentsInChildren<Component>(true).FirstOrDefault(f.FieldType.IsInstanceOfType));
+            for (int i = 0; i < children.Count; i++) children[i].link(root, go.transform.children_[i].gameObject);
         }
     }
 

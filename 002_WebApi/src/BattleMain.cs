@@ -1,0 +1,285 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using UnityEngine;
+
+/// <summary>
+/// Owns and runs one battle (the "battle" scene prefab). It sets up the shared buffers, the logical
+/// world and the soldier pools, spawns the player's deck from UserStatus.BattleParam and the
+/// stage's enemies from the tables, and each frame ticks the units, the raid-boss AI, the damage
+/// storage and the view until one side is gone or the time is up.
+/// </summary>
+public class BattleMain : MonoBehaviour, ScenePrefab
+{
+	public static bool isOnlineMode_g = false;
+
+	/// <summary>
+	/// Battle length in seconds.
+	/// </summary>
+	public const float timeLimit_g = 180f;
+
+	private const int damageCount_g = 256;
+	private const int logicalCommandCount_g = 1024;
+
+	/// <summary>
+	/// The logical pool, with the pass that lands the stored hits that are due.
+	/// </summary>
+	private class LogicalManager : BattleLogicalSoldierManager
+	{
+		public unsafe void applyDamage( float now )
+		{
+			for( int i=0 ; i<damageStorage_->maxCount ; i++ ) {
+				BattleSharedObjectManager.Damage* damage = damageStorage_->damages + i;
+				if( damage->targetHandle == -1 || damage->time > now ) {
+					continue;
+				}
+				BattleLogicalSoldier soldier = getByHandle( damage->targetHandle );
+				if( soldier != null ) {
+					if( damage->range > 0 && damage->type == (int)BattleSharedObjectManager.DamageType.TYPE_TEIDAN ) {
+						applyAreaDamage( ref *damage, soldier );
+					} else {
+						applySingleDamage( ref *damage, soldier );
+					}
+				}
+				damage->clear();
+				damageStorage_->count--;
+			}
+		}
+	}
+
+	private readonly List<IntPtr> buffers_ = new List<IntPtr>();
+	private unsafe BattleSharedObjectManager.SharedInfo* sharedInfo_;
+	private unsafe BattleSharedObjectManager.LogicalCommand* commands_;
+	private float time_;
+	private bool isEnd_;
+
+	public BattleLogicalWorld LogicalWorld { get; private set; }
+	public BattleLogicalSoldierManager LogicalSoldierManager { get; private set; }
+	public BattleSoldierManager SoldierManager { get; private set; }
+	public BattleEventManager EventMan { get; private set; }
+	public BattleUI BattleUI { get; private set; }
+	public BattleStatePlayer StatePlayer { get; private set; }
+	public EnemyUnitManager EnemyUnitManager { get; private set; }
+	public Dictionary<string, string> PrincessVoice { get; private set; }
+	public Dictionary<int, List<BattleContinuousEffect>> StatusOnDead { get; private set; }
+	public bool IsChainTimeMode { get; set; }
+	public bool IsChainTimeAdditionalTime { get; set; }
+	public bool IsAssociationStop { get; set; }
+	public bool IsPause { get; set; }
+
+	/// <summary>
+	/// How the battle ended ("win", "lose", "time up"), or null while it runs.
+	/// </summary>
+	public string Outcome { get; private set; }
+
+	public float getTime() { return time_; }
+	public float getReversTime() { return timeLimit_g - time_; }
+	public bool isRaidMission() { return false; }
+
+	/// <summary>
+	/// The column enemies enter from: the frontmost player unit's.
+	/// </summary>
+	public int calcSpawnOffsetX()
+	{
+		BattleLogicalSoldier front = LogicalSoldierManager.searchFrontSoldier( sol => sol.isPlayerSide() );
+		return null == front ? 0 : Mathf.RoundToInt( front.getLogicalPosition().x );
+	}
+
+	/// <summary>
+	/// The enemies are pushed back from the front line.
+	/// </summary>
+	public void enemyMove()
+	{
+		LogicalSoldierManager.continueBack();
+	}
+
+	void Awake()
+	{
+		ServiceLocator<BattleMain>.set( this );
+	}
+
+	public void open() { }
+	public void close() { }
+
+	unsafe void Start()
+	{
+		int cells = BattleLogicalWorld.maxXCells_g * BattleLogicalWorld.maxZCells_g;
+		LogicalWorld = new BattleLogicalWorld();
+		LogicalWorld.setup( alloc( cells * sizeof(int) ), alloc( cells * sizeof(int) ), BattleLogicalWorld.maxXCells_g, BattleLogicalWorld.maxZCells_g );
+		sharedInfo_ = (BattleSharedObjectManager.SharedInfo*)alloc( 1024 * sizeof(BattleSharedObjectManager.SharedInfo) );
+		var storage = (BattleSharedObjectManager.DamageStorage*)alloc( sizeof(BattleSharedObjectManager.DamageStorage) );
+		storage->maxCount = damageCount_g;
+		storage->damages = (BattleSharedObjectManager.Damage*)alloc( damageCount_g * sizeof(BattleSharedObjectManager.Damage) );
+		for( int i=0 ; i<damageCount_g ; i++ ) {
+			storage->damages[i].clear();
+		}
+		commands_ = (BattleSharedObjectManager.LogicalCommand*)alloc( logicalCommandCount_g * sizeof(BattleSharedObjectManager.LogicalCommand) );
+		LogicalSoldierManager = new LogicalManager();
+		LogicalSoldierManager.setup( new[] { (IntPtr)sharedInfo_ }, new[] { (IntPtr)storage }, new[] { alloc( sizeof(BattleSharedObjectManager.EffectNameHash) ) },
+			logicalCommandCount_g, new[] { (IntPtr)commands_ }, 1024 );
+		LogicalSoldierManager.MaxMyUnit = 6;
+		SoldierManager = new BattleSoldierManager();
+		BattleUI = BattleUI.Instance = new BattleUI();
+		StatePlayer = new BattleStatePlayer();
+		PrincessVoice = new Dictionary<string, string>();
+		StatusOnDead = new Dictionary<int, List<BattleContinuousEffect>>();
+		EventMan = GetComponent<BattleEventManager>();
+		EnemyUnitManager = GetComponent<EnemyUnitManager>();
+		spawnPlayer();
+		spawnEnemies();
+	}
+
+	/// <summary>
+	/// The player's tank, then the deck's soldiers ahead of it, each in its own row.
+	/// </summary>
+	private void spawnPlayer()
+	{
+		BattleExecParam param = ServiceLocator<UserStatus>.Instance.BattleParam;
+		short player = (short)ProgressManager.Instance.MyPlayerId;
+		Tank_PartsTableAccessor tanks = Singleton<Tank_PartsTableAccessor>.Instance;
+		string tankId = param.playerParams[player].deckInfo.tankBaseId;
+		Voice_PrincessTableAccessor voices = Singleton<Voice_PrincessTableAccessor>.Instance;
+		foreach( string princess in voices.Keys ) {
+			PrincessVoice[voices.getCountry( princess )] = princess;
+		}
+		spawn( tanks, tankId, 0, ObjID.calcUID2( 0, player ), player, 2, 8, true, false );
+		SoldierTableAccessor soldiers = Singleton<SoldierTableAccessor>.Instance;
+		for( int slot=0 ; slot<4 ; slot++ ) {
+			string id = param.playerParams[player].getSoldierId( slot );
+			if( id != string.Empty ) {
+				spawn( soldiers, id, 0, ObjID.calcUID2( (byte)( slot + 1 ), player ), player, 6, 6 + slot, false, false );
+			}
+		}
+	}
+
+	/// <summary>
+	/// The Enemy table's rows of the stage, at their own cells.
+	/// </summary>
+	private void spawnEnemies()
+	{
+		string stage = ServiceLocator<UserStatus>.Instance.BattleParam.stageId;
+		EnemyTableAccessor enemies = Singleton<EnemyTableAccessor>.Instance;
+		for( int i=0 ; i<enemies.Count ; i++ ) {
+			string id = enemies.Keys[i];
+			if( enemies.getStage( id ) == stage ) {
+				spawn( enemies, id, 1, ObjID.calcUID2( (byte)( i + 1 ), 0 ), 0, enemies.getX( id ), enemies.getZ( id ), false, false );
+			}
+		}
+	}
+
+	/// <summary>
+	/// Spawns a unit from its table row into the logical pool, the view and the world.
+	/// </summary>
+	public unsafe int spawn( BattleUnitTableAccessor table, string id, int side, int unitId, int player, int x, int z, bool isTank, bool isRaidBoss )
+	{
+		BattleSharedObjectManager.Specs specs = new BattleSharedObjectManager.Specs();
+		specs.side = side;
+		specs.sizeGrid = 1;
+		specs.front = side == 0 ? 1 : -1;
+		specs.unitId = unitId;
+		specs.playerHash = player;
+		specs.soldierHash = SoldierManager.getHash( id );
+		specs.life = table.getHp( id );
+		specs.attack = table.getAttack( id );
+		specs.attackRange = table.getRange( id );
+		specs.speed = table.getSpeed( id );
+		specs.knockbackSpeed = 8f;
+		specs.attackInterval = table.getAttackInterval( id );
+		specs.isTank = isTank;
+		specs.isRaidBoss = isRaidBoss;
+		if( table.getSkill( id ) != string.Empty ) {
+			specs.skillNameHash[0] = SoldierManager.getHash( table.getSkill( id ) );
+			specs.skillInterval[0] = table.getSkillInterval( id );
+		}
+		DamageParameter damage = new DamageParameter();
+		damage.attack.attack = specs.attack;
+		damage.attack.nockbackForce = table.getKnockback( id );
+		damage.defense.normalDefense = table.getDefense( id );
+		damage.eventParam.attackerSide = side == 0 ? Side.Type.Player : Side.Type.Enemy;
+		BattleSharedObjectManager.Position3 position = new BattleSharedObjectManager.Position3 { x = x, z = z };
+		int handle = LogicalSoldierManager.spawn( position, ref specs );
+		if( handle == -1 ) {
+			Debug.LogWarning( "spawn: no room for " + id + " at " + x + "," + z );
+			return -1;
+		}
+		SoldierManager.add( handle, id, damage );
+		LogicalWorld.add( LogicalSoldierManager.getByHandle( handle ) );
+		Debug.Log( "spawn: " + id + "#" + handle + ( side == 0 ? " (player)" : " (enemy)" ) + " at " + x + "," + z + " life " + specs.life + " attack " + specs.attack + " range " + specs.attackRange );
+		return handle;
+	}
+
+	unsafe void Update()
+	{
+		if( isEnd_ || IsPause || null == LogicalSoldierManager ) {
+			TimeKeeper.DeltaTime = 0f;
+			return;
+		}
+		TimeKeeper.DeltaTime = Time.deltaTime;
+		time_ += TimeKeeper.DeltaTime;
+		List<int> handles = LogicalSoldierManager.activeSoldierHandles( sol => true );
+		foreach( int handle in handles ) {
+			BattleLogicalSoldier soldier = LogicalSoldierManager.getByHandle( handle );
+			if( soldier != null ) {
+				soldier.update();
+			}
+		}
+		foreach( AIUnitManager ai in GetComponents<AIUnitManager>() ) {
+			ai.update();
+		}
+		( (LogicalManager)LogicalSoldierManager ).applyDamage( time_ );
+		SoldierManager.update( commands_, logicalCommandCount_g, sharedInfo_, LogicalSoldierManager, TimeKeeper.DeltaTime );
+		LogicalSoldierManager.clearLogicalCommand();
+		foreach( int handle in handles ) {
+			BattleLogicalSoldier soldier = LogicalSoldierManager.getByHandle( handle );
+			if( soldier != null && soldier.getState() == BattleSoldierState.Dead ) {
+				Debug.Log( "dead: " + SoldierManager.getSoldierId( soldier.getSoldierHash() ) + "#" + handle );
+				LogicalSoldierManager.kill( handle );
+				SoldierManager.remove( handle );
+			}
+		}
+		int enemies = LogicalSoldierManager.countEnemyUnit();
+		int players = LogicalSoldierManager.countActiveUnit() - enemies;
+		if( enemies == 0 || players == 0 || time_ >= timeLimit_g ) {
+			Outcome = enemies == 0 ? "win" : players == 0 ? "lose" : "time up";
+			isEnd_ = true;
+			StatePlayer.MissionProgressState = BattleStatePlayer.State.EndGame;
+			Debug.Log( "battle end: " + Outcome + " at " + time_.ToString( "0.00" ) + " s, " + players + " player units and " + enemies + " enemies left" );
+		}
+	}
+
+	/// <summary>
+	/// The battle's head-up line: time left and the units of each side, then the outcome.
+	/// </summary>
+	void OnGUI()
+	{
+		if( null == LogicalSoldierManager ) {
+			return;
+		}
+		int enemies = LogicalSoldierManager.countEnemyUnit();
+		GUILayout.Label( null != Outcome ? "battle end: " + Outcome : "time " + Mathf.CeilToInt( getReversTime() ) + "  player units " + ( LogicalSoldierManager.countActiveUnit() - enemies ) + "  enemies " + enemies );
+	}
+
+	void OnDestroy()
+	{
+		if( ServiceLocator<BattleMain>.InstanceOrNull == this ) {
+			ServiceLocator<BattleMain>.set( null );
+		}
+		foreach( IntPtr buffer in buffers_ ) {
+			Marshal.FreeHGlobal( buffer );
+		}
+		buffers_.Clear();
+	}
+
+	/// <summary>
+	/// A zeroed unmanaged buffer, freed with the battle.
+	/// </summary>
+	private IntPtr alloc( int size )
+	{
+		IntPtr buffer = Marshal.AllocHGlobal( size );
+		unsafe {
+			new Span<byte>( (void*)buffer, size ).Clear();
+		}
+		buffers_.Add( buffer );
+		return buffer;
+	}
+}

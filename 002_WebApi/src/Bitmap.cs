@@ -1,0 +1,4 @@
+// DamageParameter names this namespace; nothing in it is used.
+namespace Bitmap
+{
+}

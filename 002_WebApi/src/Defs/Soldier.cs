@@ -1,0 +1,13 @@
+namespace Defs
+{
+	public static class Soldier
+	{
+		public enum AttackRange
+		{
+			None,
+			Near,
+			Middle,
+			Far,
+		}
+	}
+}

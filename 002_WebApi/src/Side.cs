@@ -1,0 +1,9 @@
+public static class Side
+{
+	public enum Type
+	{
+		None,
+		Player,
+		Enemy,
+	}
+}
