@@ -2589,6 +2589,7 @@ public class BattleLogicalSoldier
     }
     /// <summary>
     /// One step toward the front; while the boss phase lasts the unit waits instead.
+    /// A unit without speed stays on its cell.
     /// </summary>
     unsafe int stateManeuveringMoving(int signal) {
         switch (signal) {
@@ -2626,7 +2627,7 @@ public class BattleLogicalSoldier
         int z = Mathf.RoundToInt(logicalPosition_.z);
         preMove(ref x, ref z);
         bool crossing = x != Mathf.RoundToInt(logicalPosition_.x) && z != Mathf.RoundToInt(logicalPosition_.z);
-        if (sideMoveTo(x, z)) {
+        if (getMoveSpeed() > 0f && sideMoveTo(x, z)) {
             decideMoveTime(crossing, getMoveSpeed());
             if (state_ != BattleSoldierState.Maneuvering) {
                 state_ = BattleSoldierState.Maneuvering;
@@ -2671,7 +2672,8 @@ public class BattleLogicalSoldier
                 state_ = BattleSoldierState.Idling;
                 setIdlingAnimation();
             }
-            if (state_ == BattleSoldierState.Idling && (aiAttackTimes_ <= 0 || ServiceLocator<BattleMain>.InstanceOrNull.LogicalSoldierManager.getByHandle(targetEnemyHandle_) == null)) {
+            BattleLogicalSoldier target = ServiceLocator<BattleMain>.InstanceOrNull.LogicalSoldierManager.getByHandle(targetEnemyHandle_);
+            if (state_ == BattleSoldierState.Idling && (aiAttackTimes_ <= 0 || target == null || !isTargetInBattleRange(target))) {
                 aiToNext();
                 fsm_.transition(stateManeuveringRaidBoss);
             }

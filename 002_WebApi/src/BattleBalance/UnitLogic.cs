@@ -24,8 +24,15 @@ namespace BattleBalance
 			return true;
 		}
 
+		/// <summary>
+		/// A unit its AI drives decides nothing here.
+		/// </summary>
 		public virtual bool doManeuveringInterval()
 		{
+			if (logicalSoldier_.isValidAi())
+			{
+				return false;
+			}
 			commonManeuveringInterval();
 			return true;
 		}
