@@ -2179,6 +2179,11 @@ public class BattleLogicalSoldier
             Debug.Log("knockback: #" + Handle + " to cell " + logicalPosition_.x + "," + logicalPosition_.z);
         }
     }
+    /// <summary>
+    /// Queues the state an event's action starts. Move takes its cell from arg2/arg3; Attack takes
+    /// the target's unit id from arg0 and the number of hits from arg2, as changeAiAttackTarget
+    /// sends them.
+    /// </summary>
     public void setNextAction(NextAction act, BattleEventQueue e) {
         for (int i = 0; i < toNextActions_.Length; ++i) {
             if (toNextActions_[i].act == act) {
