@@ -8,6 +8,7 @@ public static class Scenes
 {
     public static void Fill()
     {
+        SceneManager.Table["login"] = new[] { ("Login", new[] { typeof(Login) }), ("WindowSystem", new[] { typeof(WindowSystem), typeof(WindowMonoBehaviour) }) };
         SceneManager.Table["battle"] = new[] { ("BattleStart", new Type[] { typeof(BattleStart) }) };
     }
 }
