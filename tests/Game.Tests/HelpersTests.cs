@@ -128,4 +128,14 @@ public class HelpersTests
         Assert.Same(layers[0], layout.find("bg"));
         Assert.Null(layout.find("none"));
     }
+
+    [Fact]
+    public void TableLoadLoadsTablesAndCallsBack()
+    {
+        FrameRunner.Reset();
+        bool done = false;
+        new GameObject("t").AddComponent<TableLoad>().setup(() => done = true);
+        Assert.True(done);
+        Assert.NotNull(ServiceLocator<TableResources>.Instance.getTable("message"));
+    }
 }
