@@ -14,4 +14,9 @@ public class UserStatus
     public PlayerInfo Player { get; private set; } = new PlayerInfo();
 
     public int TutorialState { get; set; }
+
+    /// <summary>
+    /// What the next battle is played with.
+    /// </summary>
+    public BattleExecParam BattleParam { get; set; }
 }
