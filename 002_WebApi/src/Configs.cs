@@ -176,4 +176,27 @@ public class Configs : MonoBehaviour
         PlayerPrefs.SetString("HostName", host ?? string.Empty);
         Debug.Log("server: " + this.HostName);
     }
+
+    /// <summary>
+    /// The platform's folder of the web pages.
+    /// </summary>
+    public static string platform_g = "android";
+
+    /// <summary>
+    /// The web pages' version (asked for with ?v=).
+    /// </summary>
+    public static int webVersion = 0;
+
+    /// <summary>
+    /// The chosen server's download address (host and path, no protocol).
+    /// </summary>
+    public string DownloadsBase
+    {
+        get
+        {
+            var host = this.HostName;
+            object asset;
+            return null == host ? null : this.ServerSettings[host].TryGetValue("asset", out asset) ? (string)asset : host;
+        }
+    }
 }

@@ -20,4 +20,21 @@ public class WindowMonoBehaviour : MonoBehaviour
     {
         this.BroadcastMessage(message, null, SendMessageOptions.DontRequireReceiver);
     }
+
+    /// <summary>
+    /// Closes this window.
+    /// </summary>
+    public void closeWindow()
+    {
+        Destroy(this.gameObject);
+    }
+
+    /// <summary>
+    /// Opens the window prefab of that name on the layer in place of this one.
+    /// </summary>
+    public void replaceWindow(string name)
+    {
+        this.openWindow(name);
+        this.closeWindow();
+    }
 }

@@ -29,6 +29,29 @@ public class SdkTests : IDisposable
 
     public void Dispose() { server_.Dispose(); }
 
+    /// <summary>A web server on a free port of 127.0.0.1 that answers each request with the given text.</summary>
+    internal static HttpListener listen(Func<HttpListenerContext, string> answer, out int port)
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        var site = new HttpListener();
+        site.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        site.Start();
+        Task.Run(async () =>
+        {
+            while (true)
+            {
+                var c = await site.GetContextAsync();
+                var bytes = System.Text.Encoding.UTF8.GetBytes(answer(c));
+                c.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                c.Response.Close();
+            }
+        });
+        return site;
+    }
+
     internal static void stepUntil(Func<bool> done)
     {
         for (int i = 0; i < 500 && !done(); i++)
@@ -124,25 +147,8 @@ public class SdkTests : IDisposable
     [Fact]
     public void MakeRequestRefreshesAnExpiredTokenAndPostsItsForm()
     {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        using (var game = new HttpListener())
+        using (var game = listen(c => c.Request.Url.AbsolutePath + "?" + new System.IO.StreamReader(c.Request.InputStream).ReadToEnd(), out var port))
         {
-            game.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            game.Start();
-            Task.Run(async () =>
-            {
-                while (true)
-                {
-                    var c = await game.GetContextAsync();
-                    var body = new System.IO.StreamReader(c.Request.InputStream).ReadToEnd();
-                    var bytes = System.Text.Encoding.UTF8.GetBytes(c.Request.Url.AbsolutePath + "?" + body);
-                    c.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                    c.Response.Close();
-                }
-            });
             server_.RelayBase = "http://127.0.0.1:" + port + "/";
             Torvatra.StUpdateTime = DateTime.Now.AddMinutes(-31);
             var form = new Dictionary<string, string> { { "unit", "7" }, { "count", "2" } };
@@ -194,5 +200,21 @@ public class SdkBridgeTests
         bridge.GetRecommendedGamesAsObservable().Subscribe(x => { }, e => error = e);
         SdkTests.stepUntil(() => error != null);
         Assert.IsType<AndroidJavaException>(error);
+    }
+
+    [Fact]
+    public void AWebPageLoadsUnderTheServersDownloadAddress()
+    {
+        string asked = null;
+        using (SdkTests.listen(c => { asked = c.Request.RawUrl; return "<html>news</html>"; }, out var port))
+        {
+            var configs = ServiceLocator<Configs>.Instance;
+            configs.hostName = "127.0.0.1:" + port;
+            configs.ServerSettings[configs.hostName] = new Dictionary<string, object> { { "asset", configs.hostName + "/asset" } };
+            Configs.webVersion = 3;
+            WebViewManager.create().setupServerBase(WebViewManager.URL_INFOMATION);
+            SdkTests.stepUntil(() => asked != null);
+            Assert.Equal("/asset/web_assets/android/info/index_0.html?v=3", asked);
+        }
     }
 }
