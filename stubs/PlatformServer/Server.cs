@@ -128,7 +128,7 @@ namespace PlatformServer
                 lock (lock_) reply = route(req.HttpMethod, uri, req.Headers["Authorization"], body);
             }
             catch (Fail f) { status = f.Status; reply = f.Message; }
-            catch (Exception e) when (e is JsonException || e is KeyNotFoundException || e is FormatException || e is NullReferenceException) { status = 400; reply = new JsonObject { ["error"] = e.Message }.ToJsonString(); }
+            catch (Exception e) { status = 400; reply = new JsonObject { ["error"] = e.Message }.ToJsonString(); }
             var bytes = Encoding.UTF8.GetBytes(reply);
             c.Response.StatusCode = status;
             c.Response.ContentType = "application/json; charset=utf-8";

@@ -88,7 +88,7 @@ namespace LitJson
             {
                 var p = m as PropertyInfo;
                 var f = m as FieldInfo;
-                if ((p == null || p.GetIndexParameters().Length > 0) && f == null) continue;
+                if ((p == null || p.GetIndexParameters().Length > 0 || !p.CanRead || !p.CanWrite) && f == null) continue;
                 var attr = m.GetCustomAttribute<JsonPropertyAttribute>(true);
                 yield return (m, p != null ? p.PropertyType : f.FieldType, attr != null ? attr.Name : m.Name, attr);
             }
