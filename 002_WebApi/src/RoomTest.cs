@@ -99,9 +99,10 @@ public class RoomTest : MonoBehaviour, ScenePrefab {
 			{
 				playerId_ = temp;
 			}
-			// The setup button has an empty body, so pressing it does not call connectPhoton.
+			// The setup button connects with the typed player id.
 			if(GUI.Button(new Rect(64,64,128,64), "setup"))
 	  		{
+	  			connectPhoton(playerId_);
 	  		}
 		}
 
