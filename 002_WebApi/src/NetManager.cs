@@ -44,6 +44,7 @@ public class NetManager : Photon.MonoBehaviour
 	private Callback	addMember_, removeMember_, disconnect_, joinMember_, connectionFail_, updateRoomProperty_, leaveRoom_;
 	private Callback	roomCallback_;
 	private bool		isJoinLobby_;
+	private List<int>	actors_ = new List<int>();
 
 	public string MyPlayerId { get; private set; }
 	public bool IsDispSameStatus { get; set; }
@@ -161,6 +162,7 @@ public class NetManager : Photon.MonoBehaviour
 	public bool leaveRoom()
 	{
 		sameStatus_.Clear();
+		actors_.Clear();
 		return PhotonNetwork.LeaveRoom();
 	}
 
@@ -173,11 +175,12 @@ public class NetManager : Photon.MonoBehaviour
 	}
 
 	/// <summary>
-	/// The game's player number (index in GamePlayerList) of a Photon actor, -1 when not a member.
+	/// The game's player number of a Photon actor: its place in the order of entry into the room
+	/// (kept after it leaves), -1 when never a member.
 	/// </summary>
 	public int roomMemberId2GamePlayerId(int actorId)
 	{
-		return GamePlayerList.FindIndex(p => p.actorID == actorId);
+		return actors_.IndexOf(actorId);
 	}
 
 	public bool isRoomOwner(string playerId)
@@ -228,6 +231,7 @@ public class NetManager : Photon.MonoBehaviour
 
 	void OnJoinedRoom()
 	{
+		actors_ = PhotonNetwork.playerList.Select(p => p.ID).OrderBy(id => id).ToList();
 		answerRoom(NetCommStatus.Ok, PhotonNetwork.room);
 		call(joinMember_, NetCommStatus.Ok, PhotonNetwork.player);
 	}
@@ -251,6 +255,7 @@ public class NetManager : Photon.MonoBehaviour
 	{
 		// the newcomer learns this player's status
 		commRPC("rpcUpdateSyncStatus", PhotonTargets.Others, new object[]{GetPlayerSyncStatus(MyPlayerId)});
+		actors_.Add(player.ID);
 		call(addMember_, NetCommStatus.Ok, player);
 		call(joinMember_, NetCommStatus.Ok, player);
 	}
@@ -271,6 +276,7 @@ public class NetManager : Photon.MonoBehaviour
 		isJoinLobby_ = false;
 		isSetup_ = false;
 		sameStatus_.Clear();
+		actors_.Clear();
 		call(disconnect_, NetCommStatus.Ok, null);
 	}
 

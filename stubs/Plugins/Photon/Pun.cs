@@ -1,6 +1,6 @@
 // Stand-in for Photon Unity Networking 1.x (classic, before PunRPC): the realtime cloud can't be had,
-// so rooms live in this process. The local player connects, joins the lobby, creates or joins rooms
-// (master of a room it creates) and sends RPCs by method name; the answers come as PUN's callbacks
+// so rooms live in this process. The local player connects, joins the lobby, creates a room (its
+// master) or fails to find one to join, and sends RPCs by method name; the answers come as PUN's callbacks
 // (OnJoinedLobby, OnJoinedRoom, OnPhotonCreateRoomFailed...) to every script on the next frame.
 // RPCs to the local player run at once, their arguments passed through the registered serializers.
 using System;
@@ -47,15 +47,8 @@ public class RoomOptions
 
 public class Room
 {
-    internal readonly List<PhotonPlayer> players_ = new List<PhotonPlayer>();
-    internal int nextActor_ = 1;
     public string name { get; internal set; }
-    public bool visible { get; set; }
-    public bool open { get; set; }
-    public byte maxPlayers { get; set; }
-    public int playerCount { get { return players_.Count; } }
     public Hashtable customProperties { get; } = new Hashtable();
-    public string[] propertiesListedInLobby { get; set; }
 
     public void SetCustomProperties(Hashtable propertiesToSet)
     {
@@ -66,17 +59,15 @@ public class Room
 
 public static class PhotonNetwork
 {
-    private static readonly Dictionary<string, Room> rooms_g = new Dictionary<string, Room>();
     private static bool connected_g, insideLobby_g;
     public static PhotonPlayer player { get; private set; } = new PhotonPlayer { isLocal = true };
     public static Room room { get; private set; }
     public static PhotonPlayer masterClient { get; private set; }
 
     public static string playerName { get { return player.name; } set { player.name = value; } }
-    public static bool insideLobby { get { return insideLobby_g; } }
     public static bool inRoom { get { return room != null; } }
     public static bool isMasterClient { get { return inRoom && masterClient == player; } }
-    public static PhotonPlayer[] playerList { get { return inRoom ? room.players_.ToArray() : new PhotonPlayer[0]; } }
+    public static PhotonPlayer[] playerList { get { return inRoom ? new[] { player } : new PhotonPlayer[0]; } }
 
     /// <summary>Connects, then joins the lobby (callbacks on the next frame).</summary>
     public static bool ConnectUsingSettings(string version)
@@ -109,55 +100,29 @@ public static class PhotonNetwork
     public static bool CreateRoom(string roomName, RoomOptions roomOptions)
     {
         if (!ready("CreateRoom")) return false;
-        roomName = roomName ?? Guid.NewGuid().ToString();
-        if (rooms_g.ContainsKey(roomName))
-        {
-            send("OnPhotonCreateRoomFailed", new object[] { (short)32766, "A game with the specified id already exist." });
-            return true;
-        }
-        var r = new Room { name = roomName, visible = roomOptions.isVisible, open = roomOptions.isOpen, maxPlayers = roomOptions.maxPlayers, propertiesListedInLobby = roomOptions.customRoomPropertiesForLobby };
-        if (roomOptions.customRoomProperties != null) foreach (var p in roomOptions.customRoomProperties) r.customProperties[p.Key] = p.Value;
-        rooms_g[roomName] = r;
-        enter(r);
+        room = new Room { name = roomName ?? Guid.NewGuid().ToString() };
+        if (roomOptions.customRoomProperties != null) foreach (var p in roomOptions.customRoomProperties) room.customProperties[p.Key] = p.Value;
+        player.ID = 1;
+        masterClient = player;
+        insideLobby_g = false;
         send("OnCreatedRoom");
         send("OnJoinedRoom");
         return true;
     }
 
+    /// <summary>Another room would need another player in this process, so a join finds none.</summary>
     public static bool JoinRoom(string roomName, bool createIfNotExists)
     {
+        if (createIfNotExists) return CreateRoom(roomName, new RoomOptions());
         if (!ready("JoinRoom")) return false;
-        Room r;
-        if (!rooms_g.TryGetValue(roomName, out r))
-        {
-            if (createIfNotExists) return CreateRoom(roomName, new RoomOptions());
-            send("OnPhotonJoinRoomFailed", new object[] { (short)32758, "Game does not exist" });
-        }
-        else if (!canJoin(r))
-        {
-            send("OnPhotonJoinRoomFailed", new object[] { (short)32765, "Game closed or full" });
-        }
-        else
-        {
-            enter(r);
-            send("OnJoinedRoom");
-        }
+        send("OnPhotonJoinRoomFailed", new object[] { (short)32758, "Game does not exist" });
         return true;
     }
 
-    /// <summary>Joins an open visible room whose properties hold the expected ones (an SQL lobby filter is not evaluated).</summary>
     public static bool JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers, string sqlLobbyFilter)
     {
         if (!ready("JoinRandomRoom")) return false;
-        var r = rooms_g.Values.FirstOrDefault(x => x.visible && canJoin(x) && (expectedMaxPlayers == 0 || x.maxPlayers == expectedMaxPlayers)
-            && (expectedCustomRoomProperties == null || expectedCustomRoomProperties.All(p => Equals(x.customProperties[p.Key], p.Value))));
-        if (r == null)
-        {
-            send("OnPhotonRandomJoinFailed", new object[] { (short)32760, "No match found" });
-            return true;
-        }
-        enter(r);
-        send("OnJoinedRoom");
+        send("OnPhotonRandomJoinFailed", new object[] { (short)32760, "No match found" });
         return true;
     }
 
@@ -183,11 +148,6 @@ public static class PhotonNetwork
         return false;
     }
 
-    private static bool canJoin(Room r)
-    {
-        return r.open && (r.maxPlayers == 0 || r.playerCount < r.maxPlayers);
-    }
-
     private static bool ready(string op)
     {
         if (connected_g && insideLobby_g && !inRoom) return true;
@@ -195,20 +155,8 @@ public static class PhotonNetwork
         return false;
     }
 
-    private static void enter(Room r)
-    {
-        player.ID = r.nextActor_++;
-        r.players_.Add(player);
-        if (r.playerCount == 1) masterClient = player;
-        room = r;
-        insideLobby_g = false;
-    }
-
     private static void leave()
     {
-        if (room == null) return;
-        room.players_.Remove(player);
-        if (room.playerCount == 0) rooms_g.Remove(room.name);
         room = null;
         masterClient = null;
         player.ID = -1;
