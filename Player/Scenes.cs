@@ -9,6 +9,7 @@ public static class Scenes
     public static void Fill()
     {
         SceneManager.Table["login"] = new[] { ("Login", new[] { typeof(Login) }), ("WindowSystem", new[] { typeof(WindowSystem), typeof(WindowMonoBehaviour) }) };
+        SceneManager.Table["MonolithRoomTest"] = new[] { ("MonolithRoomTest", new Type[] { typeof(RoomTestStart) }) };
         SceneManager.Table["battle"] = new[] { ("BattleStart", new Type[] { typeof(BattleStart) }) };
         AddGlobal("Torvatra", typeof(TORVATRA.Unity.Torvatra), typeof(TouchScript));
     }
@@ -45,5 +46,18 @@ public class BattleStart : MonoBehaviour
         var status = ServiceLocator<UserStatus>.Instance;
         if (status.BattleParam == null) status.BattleParam = DefaultDeck();
         ServiceLocator<ScenePrefabChanger>.Instance.changeScene("battle");
+    }
+}
+
+/// <summary>
+/// Opens the room test's scene prefab, which the battle replaces when the room is ready; the
+/// battle plays the default deck.
+/// </summary>
+public class RoomTestStart : MonoBehaviour
+{
+    void Start()
+    {
+        ServiceLocator<UserStatus>.Instance.BattleParam = BattleStart.DefaultDeck();
+        ServiceLocator<ScenePrefabChanger>.Instance.changeScene("MonolithRoomTest");
     }
 }

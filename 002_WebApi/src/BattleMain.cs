@@ -96,6 +96,18 @@ public class BattleMain : MonoBehaviour, ScenePrefab
 	void Awake()
 	{
 		ServiceLocator<BattleMain>.set( this );
+		// A battle opened from a room shares its events with the other members.
+		isOnlineMode_g = PhotonNetwork.inRoom;
+	}
+
+	/// <summary>
+	/// The connection to the room was lost: the battle ends where it stands.
+	/// </summary>
+	public void disconnect()
+	{
+		Outcome = "disconnected";
+		isEnd_ = true;
+		Debug.Log( "battle end: " + Outcome );
 	}
 
 	public void open() { }
