@@ -33,4 +33,9 @@ public class BattleExecParam
 	public string stageId = string.Empty;
 
 	public WebApi.Decoder.Quest.StartStageSingle.ResultType SingleStartStageResult;
+
+	/// <summary>
+	/// The reply to the last raid battle's end.
+	/// </summary>
+	public WebApi.Decoder.CommonRaidResultType RaidResultInfo;
 }

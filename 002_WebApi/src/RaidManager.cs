@@ -405,7 +405,6 @@ public class RaidManager
 
 	public void createOtherPlayerRaidQuestListItem(CommonRaidbossHelpType data)
 	{
-		this.otherPlayerRaidQuestList_.Clear();
 		string raidCode = this.RaidMissionTable.getRaidCode(data.Enemy.MissionId);
 		string enemyId = this.getRaidEnemyId(raidCode, (float)data.Enemy.EnemyLevel);
 		string name = this.RaidEnemyTable.getName(enemyId);

@@ -403,7 +403,7 @@ namespace GameServer
             return D("decks", a.Decks, "units", Units(used.Where(a.Units.ContainsKey).Select(u => a.Units[u])));
         }
 
-        static Dictionary<string, object> Schedule(Call c, long id, long start, long end) => D("raid_id", id, "ranking_reward", "", "point_reward", "",
+        static Dictionary<string, object> Schedule(Call c, long id, long start, long end) => D("raid_id", id, "ranking_reward", "RaidRewardRanking", "point_reward", "RaidRewardContribute",
             "event_script", "", "start_at", start, "end_at", end, "notify_at", start, "missions", D("0", c.Store.RaidMission));
 
         static Dictionary<string, object> Enemy(Raid r) => r == null ? null : D("mission_id", r.MissionId, "enemy_level", r.Level, "hp", r.Hp, "limit_time", r.LimitTime);

@@ -221,5 +221,12 @@ namespace WebApi
 					return System.Convert.ToInt64(value);
 			}
 		}
+
+		// raid calls
+		public void raidTopInfo(Responder res) { this.post(URL.RAID_TOP_INFO, null, res, false); }
+		public void raidTopEncount(Responder res) { this.post(URL.RAID_TOP_ENCOUNT, null, res, false); }
+		public void raidTopEscape(Responder res) { this.post(URL.RAID_TOP_ESCAPE, null, res, false); }
+		public void raidBattleHelpRequest(Responder res) { this.post(URL.RAID_BATTLE_HELP_REQUEST, null, res, false); }
+		public void raidRankingGetRanking(double raidId, int low, int high, Responder res) { this.post(URL.RAID_RANKING_GET_RANKING, new Dictionary<string, object> { { "raid_id", raidId }, { "low", low }, { "high", high } }, res, false); }
 	}
 }
