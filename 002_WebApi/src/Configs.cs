@@ -121,6 +121,23 @@ public class Configs : MonoBehaviour
         set { PlayerPrefs.SetInt("PolicyDispHash", this.policyDispHash_ = value); }
     }
 
+    /// <summary>
+    /// Whether the chat is shown (on unless the prefs say otherwise).
+    /// </summary>
+    public bool IsChatDispFlag
+    {
+        get { return 1 == PlayerPrefs.GetInt("IsChatDispFlag", 1); }
+    }
+
+    /// <summary>
+    /// The name's text id from the first run, sent with the name on later runs.
+    /// </summary>
+    public string PlayerNameTextId
+    {
+        get { return PlayerPrefs.GetString("PlayerNameTextId"); }
+        set { PlayerPrefs.SetString("PlayerNameTextId", value); }
+    }
+
     public bool IsDebugMode
     {
         get { return Debug.isDebugBuild; }

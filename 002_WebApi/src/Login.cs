@@ -41,7 +41,7 @@ public class Login : MonoBehaviour
         var config = ServiceLocator<Configs>.Instance;
         Debug.Log(config.name);
 
-        var soundPlayer = ServiceLocator<EzSoundPlayer>.Instance;
+        var soundPlayer = ServiceLocator<SoundPlayer>.Instance;
 
         var fader = ServiceLocator<Fx.Fader>.Instance;
         fader.play(1.0f, 0.0f, null);
@@ -61,7 +61,7 @@ public class Login : MonoBehaviour
         this.state_.transition(
             new FSMBase.State(this.fsmDecideServer));
 
-        this.soundPlayer_ = ServiceLocator<EzSoundPlayer>.InstanceOrNull;
+        this.soundPlayer_ = ServiceLocator<SoundPlayer>.InstanceOrNull;
         Login.isClick_ = false;
     }
 
@@ -122,7 +122,7 @@ public class Login : MonoBehaviour
 
     private Dictionary<string, object> hostList_;
 
-    private EzSoundPlayer soundPlayer_;
+    private SoundPlayer soundPlayer_;
 
     private bool debugMenuFlag_ = false;
 

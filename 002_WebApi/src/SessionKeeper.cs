@@ -5,7 +5,8 @@ using WebApi;
 /// <summary>
 /// Logs the player in. A normal login makes an account first when none is kept, then logs in with
 /// the login id and pass code kept in the prefs; a debug login logs in by name. The Client keeps the
-/// session, UserStatus the user. The callback gets success and the server's error code.
+/// session, UserStatus the user (from the profile fetched after the login). The callback gets
+/// success and the server's error code.
 /// </summary>
 public class SessionKeeper
 {
@@ -47,6 +48,8 @@ public class SessionKeeper
                 if (ok)
                 {
                     keep(dec.Result.UserId, dec.Result.TutorialState);
+                    loadProfile(onEnd);
+                    return;
                 }
                 onEnd(ok, (int)dec.ErrorCode);
             }, configs.IsUseMessagePack);
@@ -68,9 +71,31 @@ public class SessionKeeper
                     configs.DebugLoginId = id;
                     keep(dec.Result.UserId, dec.Result.TutorialState);
                     ServiceLocator<UserStatus>.Instance.Player.name = id;
+                    loadProfile(onEnd);
+                    return;
                 }
                 onEnd(ok, (int)dec.ErrorCode);
             }, configs.IsUseMessagePack);
+        });
+    }
+
+    /// <summary>
+    /// Fills UserStatus from the user's profile, then ends the login.
+    /// </summary>
+    private static void loadProfile(Action<bool, int> onEnd)
+    {
+        ServiceLocator<RpcQueue>.Instance.sequential(sender =>
+        {
+            ((Client)sender).user_get_profile(new Dictionary<string, object>(), result =>
+            {
+                var dec = (WebApi.Decoder.User.GetProfile)result;
+                var ok = 0 == dec.ResultCode && 0 == dec.ErrorCode && null != dec.Result;
+                if (ok)
+                {
+                    ServiceLocator<UserStatus>.Instance.setup(dec.Result);
+                }
+                onEnd(ok, (int)dec.ErrorCode);
+            }, ServiceLocator<Configs>.Instance.IsUseMessagePack);
         });
     }
 

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+
 /// <summary>
 /// The player's state as the server last gave it: the login fills it, the menus, raids and battles
 /// read it.
@@ -9,6 +12,22 @@ public class UserStatus
         public double userId;
         public string name = string.Empty;
         public string comment = string.Empty;
+        public string nameTextId = string.Empty;
+        public string commentTextId = string.Empty;
+        public ResourcesInfo resourcesInfo = new ResourcesInfo();
+
+        public string PlayerName { get { return this.name; } }
+        public string Comment { get { return this.comment; } }
+        public string PlayerNameTextId { get { return this.nameTextId; } }
+        public string CommentTextId { get { return this.commentTextId; } }
+        public string PlayerId { get; set; } = string.Empty;
+        public string InviteCode { get; set; } = string.Empty;
+    }
+
+    public class ResourcesInfo
+    {
+        public int gemF;
+        public int gemP;
     }
 
     public PlayerInfo Player { get; private set; } = new PlayerInfo();
@@ -19,4 +38,43 @@ public class UserStatus
     /// What the next battle is played with.
     /// </summary>
     public BattleExecParam BattleParam { get; set; }
+
+    /// <summary>
+    /// Item id -> count held.
+    /// </summary>
+    public Dictionary<string, int> ItemInfo { get; private set; } = new Dictionary<string, int>();
+
+    /// <summary>
+    /// Mission id -> the player's status of that quest.
+    /// </summary>
+    public Dictionary<string, QuestStatusInfo> QuestInfo { get; private set; } = new Dictionary<string, QuestStatusInfo>();
+
+    /// <summary>
+    /// Soldier id ever owned -> best affection rank reached.
+    /// </summary>
+    public Dictionary<string, int> getCollectionInfos { get; private set; } = new Dictionary<string, int>();
+
+    /// <summary>
+    /// Takes the player's state from the user/get_profile reply.
+    /// </summary>
+    public void setup(WebApi.Decoder.User.GetProfile.ResultType result)
+    {
+        var profile = result.Profile;
+        this.Player.userId = profile.UserId;
+        this.Player.name = profile.Name;
+        this.Player.nameTextId = profile.NameTextId;
+        this.Player.comment = profile.Comment;
+        this.Player.commentTextId = profile.CommentTextId;
+        this.Player.PlayerId = profile.PlayerId;
+        this.Player.InviteCode = profile.InviteCode.ToString();
+        this.TutorialState = (int)profile.TutorialState;
+        if (null != result.Resources)
+        {
+            this.Player.resourcesInfo.gemF = (int)result.Resources.GemF;
+            this.Player.resourcesInfo.gemP = (int)result.Resources.GemP;
+        }
+        this.ItemInfo = result.Items.ToDictionary(p => p.Key, p => (int)p.Value);
+        this.QuestInfo = result.QuestList.ToDictionary(p => p.Key, p => new QuestStatusInfo { openStatus = (QuestStatusInfo.OpenStatus)(int)p.Value.OpenStatus });
+        this.getCollectionInfos = result.UnitCollectionList.ToDictionary(p => p.Key, p => (int)p.Value);
+    }
 }

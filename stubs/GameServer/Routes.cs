@@ -48,7 +48,8 @@ namespace GameServer
 
             ["user/get_profile"] = c => D("units", Units(c.A.Units.Values), "tanks", D(), "decks", c.A.Decks, "items", c.A.Items,
                 "active_deck_id", c.A.ActiveDeckId, "profile", Profile(c.A), "resources", Res(c.A), "max_resources", MaxRes(c),
-                "quest_list", c.A.Quests, "unit_collections", D(), "unit_collection_list", D(), "review_mode", 0, "account_type", 0),
+                "quest_list", c.A.Quests, "unit_collections", D(), "unit_collection_list", c.A.Units.Values.GroupBy(u => (string)u["master_unit_id"])
+                    .ToDictionary(g => g.Key, g => (object)g.Max(u => (long)u["love_rank"])), "review_mode", 0, "account_type", 0),
             ["user/modify_name"] = c => Modify(c, c.Str("name"), (a, s, t) => { a.Name = s; a.NameTextId = t; }),
             ["user/modify_comment"] = c => Modify(c, c.Str("comment"), (a, s, t) => { a.Comment = s; a.CommentTextId = t; }),
             ["user/validate_input"] = c => D("success", Ng(c, c.Str("word") ?? "") ? c.Fail(-3, false) : true),

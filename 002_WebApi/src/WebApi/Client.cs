@@ -221,5 +221,42 @@ namespace WebApi
 					return System.Convert.ToInt64(value);
 			}
 		}
+
+		// menu calls: the routes of the menu handlers and InputWordChecker, through the same post path
+		public void createHandOffCode(Responder res) { this.post(URL.USER_CREATE_HANDOFF_CODE, null, res, false); }
+		public void userRegisterSerialCode(string code, Responder res) { this.post(URL.USER_REGISTER_SERIAL_CODE, new Dictionary<string, object> { { "serial_code", code } }, res, false); }
+		public void userSerialCodeHistory(Responder res) { this.post(URL.USER_SERIAL_CODE_HISTORY, null, res, false); }
+		public void userInviteCount(Responder res) { this.post(URL.USER_INVITEE_COUNT, null, res, false); }
+		public void userGemHistory(Responder res) { this.post(URL.USER_GEM_HISTORY, null, res, false); }
+		public void userValidateInput(string word, int type, Responder res) { this.post(URL.USER_VALIDATE_INPUT, new Dictionary<string, object> { { "word", word }, { "type", type } }, res, false); }
+		public void friendGetList(Responder res) { this.post(URL.FRIEND_GET_LIST, null, res, false); }
+		public void friendSearch(string code, Responder res) { this.post(URL.FRIEND_SEARCH, new Dictionary<string, object> { { "code", code } }, res, false); }
+		public void friendRequest(double userId, Responder res) { this.post(URL.FRIEND_REQUEST, target(userId), res, false); }
+		public void friendAccept(double userId, Responder res) { this.post(URL.FRIEND_ACCEPT, target(userId), res, false); }
+		public void friendReject(double userId, Responder res) { this.post(URL.FRIEND_REJECT, target(userId), res, false); }
+		public void friendDissolve(double userId, Responder res) { this.post(URL.FRIEND_DISSOLVE, target(userId), res, false); }
+		public void friendModifyLock(double userId, Responder res) { this.post(URL.FRIEND_MODIFY_LOCK, target(userId), res, false); }
+		public IEnumerator userModifyNameWrapper(string name, string textId, Responder res) { return this.wrap(URL.USER_MODIFY_NAME, new Dictionary<string, object> { { "name", name }, { "text_id", textId } }, res); }
+		public IEnumerator userModifyCommentWrapper(string comment, string textId, Responder res) { return this.wrap(URL.USER_MODIFY_COMMENT, new Dictionary<string, object> { { "comment", comment }, { "text_id", textId } }, res); }
+
+		private static Dictionary<string, object> target(double userId) { return new Dictionary<string, object> { { "target_user_id", userId } }; }
+
+		/// <summary>
+		/// A call as a coroutine that ends once answered; a reply without a result (a transport or
+		/// internal error) is given as null, for the caller to retry.
+		/// </summary>
+		private IEnumerator wrap(string path, Dictionary<string, object> param, Responder res)
+		{
+			object reply = null;
+			var done = false;
+			this.post(path, param, r => { reply = r; done = true; }, false);
+			while (!done)
+			{
+				yield return null;
+			}
+			var tree = ((JsonSchemaBakedClassGenerator.BakedBase)reply).CoreJson as Dictionary<string, object>;
+			object result;
+			res(null != tree && tree.TryGetValue("result", out result) && null != result ? reply : null);
+		}
 	}
 }
