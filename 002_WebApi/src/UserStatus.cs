@@ -55,6 +55,18 @@ public class UserStatus
     public Dictionary<string, int> getCollectionInfos { get; private set; } = new Dictionary<string, int>();
 
     /// <summary>
+    /// Deck id -> deck, and the deck played with.
+    /// </summary>
+    public Dictionary<string, WebApi.Decoder.CommonDeckType> Decks { get; set; } = new Dictionary<string, WebApi.Decoder.CommonDeckType>();
+
+    public int ActiveDeckId { get; set; }
+
+    /// <summary>
+    /// Unit id -> the player's unit.
+    /// </summary>
+    public Dictionary<string, WebApi.Decoder.CommonUnitType> Units { get; private set; } = new Dictionary<string, WebApi.Decoder.CommonUnitType>();
+
+    /// <summary>
     /// Takes the player's state from the user/get_profile reply.
     /// </summary>
     public void setup(WebApi.Decoder.User.GetProfile.ResultType result)
@@ -75,6 +87,9 @@ public class UserStatus
         }
         this.ItemInfo = result.Items.ToDictionary(p => p.Key, p => (int)p.Value);
         this.QuestInfo = result.QuestList.ToDictionary(p => p.Key, p => new QuestStatusInfo { openStatus = (QuestStatusInfo.OpenStatus)(int)p.Value.OpenStatus });
+        this.Decks = result.Decks;
+        this.ActiveDeckId = (int)result.ActiveDeckId;
+        this.Units = result.Units;
         this.getCollectionInfos = result.UnitCollectionList.ToDictionary(p => p.Key, p => (int)p.Value);
     }
 }

@@ -18,11 +18,16 @@ public class WindowSystem : MonoBehaviour
     }
 
     /// <summary>
-    /// What the last closed window handed back.
+    /// The arguments last set: for the window opened next, or handed back by a closed one.
     /// </summary>
     public static object[] GetArgements()
     {
         return arguments_g;
+    }
+
+    public static void SetArguments(object[] arguments)
+    {
+        arguments_g = arguments;
     }
 
     /// <summary>
@@ -38,7 +43,18 @@ public class WindowSystem : MonoBehaviour
     {
         var window = (GameObject)Object.Instantiate(WindowSystemLoader.load(name));
         window.transform.SetParent(this.transform, false);
-        this.windows_.Add(window.GetComponent<WindowMonoBehaviour>());
+        var behaviour = window.GetComponent<WindowMonoBehaviour>();
+        behaviour.windowName = name;
+        this.windows_.Add(behaviour);
+        behaviour.create();
         return window;
+    }
+
+    /// <summary>
+    /// The open window of that name (as opened), or null.
+    /// </summary>
+    internal WindowMonoBehaviour find(string name)
+    {
+        return this.windows_.Find(w => w != null && w.windowName == name);
     }
 }

@@ -19,6 +19,11 @@ public static class WindowSystemLoader
 
     public static GameObject load(string name)
     {
-        return Resources.Load(root_g + name) as GameObject;
+        return load<GameObject>(name);
+    }
+
+    public static T load<T>(string name) where T : Object
+    {
+        return Resources.Load(root_g + name) as T;
     }
 }

@@ -7,13 +7,13 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using Store = server::GameServer.Store;
 
-/// <summary>The menu handlers called as their screens call them, after a login against the server stand-in.</summary>
-public class MenuTests : ServerTest
+/// <summary>A test that logs in by name through the login scene's debug login.</summary>
+public abstract class LoginNameTest : ServerTest
 {
     private bool started_;
 
-    /// <summary>Logs in by name (the login's debug login; a new name makes the account).</summary>
-    private void login(string name)
+    /// <summary>Loads the login scene (its window layer too) and waits for its idle screen.</summary>
+    protected void start()
     {
         if (!started_)
         {
@@ -21,18 +21,28 @@ public class MenuTests : ServerTest
             SceneManager.Load("login");
             Assert.True(runUntil(() => shown("Normal Start")));
         }
+    }
+
+    /// <summary>Logs in by name (a new name makes the account).</summary>
+    protected void login(string name)
+    {
+        start();
         bool ok = false;
         ServiceLocator<SessionKeeper>.Instance.debugLogin(name, (r, code) => ok = r);
         Assert.True(runUntil(() => ok));
     }
 
-    private static void wait(Func<bool> waiting) { Assert.True(runUntil(() => !waiting())); }
+    protected static void wait(Func<bool> waiting) { Assert.True(runUntil(() => !waiting())); }
 
-    private server::GameServer.Account account(string name)
+    protected server::GameServer.Account account(string name)
     {
         return server_.Store.ByName(name) ?? server_.Store.Create(name);
     }
+}
 
+/// <summary>The menu handlers called as their screens call them, after a login against the server stand-in.</summary>
+public class MenuTests : LoginNameTest
+{
     [Fact]
     public void FriendRequestFromASecondAccountIsAcceptedAndListed()
     {
@@ -207,8 +217,7 @@ public class MenuTests : ServerTest
     [Fact]
     public void HandlerWithoutSessionKeepsWaitingAndSendsNothing()
     {
-        SceneManager.Load("login");
-        Assert.True(runUntil(() => shown("Normal Start")));
+        start();
         var h = new FriendInfoHandler();
         h.executeGetFriendList();
         for (int i = 0; i < 30; ++i)
