@@ -242,8 +242,8 @@ namespace WebApi
 		private static Dictionary<string, object> target(double userId) { return new Dictionary<string, object> { { "target_user_id", userId } }; }
 
 		/// <summary>
-		/// A call as a coroutine that ends once answered; a reply without a result (a transport or
-		/// internal error) is given as null, for the caller to retry.
+		/// A call as a coroutine that ends once answered; a transient error (result_code 1: internal,
+		/// retry; 3: HTTP status; 4: network) is given as null, for the caller to retry.
 		/// </summary>
 		private IEnumerator wrap(string path, Dictionary<string, object> param, Responder res)
 		{
@@ -255,8 +255,9 @@ namespace WebApi
 				yield return null;
 			}
 			var tree = ((JsonSchemaBakedClassGenerator.BakedBase)reply).CoreJson as Dictionary<string, object>;
-			object result;
-			res(null != tree && tree.TryGetValue("result", out result) && null != result ? reply : null);
+			object code;
+			var transient = null != tree && tree.TryGetValue("result_code", out code) && System.Array.IndexOf(new long[] { 1, 3, 4 }, System.Convert.ToInt64(code)) >= 0;
+			res(transient ? null : reply);
 		}
 	}
 }
