@@ -83,11 +83,17 @@ public class WindowMonoBehaviour : MonoBehaviour
         this.closeWindow(name);
     }
 
+    /// <summary>
+    /// Closes this window (the layer's own behaviour is no window: it stays).
+    /// </summary>
     public void closeWindow()
     {
         if (null == this.controller_)
         {
-            Object.Destroy(this.gameObject);
+            if (null == this.GetComponent<WindowSystem>())
+            {
+                Object.Destroy(this.gameObject);
+            }
             return;
         }
         if (CONTROLLER_STATE.CLOSE != this.controller_.state)
