@@ -151,9 +151,8 @@ public class AnimationCallback : MonoBehaviour
 		clip.AddEvent( evt );
 		oneShotCallback_.Add( counter_, callback );
 		counter_++;
-		// Returns counter_ after the increment, one above the stored key; for example storing key
-		// 4 returns 5.
-		return	counter_;
+		// Returns the key just stored, as add does.
+		return	counter_ - 1;
 	}
 
 	/// <summary>
@@ -162,7 +161,8 @@ public class AnimationCallback : MonoBehaviour
 	/// <param name="handle">ハンドル</param>
 	void remove( int handle )
 	{
-		// Only repeating callbacks are removed here; one-shot entries are not looked up.
+		// Keys are unique across both lists, so a one-shot handle removes its one-shot.
+		oneShotCallback_.Remove( handle );
 		if( !callbacks_.ContainsKey( handle ) ) return;
 		callbacks_.Remove( handle );
 	}

@@ -110,9 +110,8 @@ public class AsyncLoadAsset<T>
                 
                 assetLoadHandle_ = holder.Param.addCallback( delegate( object asset )
                 {
-                    // This reads asset_, not the loaded asset, and asset_ is still unset when this
-                    // callback runs.
-                    if ( null != asset_ )
+                    // The loaded asset goes into the library, so later requests find it in extractCache.
+                    if ( null != asset )
                     {
                         AssetLibrary.add( createKey(fileName, assetName), (T) asset );
                     }

@@ -32,9 +32,9 @@ public class BitsTexture
         width_ = br.ReadInt32();
         height_ = br.ReadInt32();
 
-        // One bit per pixel, so 10x10 pixels reads 100/8 = 12 bytes, which is 96 bits; any
-        // remainder is truncated. The pixels are read row-major.
-        byte[] byteArray = br.ReadBytes((width_ * height_) / 8);
+        // One bit per pixel, rounded up to whole bytes: 10x10 pixels reads 13 bytes. The pixels
+        // are read row-major.
+        byte[] byteArray = br.ReadBytes((width_ * height_ + 7) / 8);
         pixels_ = new BitArray(byteArray);
     }
 

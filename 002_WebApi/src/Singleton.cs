@@ -22,6 +22,11 @@ public static class Singleton<T> where T : class
         get { return instance_g; }
     }
 
+    public static bool Valid
+    {
+        get { return null != instance_g; }
+    }
+
     public static void clear()
     {
         instance_g = null;

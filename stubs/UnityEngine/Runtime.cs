@@ -367,8 +367,12 @@ namespace UnityEngine
         public static bool multiTouchEnabled { get; set; }
         public static int touchCount { get { return 0; } }
         public static Touch GetTouch(int index) { return default(Touch); }
-        public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetKeyUp(KeyCode key) { return false; }
+        private static readonly Dictionary<KeyCode, int> down_ = new Dictionary<KeyCode, int>(), up_ = new Dictionary<KeyCode, int>();
+        /// <summary>Stand-in: the key goes down (or up) in the next frame.</summary>
+        public static void Press(KeyCode key) { down_[key] = Time.frameCount + 1; }
+        public static void Release(KeyCode key) { up_[key] = Time.frameCount + 1; }
+        public static bool GetKeyDown(KeyCode key) { return down_.TryGetValue(key, out var f) && f == Time.frameCount; }
+        public static bool GetKeyUp(KeyCode key) { return up_.TryGetValue(key, out var f) && f == Time.frameCount; }
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }

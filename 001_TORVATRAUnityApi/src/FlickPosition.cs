@@ -1,0 +1,8 @@
+/// <summary>
+/// The screen edge where a swipe opens the side menu.
+/// </summary>
+public enum FlickPosition
+{
+    Left,
+    Right,
+}

@@ -1,0 +1,180 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class AssetsTests
+{
+    const string FILE = "soldier_01.unity3d";
+
+    static void reset()
+    {
+        FrameRunner.Reset();
+        ServiceLocator<AssetCache>.clear();
+        ServiceLocator<TableResources>.clear();
+        Singleton<E2dCoreBinder>.clear();
+    }
+
+    static void step(int n)
+    {
+        for (int i = 0; i < n; ++i) FrameRunner.Step();
+    }
+
+    [Fact]
+    public void TextureLoadsByHandleAndACancelledRequestNeverCallsBack()
+    {
+        reset();
+        var loader = ServiceLocator<AsyncAssetLoader>.Instance;
+        Texture2D got = null;
+        bool cancelledRan = false;
+        uint handle = loader.load(FILE, "soldier01_1tex.png", "", (Texture2D t) => got = t);
+        uint other = loader.load(FILE, "soldier01_2.png", "", (Texture2D t) => cancelledRan = true);
+        Assert.NotEqual(handle, other);
+        loader.cancel<Texture2D>(other);
+        step(5);
+        Assert.Equal("soldier01_1tex", got.name);
+        Assert.False(cancelledRan);
+    }
+
+    [Fact]
+    public void TwoLoadsOfOneAssetJoinOneHolder()
+    {
+        reset();
+        var loader = ServiceLocator<AsyncAssetLoader>.Instance;
+        var got = new List<(Texture2D, int)>();
+        loader.loadAsync(FILE, "soldier01_3.png", "", (Texture2D t) => got.Add((t, Time.frameCount)));
+        for (int i = 0; i < 10 && Object.FindObjectOfType<AsyncLoadAssetHolder>() == null; ++i) step(1);
+        loader.loadAsync(FILE, "soldier01_3.png", "", (Texture2D t) => got.Add((t, Time.frameCount)));
+        step(5);
+        Assert.Equal(2, got.Count);
+        Assert.Same(got[0].Item1, got[1].Item1);
+        Assert.Equal(got[0].Item2, got[1].Item2);
+        Assert.Null(Object.FindObjectOfType<AsyncLoadAssetHolder>());
+    }
+
+    [Fact]
+    public void BundleFileListAnswersByPathAndAnUnlistedBundleDoesNotLoad()
+    {
+        reset();
+        var loader = ServiceLocator<Loader>.Instance;
+        var list = Singleton<AssetBundleFileList>.Instance;
+        Assert.True(list.isExist(FILE));
+        Assert.Equal(FILE, list.getName(FILE));
+        Assert.Equal(1, list.getVersion(FILE));
+        object result = "none";
+        loader.load("", "soldier_99.unity3d", (name, r) => result = r);
+        step(1);
+        Assert.Null(result);
+    }
+
+    [Fact]
+    public void ModelSlotTakesPositionAndAnimation()
+    {
+        reset();
+        var core = Singleton<E2dCoreBinder>.Instance;
+        core.addModel(new TextAsset("") { name = "soldier01.gmbnrf" });
+        core.register();
+        var model = new GameObject("unit").AddComponent<E2dModel>();
+        Assert.True(model.setup(core.ModelBinder, "soldier01.gmbnrf"));
+        model.Position = new Vector3(1, 2, 3);
+        model.AnimationId = 2;
+        for (int i = 0; i < 61; ++i)
+        {
+            step(1);
+            model.calcMotion();
+        }
+        Assert.True(model.IsModelValid);
+        Assert.Equal(new Vector3(1, 2, 3), model.Position);
+        Assert.Equal(new Vector3(1, 2, 3), model.ShadowPosition);
+        Assert.Equal(2, model.AnimationId);
+        Assert.Equal(1, model.AnimationLoopCount);
+    }
+
+    [Fact]
+    public void AnimationOperatorPlaysNumberedStatesByHand()
+    {
+        reset();
+        var go = new GameObject("effect");
+        var child = new GameObject("anim");
+        child.transform.SetParent(go.transform);
+        var animator = child.AddComponent<Animator>();
+        for (int i = 0; i < 10; ++i) animator.states[i.ToString()] = 0.5f;
+        var op = go.AddComponent<AnimationOperator>();
+        bool done = false;
+        Assert.True(op.play(3, () => done = true));
+        Assert.Equal(0.5f, op.getLength());
+        step(10);
+        Assert.False(done);
+        op.update(0.6f);
+        step(2);
+        Assert.True(done);
+    }
+
+    [Fact]
+    public void EdgeFlickSetsIsCenter()
+    {
+        reset();
+        var animator = new GameObject("Container").AddComponent<Animator>();
+        new GameObject("Torvatra").AddComponent<TouchScript>();
+        Input.mousePosition = new Vector3(10, 100, 0);
+        Input.Press(KeyCode.Mouse0);
+        step(1);
+        Input.mousePosition = new Vector3(200, 110, 0);
+        Input.Release(KeyCode.Mouse0);
+        step(1);
+        Assert.True(animator.GetBool("isCenter"));
+    }
+
+    [Fact]
+    public void LoadedAssetFillsTheCacheAndTheBundleUnloadsWithItsLastUser()
+    {
+        reset();
+        var first = new AsyncLoadAsset<Texture2D>();
+        first.load(FILE, "soldier01_1tex.png", "", false, a => { });
+        step(4);
+        Assert.NotNull(first.Asset);
+        bool hit = false;
+        var second = new AsyncLoadAsset<Texture2D>();
+        second.load(FILE, "soldier01_1tex.png", "", false, a => hit = true);
+        Assert.True(hit);
+        Assert.Same(first.Asset, second.Asset);
+        bool isFind = false;
+        var cache = ServiceLocator<AssetCache>.Instance;
+        Assert.Equal(2, cache.findCache("", FILE, ref isFind).RefCount);
+        second.clear();
+        first.clear();
+        Assert.Null(cache.findCache("", FILE, ref isFind));
+    }
+
+    [Fact]
+    public void MaskReadsItsLastPartialByte()
+    {
+        var ms = new MemoryStream();
+        var w = new BinaryWriter(ms);
+        w.Write(10);
+        w.Write(10);
+        var bits = new byte[13];
+        bits[12] = 0x08;    // bit 99: x 9, y 9
+        w.Write(bits);
+        var mask = new BitsTexture(ms.ToArray());
+        Assert.True(mask[9, 9]);
+        Assert.False(mask[8, 9]);
+    }
+
+    [Fact]
+    public void OneShotHandleRemovesItsOwnCallback()
+    {
+        reset();
+        var go = new GameObject("fx");
+        var anim = go.AddComponent<Animation>();
+        anim.AddClip(new AnimationClip { length = 0.5f }, "clip");
+        int once = 0, every = 0;
+        int handle = AnimationCallback.addOneShot(go, 0.1f, () => ++once);
+        AnimationCallback.add(go, 0.2f, () => ++every);
+        AnimationCallback.remove(go, handle);
+        anim.Play();
+        step(40);
+        Assert.Equal(0, once);
+        Assert.Equal(1, every);
+    }
+}
