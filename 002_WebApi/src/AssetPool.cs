@@ -312,7 +312,7 @@ public class AssetPool
 		}
 		// まず、テクスチャを確認
 		AsyncAssetLoader assetLoader = ServiceLocator<AsyncAssetLoader>.InstanceOrNull;
-		uint textureHash = CRC32.compute(textureName);
+		uint textureHash = CRC32.compute(System.IO.Path.GetFileNameWithoutExtension(textureName));
 		if (texturePool_.ContainsKey(textureHash))
 		{
 			Debug.LogError("texture is already registered. " + textureName);
@@ -342,7 +342,7 @@ public class AssetPool
 			res = true;
 		}
 		
-		uint modelHash = CRC32.compute(modelName);
+		uint modelHash = CRC32.compute(System.IO.Path.GetFileNameWithoutExtension(modelName));
 		if (modelNameList_.ContainsKey(modelHash))
 		{
 			Debug.LogError("model is already registered. " + modelName);
@@ -371,7 +371,7 @@ public class AssetPool
 		// 顔テクスチャ
 		if (null != faceName)
 		{
-			uint faceHash = CRC32.compute(faceName);
+			uint faceHash = CRC32.compute(System.IO.Path.GetFileNameWithoutExtension(faceName));
 			if (texturePool_.ContainsKey(faceHash))
 			{
 				Debug.LogError("texture is already registered. " + faceName);
@@ -400,7 +400,7 @@ public class AssetPool
 
 		//	バストアップ画像
 		if( bustUpName != null ) {
-			uint bustUpHash = CRC32.compute( bustUpName );
+			uint bustUpHash = CRC32.compute( System.IO.Path.GetFileNameWithoutExtension( bustUpName ) );
 			if( texturePool_.ContainsKey( bustUpHash ) ) {
 				Debug.LogError( "texture is already registered. " + bustUpName );
 			}
@@ -479,7 +479,7 @@ public class AssetPool
 		checkDestroyed();
 		// まず、テクスチャを確認
 		AsyncAssetLoader assetLoader = ServiceLocator<AsyncAssetLoader>.Instance;
-		uint textureHash = CRC32.compute(textureName);
+		uint textureHash = CRC32.compute(System.IO.Path.GetFileNameWithoutExtension(textureName));
 		if (texturePool_.ContainsKey(textureHash) == false)
 		{
 			// No callback is queued when the texture is already pooled. In that case
@@ -503,7 +503,7 @@ public class AssetPool
 			});
 		}
 		
-		uint modelHash = CRC32.compute(modelName);
+		uint modelHash = CRC32.compute(System.IO.Path.GetFileNameWithoutExtension(modelName));
 		if (modelNameList_.ContainsKey(modelHash) == false)
 		{
 			assetLoader.load(assetName, modelName, string.Empty, delegate(TextAsset model)

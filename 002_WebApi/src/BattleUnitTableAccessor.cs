@@ -18,6 +18,10 @@ public class BattleUnitTableAccessor : TableAccessor
     public float getDefense(string id) { return (float)getNumber(id, "defense"); }
     public string getSkill(string id) { return getString(id, "skill"); }
     public float getSkillInterval(string id) { return (float)getNumber(id, "skill_interval"); }
+    /// <summary>The unit's model: its assets are "&lt;model&gt;_1tex.png", "&lt;model&gt;.gmbnrf.bytes", "_2.png" (face), "_3.png" (bust-up).</summary>
+    public string getModel(string id) { return getString(id, "model"); }
+    /// <summary>The asset bundle holding the unit's model.</summary>
+    public string getAsset(string id) { return getString(id, "asset"); }
 
     /// <summary>
     /// Plays one of the row's voices of the kind ("voice_&lt;kind&gt;" lists), picked at random.

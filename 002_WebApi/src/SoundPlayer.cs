@@ -9,4 +9,14 @@ public class SoundPlayer
 	{
 		Debug.Log("se: " + hash.ToString("x8") + " volume " + volume);
 	}
+
+	public void sePlay(string seId, float volume = 1f)
+	{
+		Debug.Log("se: " + seId + " volume " + volume);
+	}
+
+	public void sysSePlay(string seId, float volume)
+	{
+		Debug.Log("system se: " + seId + " volume " + volume);
+	}
 }

@@ -8,4 +8,6 @@ public class Tank_PartsTableAccessor : BattleUnitTableAccessor
     }
 
     public string getBaseCountry(string id) { return getString(id, "country"); }
+    /// <summary>The asset bundle holding the tank's model.</summary>
+    public string getModelAsset(string id) { return getString(id, "model_asset"); }
 }

@@ -177,4 +177,58 @@ public class AssetsTests
         Assert.Equal(0, once);
         Assert.Equal(1, every);
     }
+
+    [Fact]
+    public void PoolLoadsASoldiersFourAssetsBindsThemAndRemovesThem()
+    {
+        reset();
+        Assert.NotNull(ServiceLocator<AsyncAssetLoader>.Instance);
+        var core = Singleton<E2dCoreBinder>.Instance;
+        var pool = new AssetPool();
+        Assert.True(pool.loadAsset("soldier_01"));
+        step(5);
+        Assert.True(pool.isSoldierLoaded("soldier_01"));
+        Assert.NotNull(pool.getTexture2D("soldier01_2"));
+        Assert.NotNull(pool.getTexture2D("soldier01_3"));
+        Assert.NotNull(core.getModelKindInfo(PMath.CRC32.compute("soldier01.gmbnrf")));
+        pool.removeSoldierAsset("soldier_01");
+        Assert.False(pool.isSoldierLoaded("soldier_01"));
+        Assert.Null(core.getModelKindInfo(PMath.CRC32.compute("soldier01.gmbnrf")));
+    }
+
+    [Fact]
+    public void PooledAssetsAreNotLoadedAgain()
+    {
+        reset();
+        var loader = ServiceLocator<AsyncAssetLoader>.Instance;
+        Singleton<E2dCoreBinder>.Instance.register();
+        var pool = new AssetPool();
+        var flags = new System.Collections.BitArray(2);
+        pool.asyncLoadTankAsset("tank_01", flags, 0);
+        step(5);
+        Assert.True(flags[0] && flags[1]);
+        Assert.True(pool.isTankLoaded("tank_01"));
+        pool.asyncLoadTankAsset("tank_01", new System.Collections.BitArray(2), 0);
+        Assert.False(loader.IsLoading);
+        Assert.False(pool.loadAsset("tank_01"));
+    }
+
+    [Fact]
+    public void ClipEventPlaysItsSoundEffect()
+    {
+        reset();
+        var go = new GameObject("unit");
+        var anim = go.AddComponent<Animation>();
+        go.AddComponent<AnimationGameEvent>();
+        var clip = new AnimationClip();
+        clip.AddEvent(new AnimationEvent { time = 0.1f, functionName = "playSe", stringParameter = "b_attack_01" });
+        anim.AddClip(clip, "attack");
+        var logs = new List<string>();
+        Application.LogCallback log = (text, trace, type) => logs.Add(text);
+        Application.logMessageReceived += log;
+        anim.Play("attack");
+        step(10);
+        Application.logMessageReceived -= log;
+        Assert.Contains("se: b_attack_01 volume 1", logs);
+    }
 }
