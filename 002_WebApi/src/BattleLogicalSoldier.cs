@@ -2439,6 +2439,29 @@ public class BattleLogicalSoldier
         Debug.Log("skill: " + battleMain.SoldierManager.getSoldierId(getSoldierHash()) + "#" + Handle);
     }
     public void addChain() { ++chain_; }
+    public bool IsLockOn { get { return isLockOn_; } }
+    /// <summary>
+    /// The unit a tank is locked on, as the last lock-on event set it.
+    /// </summary>
+    public int Target { get; private set; } = -1;
+    /// <summary>
+    /// A tank's lock-on goes to every player's game through the event bus and takes when it arrives.
+    /// </summary>
+    public void setPanzerLockOnTargetSend(int target) { sendPanzerLockOn(BaseUnitManager.ACTION.LockOn, target); }
+    public void resetPanzerUnLockOnTargetSend() { sendPanzerLockOn(BaseUnitManager.ACTION.UnLock, Target); }
+    public void setPanzerLockOn(int target, bool isLockOn) {
+        Target = target;
+        isLockOn_ = isLockOn;
+    }
+    void sendPanzerLockOn(BaseUnitManager.ACTION action, int target) {
+        BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
+        BattleEventQueue e = new BattleEventQueue();
+        e.time = battleMain.getTime();
+        e.order = new ObjID(ObjID.OBJTYPE.Player, getUnitId()).ToInt();
+        e.action = (int)action;
+        e.arg0 = target;
+        battleMain.EventMan.addBattleEventQueue(e);
+    }
     public void setLockOn(float time) { isLockOn_ = true; }
     /// <summary>
     /// Starts an enemy's skill cast: the cast time of its first skill in frames.

@@ -77,6 +77,15 @@ public class BattleMain : MonoBehaviour, ScenePrefab
 	public bool isRaidMission() { return false; }
 
 	/// <summary>
+	/// The local player's tank, or null without one.
+	/// </summary>
+	public BattleLogicalSoldier getMyTank()
+	{
+		int player = ProgressManager.Instance.MyPlayerId;
+		return LogicalSoldierManager.searchFrontSoldier( sol => sol.isTank() && sol.isPlayerSide() && sol.getPlayerHash() == player );
+	}
+
+	/// <summary>
 	/// The column enemies enter from: the frontmost player unit's.
 	/// </summary>
 	public int calcSpawnOffsetX()

@@ -31,6 +31,15 @@ public class BattleSoldier
 	public bool IsActive { get; set; }
 	public bool IsForward { get; private set; }
 	public Color32 Color { get; private set; }
+	/// <summary>
+	/// The lock-on sight over this unit, where it has one.
+	/// </summary>
+	public PanzerLockOn PanzerLockOn { get; set; }
+
+	/// <summary>
+	/// Whether the local player's tank has this unit locked.
+	/// </summary>
+	public bool isActivePanzerLockOn() { return null != PanzerLockOn && PanzerLockOn.isLockOn(); }
 
 	public void resetTarget() { }
 	public void backward() { IsForward = false; }

@@ -18,5 +18,11 @@ public class BattleStatePlayer
 
 	public State MissionProgressState = State.Playing;
 
+	/// <summary>
+	/// Tutorial gates of the tank's lock-on: none at all, or only while the tutorial waits for one.
+	/// </summary>
+	public bool IsTutorialNoLockOn { get; set; }
+	public bool IsTutorialWaitLockOn { get; set; }
+
 	public EnemyCardEjector EnemyCardAutoEjector = new EnemyCardEjector();
 }

@@ -231,4 +231,44 @@ public class AssetsTests
         Application.logMessageReceived -= log;
         Assert.Contains("se: b_attack_01 volume 1", logs);
     }
+
+    [Fact]
+    public void TapTogglesTheTanksLockOnAnEnemyPastTheTutorialGate()
+    {
+        reset();
+        ServiceLocator<UserStatus>.Instance.BattleParam = BattleStart.DefaultDeck();
+        Scenes.Fill();
+        UnityEngine.SceneManagement.SceneManager.Load("battle");
+        step(2);
+        var main = ServiceLocator<BattleMain>.InstanceOrNull;
+        Assert.NotNull(ServiceLocator<SoundPlayer>.Instance);
+        int enemy = main.LogicalSoldierManager.activeSoldierHandles(sol => sol.isEnemySide())[0];
+        var sight = new GameObject("sight");
+        foreach (var name in new[] { "normal_sight", "auto_sight", "Button" }) new GameObject(name).transform.SetParent(sight.transform);
+        var normal = sight.transform.Find("normal_sight").gameObject.AddComponent<Animator>();
+        normal.states["out"] = 0.3f;
+        sight.transform.Find("auto_sight").gameObject.AddComponent<Animator>().states["out"] = 0.3f;
+        var lockOn = sight.transform.Find("Button").gameObject.AddComponent<PanzerLockOn>();
+        main.SoldierManager.getByHandle(enemy).PanzerLockOn = lockOn;
+        lockOn.setup(enemy);
+        var tank = main.getMyTank();
+
+        main.StatePlayer.IsTutorialNoLockOn = true;
+        lockOn.OnPointerUp(new UnityEngine.EventSystems.PointerEventData());
+        step(3);
+        Assert.False(tank.IsLockOn);
+
+        main.StatePlayer.IsTutorialNoLockOn = false;
+        lockOn.OnPointerUp(new UnityEngine.EventSystems.PointerEventData());
+        step(3);
+        Assert.True(tank.IsLockOn);
+        Assert.Equal(enemy, tank.Target);
+        Assert.True(main.SoldierManager.getByHandle(enemy).isActivePanzerLockOn());
+
+        lockOn.OnPointerUp(new UnityEngine.EventSystems.PointerEventData());
+        step(3);
+        Assert.False(tank.IsLockOn);
+        Assert.False(lockOn.isLockOn());
+        Assert.True(normal.GetCurrentAnimatorStateInfo(0).IsName("out"));
+    }
 }
