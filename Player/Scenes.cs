@@ -10,6 +10,19 @@ public static class Scenes
     {
         SceneManager.Table["login"] = new[] { ("Login", new[] { typeof(Login) }), ("WindowSystem", new[] { typeof(WindowSystem), typeof(WindowMonoBehaviour) }) };
         SceneManager.Table["battle"] = new[] { ("BattleStart", new Type[] { typeof(BattleStart) }) };
+        AddGlobal("Torvatra", typeof(TORVATRA.Unity.Torvatra), typeof(TouchScript));
+    }
+
+    /// <summary>
+    /// A root object of the start's first scene that keeps itself across scenes (DontDestroyOnLoad): built
+    /// once, with whichever scene loads first.
+    /// </summary>
+    public static void AddGlobal(string name, params Type[] components)
+    {
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (GameObject.Find(name) == null) new GameObject(name, components);
+        };
     }
 }
 
