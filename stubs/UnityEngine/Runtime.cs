@@ -25,7 +25,7 @@ namespace UnityEngine
             time += deltaTime;
             frameCount++;
         }
-        internal static void reset() { time = 0; deltaTime = 0; frameCount = 0; timeScale = 1f; }
+        internal static void reset() { time = 0; deltaTime = 0; frameCount = 0; timeScale = 1f; Input.reset(); }
     }
 
     public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -383,6 +383,7 @@ namespace UnityEngine
         /// <summary>Stand-in: the key goes down (or up) in the next frame.</summary>
         public static void Press(KeyCode key) { down_[key] = Time.frameCount + 1; }
         public static void Release(KeyCode key) { up_[key] = Time.frameCount + 1; }
+        internal static void reset() { down_.Clear(); up_.Clear(); mousePosition = Vector3.zero; }
         public static bool GetKeyDown(KeyCode key) { return down_.TryGetValue(key, out var f) && f == Time.frameCount; }
         public static bool GetKeyUp(KeyCode key) { return up_.TryGetValue(key, out var f) && f == Time.frameCount; }
         public static bool GetKey(KeyCode key) { return false; }
