@@ -52,4 +52,9 @@ public class SoundPlayer : MonoBehaviour
 	{
 		Debug.Log("BGM stop");
 	}
+
+	public void sysSePlay(string seId, float volume)
+	{
+		this.sePlay(seId, volume);
+	}
 }
