@@ -12,6 +12,9 @@ public static class Scenes
         SceneManager.Table["MonolithRoomTest"] = new[] { ("MonolithRoomTest", new Type[] { typeof(RoomTestStart) }) };
         SceneManager.Table["battle"] = new[] { ("BattleStart", new Type[] { typeof(BattleStart) }) };
         AddGlobal("Torvatra", typeof(TORVATRA.Unity.Torvatra), typeof(TouchScript));
+        AddGlobal("GlobalDebugMenu", typeof(GlobalDebugMenu));
+        AddGlobal("GameRestarter", typeof(GameRestarter));
+        SceneManager.Table["restart"] = new[] { ("Restart", new Type[] { typeof(RestartStart) }) };
     }
 
     /// <summary>
@@ -59,5 +62,16 @@ public class RoomTestStart : MonoBehaviour
     {
         ServiceLocator<UserStatus>.Instance.BattleParam = BattleStart.DefaultDeck();
         ServiceLocator<ScenePrefabChanger>.Instance.changeScene("MonolithRoomTest");
+    }
+}
+
+/// <summary>
+/// The restart scene: the game starts again from the login.
+/// </summary>
+public class RestartStart : MonoBehaviour
+{
+    void Start()
+    {
+        SceneManager.LoadScene("login");
     }
 }

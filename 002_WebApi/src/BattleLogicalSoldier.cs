@@ -2138,7 +2138,7 @@ public class BattleLogicalSoldier
     /// Takes a hit from the damage storage: heals, buffs, stuns, or loses life and is knocked back
     /// by the hit's force in cells.
     /// </summary>
-    public void applyDamage(ref BattleSharedObjectManager.Damage damage) {
+    public unsafe void applyDamage(ref BattleSharedObjectManager.Damage damage) {
         if (life_ <= 0) {
             return;
         }
@@ -2152,6 +2152,11 @@ public class BattleLogicalSoldier
         case Defs.Damage.Kind.AtkBuff:
         case Defs.Damage.Kind.AtkDebuff:
             param.updateAtkStatus(damage.damage.kind == (int)Defs.Damage.Kind.AtkBuff ? volume : -volume, 0f, param.attack.attack);
+            return;
+        case Defs.Damage.Kind.AtkSpdBuff:
+        case Defs.Damage.Kind.AtkSpdDebuff:
+            // A faster attack is a shorter interval.
+            param.updateAtkSpeedStatus(damage.damage.kind == (int)Defs.Damage.Kind.AtkSpdBuff ? -volume : volume, 0f, sharedInfo_->specs.attackInterval);
             return;
         case Defs.Damage.Kind.Stun:
             stunTime_ = damage.damage.volume;

@@ -66,6 +66,21 @@ public class BattleMain : MonoBehaviour, ScenePrefab
 	public bool IsChainTimeAdditionalTime { get; set; }
 	public bool IsAssociationStop { get; set; }
 	public bool IsPause { get; set; }
+	public bool Spawned { get; set; }
+	public int MagicPower { get; set; }
+	public int TankEnergy { get; private set; }
+	public ParticlePlayerCore ParticlePlayer { get; private set; } = new ParticlePlayerCore();
+
+	/// <summary>
+	/// Plays the battle's screen effects; nothing is drawn here, a played effect is logged.
+	/// </summary>
+	public class ParticlePlayerCore
+	{
+		public void play( string name, Vector3 position, Vector3 scale, Color32 color, bool isLoop )
+		{
+			Debug.Log( "particle: " + name + " at " + position + ( isLoop ? " (loop)" : "" ) );
+		}
+	}
 
 	/// <summary>
 	/// How the battle ended ("win", "lose", "time up"), or null while it runs.
@@ -74,6 +89,8 @@ public class BattleMain : MonoBehaviour, ScenePrefab
 
 	public float getTime() { return time_; }
 	public float getReversTime() { return timeLimit_g - time_; }
+	public void setReverseTime( float seconds ) { time_ = timeLimit_g - seconds; }
+	public void tankEnergyGain( int energy ) { TankEnergy += energy; }
 	public bool isRaidMission() { return false; }
 
 	/// <summary>
@@ -148,6 +165,7 @@ public class BattleMain : MonoBehaviour, ScenePrefab
 		EnemyUnitManager = GetComponent<EnemyUnitManager>();
 		spawnPlayer();
 		spawnEnemies();
+		Spawned = true;
 	}
 
 	/// <summary>
@@ -235,7 +253,7 @@ public class BattleMain : MonoBehaviour, ScenePrefab
 			TimeKeeper.DeltaTime = 0f;
 			return;
 		}
-		TimeKeeper.DeltaTime = Time.deltaTime;
+		TimeKeeper.DeltaTime = Time.deltaTime * TimeKeeper.Speed;
 		time_ += TimeKeeper.DeltaTime;
 		List<int> handles = LogicalSoldierManager.activeSoldierHandles( sol => true );
 		foreach( int handle in handles ) {
@@ -277,7 +295,7 @@ public class BattleMain : MonoBehaviour, ScenePrefab
 			return;
 		}
 		int enemies = LogicalSoldierManager.countEnemyUnit();
-		GUILayout.Label( null != Outcome ? "battle end: " + Outcome : "time " + Mathf.CeilToInt( getReversTime() ) + "  player units " + ( LogicalSoldierManager.countActiveUnit() - enemies ) + "  enemies " + enemies );
+		GUILayout.Label( null != Outcome ? "battle end: " + Outcome : "time " + Mathf.CeilToInt( getReversTime() ) + "  player units " + ( LogicalSoldierManager.countActiveUnit() - enemies ) + "  enemies " + enemies + "  magic " + MagicPower + "  tank energy " + TankEnergy + "  speed x" + TimeKeeper.Speed );
 	}
 
 	void OnDestroy()

@@ -20,6 +20,12 @@ public class Configs : MonoBehaviour
 
     public static string getServersUrl_g = null;
 
+    /// <summary>
+    /// The screen size the layouts are made for.
+    /// </summary>
+    public static float baseScreenWidth_g = 1136f;
+    public static float baseScreenHeight_g = 640f;
+
     private static string storeUrl_g = null;
 
     public static void loadServerUrl()

@@ -13,7 +13,7 @@ public class DebugMenuNorsatix : DebugMenuePersonal
 		base.window_.WinFunc = new UnityEngine.GUI.WindowFunction(this.drowWindow);
 	}
 
-	protected override void drowWindow (int id)
+	protected override void drowWindow (int windowId)
 	{
 		BattleMain main = ServiceLocator<BattleMain>.InstanceOrNull;
 		
@@ -270,11 +270,11 @@ public class DebugMenuNorsatix : DebugMenuePersonal
 			item.time = 0;
 			if (main.SoldierManager.getByHandle(unit1.Handle).IsActive && !unit1.isRidingTank())
 			{
-				item.action = (int)BattleSharedDefines.BTL_EVENTTYPE.EVENT_BOARDING; // バトルイベントの指令
+				item.action = (int)BaseUnitManager.ACTION.RideTank; // バトルイベントの指令
 			}
 			else
 			{
-				item.action = (int)BattleSharedDefines.BTL_EVENTTYPE.EVENT_LEAVE; // バトルイベントの指令
+				item.action = (int)BaseUnitManager.ACTION.GetOffTank; // バトルイベントの指令
 			}
 			// arg0 holds the tank's x rounded to an int; arg1 holds the unit's z.
 			item.arg0 = Mathf.RoundToInt(tank.getLogicalPosition().x); 

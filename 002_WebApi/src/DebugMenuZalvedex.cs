@@ -1,7 +1,5 @@
 using UnityEngine;
 using WebApi.Decoder;
-using WebApi.Decoder.Dungeon;
-using Dungeon.Decoder;
 
 public class DebugMenuZalvedex : DebugMenuePersonal
 {
@@ -105,26 +103,20 @@ public class DebugMenuZalvedex : DebugMenuePersonal
 		// The label shows the state a click will leave behind, not the state already sent.
 		if (GlobalDebugMenu.helperButton(!okng?"INROOM":"READY"))
 		{
-			if(null == monolithManager)
-			{
-				return;
-			}
-
 			// The flag flips only while connected to a room, so label and sent status stay paired.
-			if(!monolithManager.IsInRoom)
+			if(null != monolithManager && monolithManager.IsInRoom)
 			{
-				return;
-			}
-			okng = !okng;
-			// Status 1 goes with "INROOM" and status 2 with "READY"; swapping them desyncs the
-			// label from what the room sees.
-			if(!okng)
-			{
-				monolithManager.updatePlayerSyncStatus(1);
-			}
-			else
-			{
-				monolithManager.updatePlayerSyncStatus(2);
+				okng = !okng;
+				// Status 1 goes with "INROOM" and status 2 with "READY"; swapping them desyncs the
+				// label from what the room sees.
+				if(!okng)
+				{
+					monolithManager.updatePlayerSyncStatus(1);
+				}
+				else
+				{
+					monolithManager.updatePlayerSyncStatus(2);
+				}
 			}
 		}
 

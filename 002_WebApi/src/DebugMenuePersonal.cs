@@ -1,5 +1,3 @@
-using SkillsSelectModal;
-
 public abstract class DebugMenuePersonal
 {
     /// <summary>

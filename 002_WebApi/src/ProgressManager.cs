@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// The battle's progress: the phase the field is in and the scroll of the view. Its events come
 /// through BattleEventManager like the units' own.
@@ -26,6 +28,33 @@ public class ProgressManager : BaseUnitManager
 	public float Accel { get; set; }
 
 	public int MyPlayerId { get; set; }
+
+	/// <summary>
+	/// Whether the logical grid is shown (there is no view here: a change is logged).
+	/// </summary>
+	public bool DispGridModelStatus { get; private set; }
+
+	public void setDispGridModel(bool isDisp)
+	{
+		DispGridModelStatus = isDisp;
+		Debug.Log("grid model: " + (isDisp ? "on" : "off"));
+	}
+
+	/// <summary>
+	/// Gives every living unit of this player the order, through the battle's events.
+	/// </summary>
+	public void setOrderPlayerAll(ACTION action)
+	{
+		BattleMain main = ServiceLocator<BattleMain>.InstanceOrNull;
+		foreach (int handle in main.LogicalSoldierManager.activeSoldierHandles(sol => 0 < sol.getLife() && sol.isPlayerSide() && sol.getPlayerHash() == MyPlayerId))
+		{
+			BattleEventQueue e = new BattleEventQueue();
+			e.order = new ObjID(ObjID.OBJTYPE.Player, main.LogicalSoldierManager.getByHandle(handle).getUnitId()).ToInt();
+			e.action = (int)action;
+			main.EventMan.addBattleEventQueue(e);
+		}
+		Debug.Log("order all: " + action);
+	}
 
 	void Awake()
 	{

@@ -48,6 +48,14 @@ public class SoundPlayer : MonoBehaviour
 		}
 	}
 
+	public void voicePlay(string name, float volume)
+	{
+		if (this.VoiceEnable)
+		{
+			Debug.Log("voice: " + name + " volume " + volume * this.VoiceVolume);
+		}
+	}
+
 	public void BGMStop()
 	{
 		Debug.Log("BGM stop");

@@ -53,6 +53,25 @@ public class UserStatus
 
     public int TutorialState { get; set; }
 
+    public BattlePlayMode Mode { get; set; }
+
+    /// <summary>
+    /// The story script to play next and the script to go on with after it.
+    /// </summary>
+    public class ScriptStatusInfo
+    {
+        public string ScriptName { get; set; }
+        public string NextScriptName { get; private set; }
+
+        public void setScriptParam(string scriptName, string nextScriptName, bool isReplay, bool isSkip)
+        {
+            ScriptName = scriptName;
+            NextScriptName = nextScriptName;
+        }
+    }
+
+    public ScriptStatusInfo ScriptStatus { get; private set; } = new ScriptStatusInfo();
+
     /// <summary>
     /// What the next battle is played with.
     /// </summary>
@@ -101,6 +120,30 @@ public class UserStatus
     public Dictionary<string, WebApi.Decoder.CommonUnitType> Units { get; private set; } = new Dictionary<string, WebApi.Decoder.CommonUnitType>();
 
     /// <summary>
+    /// Takes the units a reply gives, over those held.
+    /// </summary>
+    public void updateUnitInfos(Dictionary<string, WebApi.Decoder.CommonUnitType> units)
+    {
+        foreach (var p in units)
+        {
+            this.Units[p.Key] = p.Value;
+        }
+        UnityEngine.Debug.Log("units: " + units.Count + " taken, " + this.Units.Count + " held");
+    }
+
+    /// <summary>
+    /// Takes the quests a debug quest open gave, over those known.
+    /// </summary>
+    public void debugAddQuest(WebApi.Decoder.Debug.Quest.Open.ResultType result)
+    {
+        foreach (var p in result.UpdateQuestList)
+        {
+            this.QuestInfo[p.Key] = new QuestStatusInfo { openStatus = (QuestStatusInfo.OpenStatus)(int)p.Value.OpenStatus };
+        }
+        UnityEngine.Debug.Log("quests: " + result.UpdateQuestList.Count + " opened");
+    }
+
+    /// <summary>
     /// Takes the player's state from the user/get_profile reply.
     /// </summary>
     public void setup(WebApi.Decoder.User.GetProfile.ResultType result)
@@ -127,4 +170,13 @@ public class UserStatus
         this.Units = result.Units;
         this.getCollectionInfos = result.UnitCollectionList.ToDictionary(p => p.Key, p => (int)p.Value);
     }
+}
+
+/// <summary>
+/// What the next battle is: a quest or a raid boss.
+/// </summary>
+public enum BattlePlayMode
+{
+    QuestMode,
+    RaidBossMode,
 }

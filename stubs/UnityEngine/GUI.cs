@@ -213,7 +213,10 @@ namespace UnityEngine
         public static Rect Window(int id, Rect r, WindowFunction func, string title)
         {
             record("window", title, r);
+            int groups = GUILayout.groups_;
             func(id);
+            if (GUILayout.groups_ != groups) Debug.LogError("GUI Error: You are pushing more GUIClips than you are popping. Make sure they are balanced.");
+            GUILayout.groups_ = groups;
             return r;
         }
         public static Rect Window(int id, Rect r, WindowFunction func, string title, GUIStyle style) { return Window(id, r, func, title); }
@@ -255,10 +258,12 @@ namespace UnityEngine
         public static void BeginVertical(GUIStyle style, params GUILayoutOption[] o) { }
         public static void BeginVertical(string text, GUIStyle style, params GUILayoutOption[] o) { }
         public static void EndVertical() { }
-        public static Vector2 BeginScrollView(Vector2 scroll, params GUILayoutOption[] o) { return scroll; }
-        public static Vector2 BeginScrollView(Vector2 scroll, GUIStyle style, params GUILayoutOption[] o) { return scroll; }
-        public static Vector2 BeginScrollView(Vector2 scroll, bool h, bool v, params GUILayoutOption[] o) { return scroll; }
-        public static void EndScrollView() { }
+        /// <summary>Scroll views begun and not yet ended in the running window.</summary>
+        internal static int groups_;
+        public static Vector2 BeginScrollView(Vector2 scroll, params GUILayoutOption[] o) { groups_++; return scroll; }
+        public static Vector2 BeginScrollView(Vector2 scroll, GUIStyle style, params GUILayoutOption[] o) { groups_++; return scroll; }
+        public static Vector2 BeginScrollView(Vector2 scroll, bool h, bool v, params GUILayoutOption[] o) { groups_++; return scroll; }
+        public static void EndScrollView() { groups_--; }
         public static void Space(float pixels) { }
         public static void FlexibleSpace() { }
         public static bool Button(string text, params GUILayoutOption[] o) { return GUI.Button(Rect.zero, text); }

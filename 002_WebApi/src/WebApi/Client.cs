@@ -266,5 +266,9 @@ namespace WebApi
 			var transient = null != tree && tree.TryGetValue("result_code", out code) && System.Array.IndexOf(new long[] { 1, 3, 4 }, System.Convert.ToInt64(code)) >= 0;
 			res(transient ? null : reply);
 		}
+
+		// debug calls
+		public void debugQuestOpen(string[] missionIds, Responder res) { this.post(URL.DEBUG_QUEST_OPEN, new Dictionary<string, object> { { "mission_ids", missionIds } }, res, false); }
+		public void debugUnitAdd(string[] unitIds, Responder res) { this.post(URL.DEBUG_UNIT_ADD, new Dictionary<string, object> { { "unit_ids", unitIds } }, res, false); }
 	}
 }
