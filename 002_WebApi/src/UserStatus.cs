@@ -53,7 +53,20 @@ public class UserStatus
 
     public int TutorialState { get; set; }
 
-    public BattlePlayMode Mode { get; set; }
+    private BattlePlayMode mode_;
+
+    /// <summary>
+    /// What the next battle is played in; each setting is logged.
+    /// </summary>
+    public BattlePlayMode Mode
+    {
+        get { return this.mode_; }
+        set
+        {
+            this.mode_ = value;
+            UnityEngine.Debug.Log("mode: " + value);
+        }
+    }
 
     /// <summary>
     /// The story script to play next and the script to go on with after it.
