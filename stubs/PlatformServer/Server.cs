@@ -2,6 +2,7 @@
 // ignore list, user texts (inspection), thumbnails, the User.St command and makeRequest, relayed to the
 // game's server (RelayBase), all from an in-memory store. Every request must carry an OAuth 1.0
 // HMAC-SHA1 signature made with the consumer (and token) of Game/Data/torvatra.json. Payments stay unpaid.
+// It listens on 127.0.0.1 only; the platform's hosts reach it as proxied requests (stubs/Plugins/Torvatra).
 // Run: dotnet run --project stubs/PlatformServer -- [--port 18090]
 using System;
 using System.Collections.Generic;
@@ -20,7 +21,7 @@ namespace PlatformServer
 {
     public sealed class Server : IDisposable
     {
-        private readonly HttpListener listener_ = new HttpListener();
+        private TcpListener listener_;
         private readonly object lock_ = new object();
         private readonly string consumerKey_, endpoint_, exploitId_, me_, appId_;
         private readonly Dictionary<string, (string secret, string user)> tokens_ = new Dictionary<string, (string, string)>();
@@ -80,33 +81,22 @@ namespace PlatformServer
 
         public void Start()
         {
-            if (Port == 0)
-            {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-            }
-            // Any host name: the platform's hosts reach this server as proxied requests.
-            listener_.Prefixes.Add("http://*:" + Port + "/");
+            listener_ = new TcpListener(IPAddress.Loopback, Port);
             listener_.Start();
+            Port = ((IPEndPoint)listener_.LocalEndpoint).Port;
             Task.Run(async () =>
             {
-                while (listener_.IsListening)
+                while (true)
                 {
-                    HttpListenerContext c;
-                    try { c = await listener_.GetContextAsync(); }
+                    TcpClient c;
+                    try { c = await listener_.AcceptTcpClientAsync(); }
                     catch (Exception) { return; }
                     _ = Task.Run(() => serve(c));
                 }
             });
         }
 
-        public void Dispose()
-        {
-            if (listener_.IsListening) listener_.Stop();
-            listener_.Close();
-        }
+        public void Dispose() { listener_?.Stop(); }
 
         private sealed class Fail : Exception
         {
@@ -114,26 +104,43 @@ namespace PlatformServer
             public Fail(int status, string message) : base(message) { Status = status; }
         }
 
-        private void serve(HttpListenerContext c)
+        /// <summary>
+        /// One HTTP/1.1 exchange a connection. Read by hand, since the proxied requests name the platform's
+        /// hosts, which HttpListener takes only when it listens on every interface.
+        /// </summary>
+        private void serve(TcpClient client)
         {
-            int status = 200;
-            string reply;
-            try
+            using (client)
+            using (var stream = client.GetStream())
             {
-                var req = c.Request;
-                // Proxied requests keep the address the client signed.
-                var uri = req.RawUrl.StartsWith("http") ? new Uri(req.RawUrl) : req.Url;
-                string body;
-                using (var r = new StreamReader(req.InputStream, Encoding.UTF8)) body = r.ReadToEnd();
-                lock (lock_) reply = route(req.HttpMethod, uri, req.Headers["Authorization"], body);
+                int status = 200;
+                string reply;
+                try
+                {
+                    var head = new List<byte>();
+                    while (head.Count < 4 || head[^1] != '\n' || head[^3] != '\n')
+                    {
+                        var b = stream.ReadByte();
+                        if (b < 0) return;
+                        head.Add((byte)b);
+                    }
+                    var lines = Encoding.ASCII.GetString(head.ToArray()).Split("\r\n");
+                    var start = lines[0].Split(' ');
+                    var headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                    foreach (var h in lines.Skip(1).Where(l => l.Contains(':'))) headers[h.Substring(0, h.IndexOf(':'))] = h.Substring(h.IndexOf(':') + 1).Trim();
+                    var body = new byte[int.Parse(headers.GetValueOrDefault("Content-Length", "0"))];
+                    stream.ReadExactly(body);
+                    // Proxied requests keep the address the client signed.
+                    var uri = start[1].StartsWith("http") ? new Uri(start[1]) : new Uri("http://" + headers["Host"] + start[1]);
+                    lock (lock_) reply = route(start[0], uri, headers.GetValueOrDefault("Authorization"), Encoding.UTF8.GetString(body));
+                }
+                catch (Fail f) { status = f.Status; reply = f.Message; }
+                catch (Exception e) { status = 400; reply = new JsonObject { ["error"] = e.Message }.ToJsonString(); }
+                var bytes = Encoding.UTF8.GetBytes(reply);
+                stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 " + status + " " + (HttpStatusCode)status + "\r\nContent-Type: application/json; charset=utf-8\r\nContent-Length: "
+                    + bytes.Length + "\r\nConnection: close\r\n\r\n"));
+                stream.Write(bytes);
             }
-            catch (Fail f) { status = f.Status; reply = f.Message; }
-            catch (Exception e) { status = 400; reply = new JsonObject { ["error"] = e.Message }.ToJsonString(); }
-            var bytes = Encoding.UTF8.GetBytes(reply);
-            c.Response.StatusCode = status;
-            c.Response.ContentType = "application/json; charset=utf-8";
-            c.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            c.Response.Close();
         }
 
         private static Dictionary<string, string> pairs(string text, char separator = '&')

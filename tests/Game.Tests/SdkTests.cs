@@ -178,6 +178,9 @@ public class SdkBridgeTests
         SdkPlugin.OpenSettingsViewAsObservable().Subscribe(e => got = e, () => done = true);
         SdkTests.stepUntil(() => done);
         Assert.Equal(WebViewEvent.Closed, got);
+        var bridge = SdkPlugin.nativeBridge;
+        var login = (LoginInfo)bridge.GetType().GetProperty("loginInfo").GetValue(bridge);
+        Assert.Equal("token-1001", login.accessToken.TokenValue);
     }
 
     [Fact]

@@ -53,15 +53,25 @@ namespace com.torvatra.asdk.unity
             AndroidJavaObject.UnitySendMessage(objectName_, "ReceiveTaskEvent", "{\"classType\":" + classType + ",\"eventType\":" + eventType + ",\"result\":null,\"error\":null}");
         }
 
-        /// <summary>The device network: the listed hosts (on their default port) reach the platform stand-in.</summary>
+        /// <summary>
+        /// The device network: the listed hosts (on their default port) reach the platform stand-in; every other
+        /// address goes as it went before.
+        /// </summary>
         private sealed class Route : IWebProxy
         {
             private readonly Uri server_;
             private readonly string[] hosts_;
-            public Route(Uri server, string[] hosts) { server_ = server; hosts_ = hosts; }
+            private readonly IWebProxy next_;
+            public Route(Uri server, string[] hosts)
+            {
+                server_ = server;
+                hosts_ = hosts;
+                next_ = WebRequest.DefaultWebProxy is Route r ? r.next_ : WebRequest.DefaultWebProxy;
+            }
             public ICredentials Credentials { get; set; }
-            public Uri GetProxy(Uri destination) { return IsBypassed(destination) ? destination : server_; }
-            public bool IsBypassed(Uri host) { return !host.IsDefaultPort || !hosts_.Contains(host.Host); }
+            private bool routed(Uri host) { return host.IsDefaultPort && hosts_.Contains(host.Host); }
+            public Uri GetProxy(Uri destination) { return routed(destination) ? server_ : next_?.GetProxy(destination) ?? destination; }
+            public bool IsBypassed(Uri host) { return !routed(host) && (next_ == null || next_.IsBypassed(host)); }
         }
     }
 
