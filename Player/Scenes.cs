@@ -15,6 +15,7 @@ public static class Scenes
         AddGlobal("GlobalDebugMenu", typeof(GlobalDebugMenu));
         AddGlobal("GameRestarter", typeof(GameRestarter));
         SceneManager.Table["restart"] = new[] { ("Restart", new Type[] { typeof(RestartStart) }) };
+        SceneManager.Table["sdkmenu"] = new[] { ("RecommendedLabel1", new[] { typeof(UnityEngine.UI.Text) }), ("RecommendedLabel2", new[] { typeof(UnityEngine.UI.Text) }), ("SdkMenu", new[] { typeof(SdkMenuStart) }) };
     }
 
     /// <summary>
@@ -73,5 +74,20 @@ public class RestartStart : MonoBehaviour
     void Start()
     {
         SceneManager.LoadScene("login");
+    }
+}
+
+/// <summary>
+/// The SDK menu scene: a button for each handler of MenuScript and RecommendedGamesScript, wired to it by name.
+/// </summary>
+public class SdkMenuStart : MonoBehaviour
+{
+    void Awake()
+    {
+#pragma warning disable CS0612
+        foreach (var script in new MonoBehaviour[] { gameObject.AddComponent<MenuScript>(), gameObject.AddComponent<RecommendedGamesScript>() })
+#pragma warning restore CS0612
+            foreach (var m in script.GetType().GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
+                new GameObject(m.Name, typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => m.Invoke(script, null));
     }
 }
