@@ -42,6 +42,8 @@ public class WindowSystem : MonoBehaviour
     internal GameObject open(string name)
     {
         var window = (GameObject)Object.Instantiate(WindowSystemLoader.load(name));
+        // Named as its prefab, so a window can be found by name (e.g. "InfoWindow").
+        window.name = name.Substring(name.LastIndexOf('/') + 1);
         window.transform.SetParent(this.transform, false);
         var behaviour = window.GetComponent<WindowMonoBehaviour>();
         behaviour.windowName = name;
