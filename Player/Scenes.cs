@@ -8,7 +8,8 @@ public static class Scenes
 {
     public static void Fill()
     {
-        SceneManager.Table["login"] = new[] { ("Login", new[] { typeof(Login) }), ("WindowSystem", new[] { typeof(WindowSystem), typeof(WindowMonoBehaviour) }) };
+        SceneManager.Table["login"] = new[] { ("Login", new[] { typeof(Login) }), ("WindowSystem", new[] { typeof(WindowSystem), typeof(WindowMonoBehaviour) }),
+            ("modalWindowLayer", new[] { typeof(WindowSystem), typeof(WindowMonoBehaviour) }) };
         SceneManager.Table["MonolithRoomTest"] = new[] { ("MonolithRoomTest", new Type[] { typeof(RoomTestStart) }) };
         SceneManager.Table["battle"] = new[] { ("BattleStart", new Type[] { typeof(BattleStart) }) };
         AddGlobal("Torvatra", typeof(TORVATRA.Unity.Torvatra), typeof(TouchScript));

@@ -56,17 +56,15 @@ public class UserStatus
     public BattlePlayMode Mode { get; set; }
 
     /// <summary>
-    /// The story script to play next and the script to go on with after it.
+    /// The story script to play next (the story scene that plays it is not in this build).
     /// </summary>
     public class ScriptStatusInfo
     {
         public string ScriptName { get; set; }
-        public string NextScriptName { get; private set; }
 
         public void setScriptParam(string scriptName, string nextScriptName, bool isReplay, bool isSkip)
         {
             ScriptName = scriptName;
-            NextScriptName = nextScriptName;
         }
     }
 

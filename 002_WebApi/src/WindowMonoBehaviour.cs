@@ -40,11 +40,12 @@ public class WindowMonoBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens the window prefab of that name on top of the layer.
+    /// Opens the window prefab of that name ("layer/window") on top of its layer, or of this
+    /// window's layer when the scene has no layer of that name.
     /// </summary>
     public GameObject openWindow(string name)
     {
-        return this.GetComponentInParent<WindowSystem>().open(name);
+        return this.layerOf(name).open(name);
     }
 
     public void asyncOpenWindow(string name)
@@ -67,11 +68,11 @@ public class WindowMonoBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// Closes the layer's open window of that name, or this window when the name is empty.
+    /// Closes the open window of that name on its layer, or this window when the name is empty.
     /// </summary>
     public void closeWindow(string name)
     {
-        var window = string.IsNullOrEmpty(name) ? this : this.GetComponentInParent<WindowSystem>().find(name);
+        var window = string.IsNullOrEmpty(name) ? this : this.layerOf(name).find(name);
         if (null != window)
         {
             window.closeWindow();
@@ -110,6 +111,12 @@ public class WindowMonoBehaviour : MonoBehaviour
     public void input(string message)
     {
         this.BroadcastMessage(message, null, SendMessageOptions.DontRequireReceiver);
+    }
+
+    private WindowSystem layerOf(string name)
+    {
+        var slash = name.IndexOf('/');
+        return (0 < slash ? WindowSystem.getInstance(name.Substring(0, slash)) : null) ?? this.GetComponentInParent<WindowSystem>();
     }
 
     internal void create()

@@ -10,7 +10,7 @@ using Store = server::GameServer.Store;
 /// <summary>The window system's screens opened on the login scene's window layer, as their home screens open them.</summary>
 public class WindowTests : LoginNameTest
 {
-    private static WindowMonoBehaviour layer() { return WindowSystem.getInstance("WindowSystem").GetComponent<WindowMonoBehaviour>(); }
+    private static WindowMonoBehaviour layer(string name = "WindowSystem") { return WindowSystem.getInstance(name).GetComponent<WindowMonoBehaviour>(); }
 
     private static string text(GameObject window, string item) { return window.GetComponentsInChildren<Text>(true).First(t => t.name == item).text; }
 
@@ -60,8 +60,8 @@ public class WindowTests : LoginNameTest
         if (permitEmpty) checker.checkPermitEmpty(word, new Font(), InputWordChecker.NgType.Name, r => got = r);
         else checker.check(word, new Font(), InputWordChecker.NgType.Name, r => got = r);
         Assert.True(runUntil(() => got != null));
-        var top = WindowSystem.getInstance("WindowSystem").getTop();
-        if (top == layer()) return (got.Value, "");
+        var top = WindowSystem.getInstance("modalWindowLayer").getTop();
+        if (top == layer("modalWindowLayer")) return (got.Value, "");
         top.closeWindow();
         return (got.Value, text(top.gameObject, "messageText"));
     }
