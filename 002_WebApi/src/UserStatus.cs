@@ -88,6 +88,14 @@ public class UserStatus
         {
             Player.BattlePoint.NowPoint = (int)resources.Ap;
         }
+        if (resources.hasGemF())
+        {
+            Player.resourcesInfo.gemF = (int)resources.GemF;
+        }
+        if (resources.hasGemP())
+        {
+            Player.resourcesInfo.gemP = (int)resources.GemP;
+        }
     }
 
     /// <summary>
@@ -157,8 +165,6 @@ public class UserStatus
         this.TutorialState = (int)profile.TutorialState;
         if (null != result.Resources)
         {
-            this.Player.resourcesInfo.gemF = (int)result.Resources.GemF;
-            this.Player.resourcesInfo.gemP = (int)result.Resources.GemP;
             updateResources(result.Resources);
         }
         this.ItemInfo = result.Items.ToDictionary(p => p.Key, p => (int)p.Value);
