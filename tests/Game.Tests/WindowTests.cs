@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using Store = server::GameServer.Store;
 
-/// <summary>The window system's screens opened on the login scene's window layer, as their home screens open them.</summary>
+/// <summary>The window system's screens opened on the login scene's window layers, as their home screens open them.</summary>
 public class WindowTests : LoginNameTest
 {
     private static WindowMonoBehaviour layer(string name = "WindowSystem") { return WindowSystem.getInstance(name).GetComponent<WindowMonoBehaviour>(); }
@@ -27,6 +27,9 @@ public class WindowTests : LoginNameTest
         window.GetComponentInChildren<WindowSystemSlideView>().OnEndDrag(new PointerEventData { pressPosition = new Vector2(300, 0), position = new Vector2(100, 0) });
         Assert.Equal(2, DeckManager.Instance.CurrentDeckIndex);
         Assert.Equal("2", text(window, "battleLevel"));
+        FrameRunner.Step();
+        Assert.True(GuiScreen.Click("tankButton"));
+        Assert.True(runUntil(() => WindowSystem.getInstance("WindowSystem").getTop().name == "tankEditTop(Clone)"));
         Assert.True(GuiScreen.Click("backButton"));
         Assert.True(runUntil(() => window == null));
         Assert.Equal(2, a.ActiveDeckId);
