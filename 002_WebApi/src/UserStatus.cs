@@ -69,17 +69,15 @@ public class UserStatus
     }
 
     /// <summary>
-    /// The story script to play next and the script to go on with after it.
+    /// The story script to play next (the story scene that plays it is not in this build).
     /// </summary>
     public class ScriptStatusInfo
     {
         public string ScriptName { get; set; }
-        public string NextScriptName { get; private set; }
 
         public void setScriptParam(string scriptName, string nextScriptName, bool isReplay, bool isSkip)
         {
             ScriptName = scriptName;
-            NextScriptName = nextScriptName;
         }
     }
 
@@ -102,6 +100,14 @@ public class UserStatus
         if (resources.hasAp())
         {
             Player.BattlePoint.NowPoint = (int)resources.Ap;
+        }
+        if (resources.hasGemF())
+        {
+            Player.resourcesInfo.gemF = (int)resources.GemF;
+        }
+        if (resources.hasGemP())
+        {
+            Player.resourcesInfo.gemP = (int)resources.GemP;
         }
     }
 
@@ -172,8 +178,6 @@ public class UserStatus
         this.TutorialState = (int)profile.TutorialState;
         if (null != result.Resources)
         {
-            this.Player.resourcesInfo.gemF = (int)result.Resources.GemF;
-            this.Player.resourcesInfo.gemP = (int)result.Resources.GemP;
             updateResources(result.Resources);
         }
         this.ItemInfo = result.Items.ToDictionary(p => p.Key, p => (int)p.Value);
