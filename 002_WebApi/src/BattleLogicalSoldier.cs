@@ -2001,13 +2001,11 @@ public class BattleLogicalSoldier
     int targetEnemyHandle_ = -1;
     int knockbackDistance_;
     int aiAttackTimes_;
-    int chain_;
     float elapsed_;
     float arrive_;
     float sptime_;
     float stunTime_;
     float lastAttackTime_;
-    float berserkTime_;
     Vector3 position_;
     Vector3 logicalPosition_;
     Vector3 workPosition_;
@@ -2443,7 +2441,10 @@ public class BattleLogicalSoldier
         }
         Debug.Log("skill: " + battleMain.SoldierManager.getSoldierId(getSoldierHash()) + "#" + Handle);
     }
-    public void addChain() { ++chain_; }
+    /// <summary>
+    /// Nothing in this build reads the chain or berserk timings.
+    /// </summary>
+    public void addChain() { }
     public bool IsLockOn { get { return isLockOn_; } }
     /// <summary>
     /// The unit a tank is locked on, as the last lock-on event set it.
@@ -2501,7 +2502,7 @@ public class BattleLogicalSoldier
         setIdlingAnimation();
         fsm_.transition(next);
     }
-    public void saveBerserkTime() { berserkTime_ = elapsed_; }
+    public void saveBerserkTime() { }
     public void finishBerserk() { IsBerserk = false; }
     /// <summary>
     /// Units riding this tank die with it.

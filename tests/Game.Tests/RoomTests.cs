@@ -64,4 +64,22 @@ public class RoomTests
         frames(2);
         Assert.Equal("r2", PhotonNetwork.room.name);
     }
+
+    private class Listener : ExitGames.Client.Photon.IPhotonPeerListener
+    {
+        public readonly List<string> lines = new List<string>();
+        public void DebugReturn(ExitGames.Client.Photon.DebugLevel level, string message) { lines.Add(message); }
+    }
+
+    [Fact]
+    public void ChatAuthenticationSendsOperation230WithTheSecretOnly()
+    {
+        var listener = new Listener();
+        var type = typeof(RoomTest).Assembly.GetType("ExitGames.Client.Photon.Chat.ChatPeer");
+        var peer = (ExitGames.Client.Photon.PhotonPeer)System.Activator.CreateInstance(type, listener, ExitGames.Client.Photon.ConnectionProtocol.Udp);
+        peer.DebugOut = ExitGames.Client.Photon.DebugLevel.ALL;
+        var auth = new ExitGames.Client.Photon.Chat.AuthenticationValues { AuthType = ExitGames.Client.Photon.Chat.CustomAuthenticationType.Custom, Secret = "s", AuthParameters = "p" };
+        Assert.True((bool)type.GetMethod("AuthenticateOnNameServer").Invoke(peer, new object[] { "app", "v1", "eu", "", auth }));
+        Assert.Equal(new[] { "OpAuthenticate()", "OpCustom(230) 220=v1, 224=app, 210=eu, 217=0, 221=s" }, listener.lines);
+    }
 }
