@@ -29,7 +29,7 @@ public class WindowTests : LoginNameTest
         Assert.Equal("2", text(window, "battleLevel"));
         FrameRunner.Step();
         Assert.True(GuiScreen.Click("tankButton"));
-        Assert.True(runUntil(() => WindowSystem.getInstance("WindowSystem").getTop().name == "tankEditTop(Clone)"));
+        Assert.True(runUntil(() => WindowSystem.getInstance("WindowSystem").getTop().name == "tankEditTop"));
         Assert.True(GuiScreen.Click("backButton"));
         Assert.True(runUntil(() => window == null));
         Assert.Equal(2, a.ActiveDeckId);
