@@ -41,6 +41,7 @@ public class WindowSystem : MonoBehaviour
 
     internal GameObject open(string name)
     {
+        Debug.Log("window open: " + name);
         var window = (GameObject)Object.Instantiate(WindowSystemLoader.load(name));
         // Named as its prefab, so a window can be found by name (e.g. "InfoWindow").
         window.name = name.Substring(name.LastIndexOf('/') + 1);
