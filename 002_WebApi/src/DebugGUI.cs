@@ -1,14 +1,10 @@
-using UnityEngine;
-
 /// <summary>
-/// The debug overlay: scenes notice it from their OnGUI that the frame's GUI pass is running.
+/// The debug overlay: scenes notice it from their OnGUI that the frame's GUI pass is running. This
+/// build draws no overlay, so the notice has nothing to update.
 /// </summary>
 public static class DebugGUI
 {
-    public static int NoticedFrame { get; private set; }
-
     public static void noticeUpdateVariableScreenByOnGUI()
     {
-        NoticedFrame = Time.frameCount;
     }
 }

@@ -46,8 +46,6 @@ namespace UnityEngine
         public void CallStatic(string methodName, params object[] args) { invoke(methodName, true, args); }
         public T CallStatic<T>(string methodName, params object[] args) { return convert<T>(invoke(methodName, true, args)); }
         public T Get<T>(string fieldName) { return convert<T>(type_.GetField(fieldName)?.GetValue(instance_) ?? type_.GetProperty(fieldName)?.GetValue(instance_)); }
-        public T GetStatic<T>(string fieldName) { return Get<T>(fieldName); }
-        public IntPtr GetRawObject() { return IntPtr.Zero; }
         public void Dispose() { (instance_ as IDisposable)?.Dispose(); }
 
         /// <summary>What the native side's UnitySendMessage does: GameObject.Find(name).SendMessage(method, arg), on the main thread.</summary>

@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         internal readonly List<Coroutine> coroutines_ = new List<Coroutine>();
         internal bool awoken_, started_;
-        public bool useGUILayout { get; set; } = true;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -28,66 +27,27 @@ namespace UnityEngine
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
             var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
             var co = StartCoroutine(routine);
-            co.methodName_ = methodName;
             return co;
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-        public void StopCoroutine(Coroutine co) { if (co != null) co.done_ = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in coroutines_) if (c.routine_ == routine) c.done_ = true; }
-        public void StopCoroutine(string methodName) { foreach (var c in coroutines_) if (c.methodName_ == methodName) c.done_ = true; }
         public void StopAllCoroutines() { foreach (var c in coroutines_) c.done_ = true; }
 
         public void Invoke(string methodName, float time) { FrameRunner.After(time, () => { if (this) FrameRunner.invokeByName(this, methodName, null); }, this, methodName); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Action tick = null;
-            tick = () => { if (!this) return; FrameRunner.invokeByName(this, methodName, null); FrameRunner.After(repeatRate, tick, this, methodName); };
-            FrameRunner.After(time, tick, this, methodName);
-        }
-        public void CancelInvoke() { FrameRunner.cancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { FrameRunner.cancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return FrameRunner.isInvoking(this, methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
     public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
     public class WaitForSeconds : YieldInstruction
     {
         internal float seconds_;
         public WaitForSeconds(float seconds) { seconds_ = seconds; }
-    }
-    public class WaitForSecondsRealtime : WaitForSeconds
-    {
-        public WaitForSecondsRealtime(float seconds) : base(seconds) { }
-    }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> pred_;
-        public WaitUntil(Func<bool> predicate) { pred_ = predicate; }
-        public override bool keepWaiting { get { return !pred_(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> pred_;
-        public WaitWhile(Func<bool> predicate) { pred_ = predicate; }
-        public override bool keepWaiting { get { return pred_(); } }
     }
 
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
         public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
         public int priority { get; set; }
         public event Action<AsyncOperation> completed;
         internal void finish() { isDone = true; completed?.Invoke(this); }
@@ -96,9 +56,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner_;
-        internal readonly IEnumerator routine_;
         internal readonly Stack<IEnumerator> stack_ = new Stack<IEnumerator>();
-        internal string methodName_;
         internal bool done_;
         internal object waitFor_;
         internal float resumeAt_;
@@ -107,7 +65,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             owner_ = owner;
-            routine_ = routine;
             stack_.Push(routine);
         }
 
@@ -143,18 +100,10 @@ namespace UnityEngine
                     continue;
                 }
                 var y = top.Current;
-                if (y is IEnumerator nested && !(y is CustomYieldInstruction))
+                if (y is IEnumerator nested)
                 {
                     stack_.Push(nested);
                     continue;
-                }
-                if (y is CustomYieldInstruction cy)
-                {
-                    if (!cy.keepWaiting) continue;
-                    stack_.Push(cy);
-                    waitFor_ = null;
-                    yieldFrame_ = Time.frameCount;
-                    return;
                 }
                 waitFor_ = y;
                 yieldFrame_ = Time.frameCount;
@@ -184,7 +133,6 @@ namespace UnityEngine
         /// <summary>Number of jobs (web requests and the like) still running off the main thread.</summary>
         public static int Pending;
 
-        public static bool HasWaitingTimers { get { return timers_.Count > 0 || !mainThread_.IsEmpty; } }
 
         internal static void After(float seconds, Action action, MonoBehaviour owner = null, string name = null)
         {
@@ -194,7 +142,6 @@ namespace UnityEngine
         {
             timers_.RemoveAll(t => t.owner == owner && (name == null || t.name == name));
         }
-        internal static bool isInvoking(MonoBehaviour owner, string name) { return timers_.Any(t => t.owner == owner && t.name == name); }
 
         /// <summary>Runs one frame of the player loop.</summary>
         public static void Step()

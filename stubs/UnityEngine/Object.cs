@@ -36,7 +36,6 @@ namespace UnityEngine
             else if (obj is Component c) c.gameObject?.removeComponent(c);
             else obj.destroyed_ = true;
         }
-        public static void DestroyImmediate(Object obj) { Destroy(obj); }
         public static void DestroyObject(Object obj, float t = 0f) { Destroy(obj, t); }
 
         public static void DontDestroyOnLoad(Object target)
@@ -76,7 +75,6 @@ namespace UnityEngine
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public class GameObject : Object
     {
@@ -86,7 +84,6 @@ namespace UnityEngine
         internal bool isAsset_;
         internal PrefabSpec spec_;
 
-        public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
@@ -165,8 +162,6 @@ namespace UnityEngine
             }
             return all_.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) { return all_.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
         public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -206,7 +201,6 @@ namespace UnityEngine
             var go = new GameObject(isAsset_ ? name + "(Clone)" : name + "(Clone)", false);
             if (parent != null) go.name = name;
             go.activeSelf_ = activeSelf_;
-            go.tag = tag;
             go.transform.localPosition = transform.localPosition;
             go.transform.localRotation = transform.localRotation;
             go.transform.localScale = transform.localScale;
@@ -232,8 +226,6 @@ namespace UnityEngine
             if (parent == null && go.activeInHierarchy) FrameRunner.awakeTree(go);
             return go;
         }
-
-        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
     }
 
     public class Component : Object
@@ -241,7 +233,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public new string name { get { return gameObject != null ? gameObject.name : base.name; } set { if (gameObject != null) gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
@@ -298,13 +289,7 @@ namespace UnityEngine
         }
         public Vector3 lossyScale { get { return parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale); } }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Transform root { get { var t = this; while (t.parent != null) t = t.parent; return t; } }
-        public int childCount { get { return children_.Count; } }
-        public Transform GetChild(int index) { return children_[index]; }
-        public int GetSiblingIndex() { return parent == null ? 0 : parent.children_.IndexOf(this); }
-        public void SetAsLastSibling() { if (parent != null) { parent.children_.Remove(this); parent.children_.Add(this); } }
-        public void SetAsFirstSibling() { if (parent != null) { parent.children_.Remove(this); parent.children_.Insert(0, this); } }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
@@ -328,11 +313,7 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string path) { return Find(path); }
-        public void Translate(Vector3 v) { localPosition += v; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
         public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-        public void LookAt(Vector3 target) { rotation = Quaternion.LookRotation(target - position); }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parent) if (t == p) return true; return false; }
 
         internal IEnumerable<GameObject> selfAndDescendants()
         {
@@ -346,11 +327,7 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Vector2 anchoredPosition { get; set; }
         public Vector2 sizeDelta { get; set; }
-        public Vector2 pivot { get; set; }
-        public Vector2 anchorMin { get; set; }
-        public Vector2 anchorMax { get; set; }
         public Rect rect { get { return new Rect(0, 0, sizeDelta.x, sizeDelta.y); } }
     }
 

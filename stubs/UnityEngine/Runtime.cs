@@ -12,10 +12,6 @@ namespace UnityEngine
         private static readonly System.Diagnostics.Stopwatch clock_ = System.Diagnostics.Stopwatch.StartNew();
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get { return time; } }
-        public static float unscaledDeltaTime { get { return deltaTime; } }
-        public static float timeSinceLevelLoad { get { return time; } }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
         public static float realtimeSinceStartup { get { return (float)clock_.Elapsed.TotalSeconds; } }
@@ -40,14 +36,8 @@ namespace UnityEngine
         public static void LogError(object message) { write(LogType.Error, message); }
         public static void LogError(object message, Object context) { write(LogType.Error, message); }
         public static void LogException(Exception e) { write(LogType.Exception, e); }
-        public static void LogFormat(string format, params object[] args) { write(LogType.Log, string.Format(format, args)); }
-        public static void LogWarningFormat(string format, params object[] args) { write(LogType.Warning, string.Format(format, args)); }
-        public static void LogErrorFormat(string format, params object[] args) { write(LogType.Error, string.Format(format, args)); }
         public static void Assert(bool condition) { if (!condition) write(LogType.Assert, "Assertion failed"); }
         public static void Assert(bool condition, object message) { if (!condition) write(LogType.Assert, message); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void Break() { }
 
         private static readonly object lock_ = new object();
         private static void write(LogType type, object message)
@@ -62,9 +52,6 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, OSXEditor, LinuxPlayer, WindowsPlayer }
-    public enum SystemLanguage { Japanese, English, Unknown }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -105,22 +92,11 @@ namespace UnityEngine
             }
             set { persistent_ = value; Directory.CreateDirectory(value); }
         }
-        public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
-        public static string streamingAssetsPath { get { return Path.Combine(dataPath, "assets"); } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return true; } }
         public static string version { get; set; } = "1.0.0";
         public static string bundleIdentifier { get; set; } = "game.client";
         public static string identifier { get { return bundleIdentifier; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.Japanese; } }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
-        public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
-        public static AsyncOperation LoadLevelAsync(string name) { return SceneManagement.SceneManager.LoadSceneAsync(name); }
         /// <summary>The stand-in has no browser: it logs the address.</summary>
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
         public static bool quitRequested { get; private set; }
@@ -139,25 +115,12 @@ namespace UnityEngine
     {
         public int width { get; protected set; }
         public int height { get; protected set; }
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
     }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
-    public enum TextureFormat { Alpha8, RGB24, RGBA32, ARGB32 }
 
     /// <summary>Images are blank placeholders of the asked size.</summary>
     public class Texture2D : Texture
     {
-        private Color[] pixels_;
-        public Texture2D(int width, int height) { this.width = width; this.height = height; pixels_ = new Color[width * height]; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
-        public Color GetPixel(int x, int y) { return pixels_[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
-        public void SetPixel(int x, int y, Color c) { pixels_[y * width + x] = c; }
-        public Color[] GetPixels() { return (Color[])pixels_.Clone(); }
-        public void SetPixels(Color[] colors) { pixels_ = (Color[])colors.Clone(); }
-        public void Apply() { }
-        public bool LoadImage(byte[] data) { return true; }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
     public class Sprite : Object
@@ -175,7 +138,6 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color { get; set; } = Color.white;
-        public Texture mainTexture { get; set; }
     }
 
     /// <summary>What a prefab placeholder file holds: game object names and the components the code looks up.</summary>
@@ -330,55 +292,29 @@ namespace UnityEngine
         {
             return values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
         }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); Save(); }
         public static void DeleteAll() { values.Clear(); Save(); }
         public static void Save() { File.WriteAllText(file, JsonSerializer.Serialize(values)); }
-        /// <summary>Stand-in: drops the cached values so the next read comes from the file.</summary>
-        public static void Reload() { values_ = null; }
     }
 
     public static class Caching
     {
         public static bool ready { get { return true; } }
         public static bool ClearCache() { return true; }
-        public static bool CleanCache() { return true; }
-        public static long spaceOccupied { get { return 0; } }
     }
 
     public static class Screen
     {
         public static int width { get; set; } = 960;
         public static int height { get; set; } = 540;
-        public static float dpi { get { return 160f; } }
-        public static bool fullScreen { get; set; }
-        public static int sleepTimeout { get; set; }
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
-    }
-
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public enum KeyCode { None, Escape = 27, Space = 32, Return = 13, Mouse0 = 323, Mouse1 = 324 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public struct Touch
-    {
-        public int fingerId;
-        public Vector2 position;
-        public Vector2 deltaPosition;
-        public TouchPhase phase;
-    }
 
     /// <summary>No device: nothing is pressed unless a test sets it.</summary>
     public static class Input
     {
         public static Vector3 mousePosition { get; set; }
         public static bool multiTouchEnabled { get; set; }
-        public static int touchCount { get { return 0; } }
-        public static Touch GetTouch(int index) { return default(Touch); }
         private static readonly Dictionary<KeyCode, int> down_ = new Dictionary<KeyCode, int>(), up_ = new Dictionary<KeyCode, int>();
         /// <summary>Stand-in: the key goes down (or up) in the next frame.</summary>
         public static void Press(KeyCode key) { down_[key] = Time.frameCount + 1; }
@@ -386,11 +322,6 @@ namespace UnityEngine
         internal static void reset() { down_.Clear(); up_.Clear(); mousePosition = Vector3.zero; }
         public static bool GetKeyDown(KeyCode key) { return down_.TryGetValue(key, out var f) && f == Time.frameCount; }
         public static bool GetKeyUp(KeyCode key) { return up_.TryGetValue(key, out var f) && f == Time.frameCount; }
-        public static bool GetKey(KeyCode key) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
-        public static bool GetButtonDown(string name) { return false; }
     }
 
     public static class Random
@@ -406,13 +337,8 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string deviceModel { get { return "stand-in"; } }
-        public static string deviceName { get { return Environment.MachineName; } }
-        public static string deviceUniqueIdentifier { get { return "00000000-0000-0000-0000-000000000000"; } }
         public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
         public static int systemMemorySize { get { return 4096; } }
-        public static int graphicsMemorySize { get { return 0; } }
-        public static string graphicsDeviceName { get { return "none"; } }
-        public static int processorCount { get { return Environment.ProcessorCount; } }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
@@ -454,7 +380,6 @@ namespace UnityEngine.SceneManagement
             FrameRunner.endOfFrame_ += () => { Load(name); op.finish(); };
             return op;
         }
-        public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode) { return LoadSceneAsync(name); }
 
         /// <summary>Loads a scene at once: destroys what is not kept and builds the scene's roots.</summary>
         public static void Load(string name)

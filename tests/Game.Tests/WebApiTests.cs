@@ -57,7 +57,7 @@ public class WebApiTests : ServerTest
     public void RouteWithoutSessionAnswersTheSessionError()
     {
         SceneManager.Load("login");
-        Assert.True(runUntil(() => GuiScreen.Click("Normal Start")));
+        Assert.True(runUntil(() => shown("Normal Start")));
         var got = profile(false);
         Assert.Equal(6, got.ResultCode);
         Assert.Null(got.Result);
