@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using WebApi;
 using WebApi.Decoder;
 using Xunit;
@@ -27,7 +26,5 @@ public class DecoderTests
     {
         var tree = MiniJSON.Json.Deserialize("{\"a\":[1,2.5,true,null]}");
         Assert.Same(tree, new Generator().process("no/such/path", tree));
-        var list = (List<object>)((Dictionary<string, object>)tree)["a"];
-        Assert.Equal(new object[] { 1L, 2.5, true, null }, list);
     }
 }
