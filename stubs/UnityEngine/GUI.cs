@@ -147,15 +147,9 @@ namespace UnityEngine
         }
 
         public static bool Button(Rect r, string text) { return pressed(record("button", text, r)); }
-        public static bool Button(Rect r, string text, GUIStyle style) { return Button(r, text); }
-        public static bool Button(Rect r, Texture image) { return Button(r, image == null ? "" : image.name); }
         public static void Label(Rect r, string text) { record("label", text, r); }
         public static void Label(Rect r, string text, GUIStyle style) { Label(r, text); }
-        public static void Label(Rect r, Texture image) { }
         public static string TextField(Rect r, string text) { return typed(record("field", null, r, text), text); }
-        public static string TextField(Rect r, string text, int maxLength) { return TextField(r, text); }
-        public static string TextField(Rect r, string text, GUIStyle style) { return TextField(r, text); }
-        public static string TextField(Rect r, string text, int maxLength, GUIStyle style) { return TextField(r, text); }
         public static bool Toggle(Rect r, bool value, string text) { return pressed(record("toggle", text, r, value.ToString())) ? !value : value; }
         public static bool Toggle(Rect r, bool value, string text, GUIStyle style) { return Toggle(r, value, text); }
         public static Rect Window(int id, Rect r, WindowFunction func, string title)
@@ -167,9 +161,6 @@ namespace UnityEngine
             GUILayout.groups_ = groups;
             return r;
         }
-        public static Rect Window(int id, Rect r, WindowFunction func, string title, GUIStyle style) { return Window(id, r, func, title); }
-        public static Vector2 BeginScrollView(Rect position, Vector2 scroll, Rect view) { return scroll; }
-        public static void EndScrollView() { }
     }
 
     public static class GUILayout
@@ -178,27 +169,15 @@ namespace UnityEngine
         public static GUILayoutOption MinHeight(float v) { return opt("MinHeight", v); }
 
         public static void BeginArea(Rect r) { }
-        public static void BeginArea(Rect r, string text) { }
-        public static void BeginArea(Rect r, GUIStyle style) { }
         public static void EndArea() { }
         /// <summary>Scroll views begun and not yet ended in the running window.</summary>
         internal static int groups_;
         public static Vector2 BeginScrollView(Vector2 scroll, params GUILayoutOption[] o) { groups_++; return scroll; }
-        public static Vector2 BeginScrollView(Vector2 scroll, GUIStyle style, params GUILayoutOption[] o) { groups_++; return scroll; }
-        public static Vector2 BeginScrollView(Vector2 scroll, bool h, bool v, params GUILayoutOption[] o) { groups_++; return scroll; }
         public static void EndScrollView() { groups_--; }
         public static void Space(float pixels) { }
         public static bool Button(string text, params GUILayoutOption[] o) { return GUI.Button(Rect.zero, text); }
-        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] o) { return GUI.Button(Rect.zero, text); }
-        public static bool Button(Texture image, params GUILayoutOption[] o) { return GUI.Button(Rect.zero, image); }
         public static void Label(string text, params GUILayoutOption[] o) { GUI.Label(Rect.zero, text); }
-        public static void Label(string text, GUIStyle style, params GUILayoutOption[] o) { GUI.Label(Rect.zero, text); }
-        public static void Label(Texture image, params GUILayoutOption[] o) { }
         public static string TextField(string text, params GUILayoutOption[] o) { return GUI.TextField(Rect.zero, text); }
-        public static string TextField(string text, int maxLength, params GUILayoutOption[] o) { return GUI.TextField(Rect.zero, text); }
-        public static string TextField(string text, GUIStyle style, params GUILayoutOption[] o) { return GUI.TextField(Rect.zero, text); }
         public static bool Toggle(bool value, string text, params GUILayoutOption[] o) { return GUI.Toggle(Rect.zero, value, text); }
-        public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] o) { return GUI.Toggle(Rect.zero, value, text); }
-        public static Rect Window(int id, Rect r, GUI.WindowFunction func, string title, params GUILayoutOption[] o) { return GUI.Window(id, r, func, title); }
     }
 }

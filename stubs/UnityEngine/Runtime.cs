@@ -30,14 +30,9 @@ namespace UnityEngine
     {
         public static bool isDebugBuild { get { return true; } }
         public static void Log(object message) { write(LogType.Log, message); }
-        public static void Log(object message, Object context) { write(LogType.Log, message); }
         public static void LogWarning(object message) { write(LogType.Warning, message); }
-        public static void LogWarning(object message, Object context) { write(LogType.Warning, message); }
         public static void LogError(object message) { write(LogType.Error, message); }
-        public static void LogError(object message, Object context) { write(LogType.Error, message); }
         public static void LogException(Exception e) { write(LogType.Exception, e); }
-        public static void Assert(bool condition) { if (!condition) write(LogType.Assert, "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) write(LogType.Assert, message); }
 
         private static readonly object lock_ = new object();
         private static void write(LogType type, object message)
@@ -237,7 +232,6 @@ namespace UnityEngine
             if (typeof(T) == typeof(Sprite) && o is Texture2D tex) return (T)(Object)Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero);
             return o as T;
         }
-        public static Object Load(string path, Type type) { return Load(path); }
         public static ResourceRequest LoadAsync(string path)
         {
             var r = new ResourceRequest { asset = Load(path) };
@@ -373,7 +367,6 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         public static void LoadScene(string name) { LoadSceneAsync(name); }
-        public static void LoadScene(string name, LoadSceneMode mode) { LoadSceneAsync(name); }
         public static AsyncOperation LoadSceneAsync(string name)
         {
             var op = new AsyncOperation();
