@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using WebApi;
 using Xunit;
 
-/// <summary>A test against the server stand-in, started on a free port; the engine world and the prefs start empty.</summary>
+/// <summary>A test against the server stand-in, started on a free port; the engine world and the prefs (this run's own) start empty.</summary>
 public abstract class ServerTest : IDisposable
 {
     protected readonly server::GameServer.Server server_ = new server::GameServer.Server();
@@ -17,7 +17,7 @@ public abstract class ServerTest : IDisposable
     {
         server_.Start();
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server_.Port.ToString());
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests");
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
         PlayerPrefs.DeleteAll();
         FrameRunner.Reset();
         Scenes.Fill();
