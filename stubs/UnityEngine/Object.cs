@@ -36,7 +36,6 @@ namespace UnityEngine
             else if (obj is Component c) c.gameObject?.removeComponent(c);
             else obj.destroyed_ = true;
         }
-        public static void DestroyImmediate(Object obj) { Destroy(obj); }
         public static void DestroyObject(Object obj, float t = 0f) { Destroy(obj, t); }
 
         public static void DontDestroyOnLoad(Object target)
@@ -51,12 +50,6 @@ namespace UnityEngine
             if (original is GameObject go) return go.cloneTree(null);
             if (original is Component c) return c.gameObject.cloneTree(null).GetComponent(c.GetType());
             return original;
-        }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            var o = Instantiate(original);
-            if (o is GameObject g) { g.transform.position = position; g.transform.rotation = rotation; }
-            return o;
         }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
@@ -76,7 +69,6 @@ namespace UnityEngine
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public class GameObject : Object
     {
@@ -86,7 +78,6 @@ namespace UnityEngine
         internal bool isAsset_;
         internal PrefabSpec spec_;
 
-        public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
@@ -132,7 +123,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type t) { return components_.FirstOrDefault(c => t.IsInstanceOfType(c) && !c.destroyed_); }
-        public Component GetComponent(string type) { return components_.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed_); }
         public T[] GetComponents<T>() { return components_.Where(c => c is T && !c.destroyed_).Cast<T>().ToArray(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -165,8 +155,6 @@ namespace UnityEngine
             }
             return all_.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) { return all_.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
         public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -178,7 +166,6 @@ namespace UnityEngine
             if (!found && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + method + " has no receiver!");
         }
-        public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
         public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             foreach (var go in transform.selfAndDescendants()) go.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
@@ -206,7 +193,6 @@ namespace UnityEngine
             var go = new GameObject(isAsset_ ? name + "(Clone)" : name + "(Clone)", false);
             if (parent != null) go.name = name;
             go.activeSelf_ = activeSelf_;
-            go.tag = tag;
             go.transform.localPosition = transform.localPosition;
             go.transform.localRotation = transform.localRotation;
             go.transform.localScale = transform.localScale;
@@ -232,8 +218,6 @@ namespace UnityEngine
             if (parent == null && go.activeInHierarchy) FrameRunner.awakeTree(go);
             return go;
         }
-
-        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
     }
 
     public class Component : Object
@@ -241,16 +225,13 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public new string name { get { return gameObject != null ? gameObject.name : base.name; } set { if (gameObject != null) gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
         public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(method, value, options); }
-        public void SendMessage(string method, SendMessageOptions options) { gameObject.SendMessage(method, null, options); }
         public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.BroadcastMessage(method, value, options); }
     }
 
@@ -298,13 +279,7 @@ namespace UnityEngine
         }
         public Vector3 lossyScale { get { return parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale); } }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Transform root { get { var t = this; while (t.parent != null) t = t.parent; return t; } }
-        public int childCount { get { return children_.Count; } }
-        public Transform GetChild(int index) { return children_[index]; }
-        public int GetSiblingIndex() { return parent == null ? 0 : parent.children_.IndexOf(this); }
-        public void SetAsLastSibling() { if (parent != null) { parent.children_.Remove(this); parent.children_.Add(this); } }
-        public void SetAsFirstSibling() { if (parent != null) { parent.children_.Remove(this); parent.children_.Insert(0, this); } }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
@@ -328,11 +303,7 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string path) { return Find(path); }
-        public void Translate(Vector3 v) { localPosition += v; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
         public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-        public void LookAt(Vector3 target) { rotation = Quaternion.LookRotation(target - position); }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parent) if (t == p) return true; return false; }
 
         internal IEnumerable<GameObject> selfAndDescendants()
         {
@@ -346,11 +317,7 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Vector2 anchoredPosition { get; set; }
         public Vector2 sizeDelta { get; set; }
-        public Vector2 pivot { get; set; }
-        public Vector2 anchorMin { get; set; }
-        public Vector2 anchorMax { get; set; }
         public Rect rect { get { return new Rect(0, 0, sizeDelta.x, sizeDelta.y); } }
     }
 
