@@ -241,7 +241,7 @@ public class BattleMain : MonoBehaviour, ScenePrefab
 			Debug.LogWarning( "spawn: no room for " + id + " at " + x + "," + z );
 			return -1;
 		}
-		SoldierManager.add( handle, id, damage );
+		SoldierManager.add( handle, id, damage, table.getModel( id ) );
 		LogicalWorld.add( LogicalSoldierManager.getByHandle( handle ) );
 		Debug.Log( "spawn: " + id + "#" + handle + ( side == 0 ? " (player)" : " (enemy)" ) + " at " + x + "," + z + " life " + specs.life + " attack " + specs.attack + " range " + specs.attackRange );
 		return handle;
@@ -283,6 +283,7 @@ public class BattleMain : MonoBehaviour, ScenePrefab
 			isEnd_ = true;
 			StatePlayer.MissionProgressState = BattleStatePlayer.State.EndGame;
 			Debug.Log( "battle end: " + Outcome + " at " + time_.ToString( "0.00" ) + " s, " + players + " player units and " + enemies + " enemies left" );
+			SoldierManager.clear();
 		}
 	}
 

@@ -30,6 +30,10 @@ public class BattleSoldier
 	public DamageParameter DamageParameter { get; private set; }
 	public bool IsActive { get; set; }
 	public bool IsForward { get; private set; }
+	/// <summary>
+	/// The unit's slot in the 2D engine, named for its model; set up once its art is pooled.
+	/// </summary>
+	public E2dModel Model { get; set; }
 	public Color32 Color { get; private set; }
 	/// <summary>
 	/// The lock-on sight over this unit, where it has one.

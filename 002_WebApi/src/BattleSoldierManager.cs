@@ -3,21 +3,47 @@ using UnityEngine;
 
 /// <summary>
 /// The view side of the battle: one BattleSoldier a logical unit. Each frame it takes the logical
-/// commands (animations, sounds, damage numbers) and plays its soldiers' animations on.
+/// commands (animations, sounds, damage numbers) and plays its soldiers' animations on. Each unit's
+/// art is loaded into the pool, bound to the 2D engine and shown in a model slot once it arrives.
 /// </summary>
 public class BattleSoldierManager
 {
 	private readonly Dictionary<int, BattleSoldier> soldiers_ = new Dictionary<int, BattleSoldier>();
 	private readonly Dictionary<uint, string> names_ = new Dictionary<uint, string>();
+	private readonly AssetPool pool_ = new AssetPool();
 
-	public BattleSoldier add(int handle, string soldierId, DamageParameter damageParameter)
+	public BattleSoldierManager()
 	{
-		return soldiers_[handle] = new BattleSoldier(handle, soldierId, damageParameter);
+		// The pool loads through the loader service and binds to the 2D engine: both are up first.
+		_ = ServiceLocator<AsyncAssetLoader>.Instance;
+		_ = Singleton<E2dCoreBinder>.Instance;
+	}
+
+	public BattleSoldier add(int handle, string soldierId, DamageParameter damageParameter, string model)
+	{
+		var soldier = soldiers_[handle] = new BattleSoldier(handle, soldierId, damageParameter);
+		soldier.Model = new GameObject(model + ".gmbnrf").AddComponent<E2dModel>();
+		pool_.loadAsset(soldierId);
+		return soldier;
 	}
 
 	public void remove(int handle)
 	{
+		Object.Destroy(soldiers_[handle].Model.gameObject);
 		soldiers_.Remove(handle);
+	}
+
+	/// <summary>
+	/// The battle is over: the model slots are freed and the unit art unbound and unloaded.
+	/// </summary>
+	public void clear()
+	{
+		foreach (var soldier in soldiers_.Values)
+		{
+			Object.Destroy(soldier.Model.gameObject);
+		}
+		pool_.clear();
+		Debug.Log("view: unit art released");
 	}
 
 	public BattleSoldier getByHandle(int handle)
@@ -94,6 +120,17 @@ public class BattleSoldierManager
 		foreach (var soldier in soldiers_.Values)
 		{
 			soldier.update(deltaTime, infos + logical.handleToIndex(soldier.Handle));
+			E2dModel model = soldier.Model;
+			if (null == model.ModelKindInfo && pool_.isLoadModel(model.name))
+			{
+				Singleton<E2dCoreBinder>.Instance.register();
+				model.setup(Singleton<E2dCoreBinder>.Instance.ModelBinder, model.name);
+				Debug.Log("view: " + soldier.SoldierId + "#" + soldier.Handle + " art " + model.name + " loaded into model slot " + model.ModelId);
+			}
+			if (null != model.ModelKindInfo)
+			{
+				model.Position = getViewPositionFromLogicalPosition(logical.getByHandle(soldier.Handle).Position, 0);
+			}
 		}
 	}
 }

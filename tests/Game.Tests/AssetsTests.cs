@@ -11,6 +11,7 @@ public class AssetsTests
     {
         FrameRunner.Reset();
         ServiceLocator<AssetCache>.clear();
+        Singleton<AssetLibrary<Texture2D>>.clear();
         ServiceLocator<TableResources>.clear();
         Singleton<E2dCoreBinder>.clear();
     }

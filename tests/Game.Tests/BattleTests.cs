@@ -41,8 +41,10 @@ public class BattleTests
         var hit = DamageParameter.buildHitParameter(main.SoldierManager.getByHandle(soldier.Handle).DamageParameter);
         for (int i = 0; i < 3000 && enemy.getLife() == enemy.getLifeMax(); i++) FrameRunner.Step();
         Assert.Equal(enemy.getLifeMax() - Mathf.RoundToInt(hit.volume), enemy.getLife());
+        Assert.True(main.SoldierManager.getByHandle(soldier.Handle).Model.IsModelValid);
         for (int i = 0; i < 6000 && main.Outcome == null; i++) FrameRunner.Step();
         Assert.Equal("win", main.Outcome);
+        Assert.Null(Singleton<E2dCoreBinder>.Instance.getModelKindInfo(PMath.CRC32.compute("soldier01.gmbnrf")));
         Assert.Contains(log_, l => l.StartsWith("spawn: tank_01"));
         Assert.Contains(log_, l => l.StartsWith("attack: soldier_01"));
         Assert.Contains(log_, l => l.StartsWith("battle end: win"));
@@ -78,7 +80,7 @@ public class BattleTests
     public void TheAiScriptStepsRunInRowOrder()
     {
         var main = start(BattleStart.DefaultDeck());
-        main.spawn(Singleton<Raid_EnemyTableAccessor>.Instance, "raid_boss_01", 1, ObjID.calcUID2(9, 0), 0, 12, 6, false, true);
+        main.spawn(Singleton<Raid_EnemyTableAccessor>.Instance, "enemy_raid_01", 1, ObjID.calcUID2(9, 0), 0, 12, 6, false, true);
         for (int i = 0; i < 1200; i++) FrameRunner.Step();
         var steps = log_.Where(l => System.Text.RegularExpressions.Regex.IsMatch(l, @"^\d+ : ")).Select(l => l.Split(' ')[0] + " " + l.Split(' ')[2]).Take(5);
         Assert.Equal(new[] { "1 cmdSearchRange", "2 atkNormal", "3 atkSkill", "4 waitCmd", "5 jump" }, steps);

@@ -56,7 +56,7 @@ public class RaidTests : ServerTest
 
         var quest = raid_.MyRaidEnemyData;
         Assert.Equal((double)me_.UserId, quest.id);
-        Assert.Equal("raid_boss_01", quest.enemyData.raidEnemyId);
+        Assert.Equal("enemy_raid_01", quest.enemyData.raidEnemyId);
         Assert.Equal("Iron Colossus", quest.enemyData.name);
         Assert.Equal(5, quest.enemyData.level);
         Assert.Equal(5000, quest.enemyData.maxHp);
