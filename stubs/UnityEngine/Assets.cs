@@ -53,7 +53,6 @@ namespace UnityEngine
                     var spec = PrefabSpec.parse(doc.RootElement);
                     spec.name = spec.name ?? name;
                     var go = spec.build(null, true);
-                    go.spec_ = spec;
                     return go;
                 }
             }

@@ -68,8 +68,6 @@ namespace UnityEngine
             stack_.Push(routine);
         }
 
-        internal bool isDone { get { return done_; } }
-
         // Whether the yielded value lets the coroutine go on at this point of the frame.
         internal bool ready(bool endOfFrame)
         {

@@ -76,7 +76,6 @@ namespace UnityEngine
         internal readonly List<Component> components_ = new List<Component>();
         internal bool activeSelf_ = true;
         internal bool isAsset_;
-        internal PrefabSpec spec_;
 
         public int layer { get; set; }
         public Transform transform { get; private set; }

@@ -218,7 +218,6 @@ namespace UnityEngine
                     var spec = PrefabSpec.parse(doc.RootElement);
                     if (spec.name == null) spec.name = objName;
                     var go = spec.build(null, true);
-                    go.spec_ = spec;
                     return go;
                 }
             }
