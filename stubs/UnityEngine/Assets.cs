@@ -3,7 +3,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -46,16 +45,7 @@ namespace UnityEngine
             var name = Path.GetFileNameWithoutExtension(file);
             var ext = Path.GetExtension(file).ToLowerInvariant();
             Object o;
-            if (type == typeof(GameObject) || ext == ".prefab")
-            {
-                using (var doc = JsonDocument.Parse(File.ReadAllText(file)))
-                {
-                    var spec = PrefabSpec.parse(doc.RootElement);
-                    spec.name = spec.name ?? name;
-                    var go = spec.build(null, true);
-                    return go;
-                }
-            }
+            if (type == typeof(GameObject) || ext == ".prefab") return PrefabSpec.load(file, name);
             if (type == typeof(Texture2D) || (type == typeof(Object) && (ext == ".png" || ext == ".jpg"))) o = new Texture2D(4, 4);
             else if (type == typeof(AudioClip) || (type == typeof(Object) && (ext == ".wav" || ext == ".ogg"))) o = new AudioClip { length = 1f };
             else o = new TextAsset(File.ReadAllBytes(file));

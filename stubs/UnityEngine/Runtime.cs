@@ -145,6 +145,17 @@ namespace UnityEngine
         /// <summary>Fields of this object's components that the editor would point at a component of the prefab (found by the field's type).</summary>
         public List<string> links = new List<string>();
 
+        /// <summary>Builds the placeholder in the file as an asset; one without a name takes the given name.</summary>
+        internal static GameObject load(string file, string name)
+        {
+            using (var doc = JsonDocument.Parse(File.ReadAllText(file)))
+            {
+                var spec = parse(doc.RootElement);
+                spec.name = spec.name ?? name;
+                return spec.build(null, true);
+            }
+        }
+
         internal static PrefabSpec parse(JsonElement e)
         {
             var s = new PrefabSpec();
@@ -211,16 +222,7 @@ namespace UnityEngine
             if (file == null) return null;
             var ext = Path.GetExtension(file).ToLowerInvariant();
             var objName = Path.GetFileName(path);
-            if (ext == ".prefab")
-            {
-                using (var doc = JsonDocument.Parse(File.ReadAllText(file)))
-                {
-                    var spec = PrefabSpec.parse(doc.RootElement);
-                    if (spec.name == null) spec.name = objName;
-                    var go = spec.build(null, true);
-                    return go;
-                }
-            }
+            if (ext == ".prefab") return PrefabSpec.load(file, objName);
             if (imageExt_.Contains(ext)) return new Texture2D(4, 4) { name = objName };
             if (ext == ".wav" || ext == ".ogg" || ext == ".mp3") return new AudioClip { name = objName, length = 1f };
             return new TextAsset(File.ReadAllBytes(file)) { name = objName };
