@@ -113,10 +113,16 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type t)
         {
+            var c = attach(t);
+            if (!isAsset_ && activeInHierarchy) FrameRunner.awake(c);
+            return c;
+        }
+        /// <summary>Adds a component without waking it (clones, prefabs and scenes wake their tree once built).</summary>
+        internal Component attach(Type t)
+        {
             var c = (Component)Activator.CreateInstance(t, true);
             c.gameObject = this;
             components_.Add(c);
-            if (!isAsset_ && activeInHierarchy) FrameRunner.awake(c);
             return c;
         }
 
@@ -199,10 +205,8 @@ namespace UnityEngine
             foreach (var c in components_)
             {
                 if (c is Transform) continue;
-                var copy = (Component)Activator.CreateInstance(c.GetType(), true);
-                copy.gameObject = go;
+                var copy = go.attach(c.GetType());
                 foreach (var f in FrameRunner.fieldsOf(c.GetType())) f.SetValue(copy, f.GetValue(c));
-                go.components_.Add(copy);
             }
             foreach (var child in transform.children_.ToArray()) child.gameObject.cloneTree(go.transform);
             if (parent == null)

@@ -176,10 +176,7 @@ namespace UnityEngine
             {
                 var t = Resources.findType(c);
                 if (t == null) { Debug.LogWarning("prefab " + name + ": no type " + c); continue; }
-                if (t == typeof(RectTransform)) continue;
-                var comp = (Component)Activator.CreateInstance(t, true);
-                comp.gameObject = go;
-                go.components_.Add(comp);
+                if (t != typeof(RectTransform)) go.attach(t);
             }
             foreach (var c in children) c.build(go.transform, asset);
             if (parent == null) link(go, go);
@@ -392,15 +389,8 @@ namespace UnityEngine.SceneManagement
             var made = new List<GameObject>();
             foreach (var (rootName, comps) in roots)
             {
-                var go = new GameObject(rootName, true);
-                GameObject.all_.Add(go);
-                go.isAsset_ = false;
-                foreach (var t in comps)
-                {
-                    var c = (Component)Activator.CreateInstance(t, true);
-                    c.gameObject = go;
-                    go.components_.Add(c);
-                }
+                var go = new GameObject(rootName);
+                foreach (var t in comps) go.attach(t);
                 made.Add(go);
             }
             foreach (var go in made) FrameRunner.awakeTree(go);
