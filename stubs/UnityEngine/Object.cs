@@ -195,8 +195,7 @@ namespace UnityEngine
 
         internal GameObject cloneTree(Transform parent)
         {
-            var go = new GameObject(isAsset_ ? name + "(Clone)" : name + "(Clone)", false);
-            if (parent != null) go.name = name;
+            var go = new GameObject(parent == null ? name + "(Clone)" : name, false);
             go.activeSelf_ = activeSelf_;
             go.transform.localPosition = transform.localPosition;
             go.transform.localRotation = transform.localRotation;
@@ -216,7 +215,7 @@ namespace UnityEngine
                 var to = go.GetComponentsInChildren<Component>(true);
                 foreach (var c in to)
                     foreach (var f in FrameRunner.fieldsOf(c.GetType()))
-                        if (f.GetValue(c) is Component r && from.IndexOf(r) >= 0) f.SetValue(c, to[from.IndexOf(r)]);
+                        if (f.GetValue(c) is Component r && from.IndexOf(r) is var i && i >= 0) f.SetValue(c, to[i]);
             }
             if (parent == null && go.activeInHierarchy) FrameRunner.awakeTree(go);
             return go;
