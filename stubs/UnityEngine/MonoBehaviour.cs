@@ -119,7 +119,7 @@ namespace UnityEngine
         private static readonly List<MonoBehaviour> behaviours_ = new List<MonoBehaviour>();
         private static readonly List<(float at, Action action, MonoBehaviour owner, string name)> timers_ = new List<(float, Action, MonoBehaviour, string)>();
         private static readonly ConcurrentQueue<Action> mainThread_ = new ConcurrentQueue<Action>();
-        private static readonly Dictionary<(Type, string), MethodInfo> methods_ = new Dictionary<(Type, string), MethodInfo>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> methods_ = new Dictionary<(Type, string, int), MethodInfo>();
         internal static Action endOfFrame_;
 
         /// <summary>Frames per second of game time.</summary>
@@ -248,7 +248,7 @@ namespace UnityEngine
 
         internal static MethodInfo findMethod(Type type, string name, int args)
         {
-            var key = (type, name + "/" + args);
+            var key = (type, name, args);
             if (methods_.TryGetValue(key, out var m)) return m;
             for (var t = type; t != null && m == null; t = t.BaseType)
             {
