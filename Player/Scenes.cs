@@ -85,9 +85,7 @@ public class SdkMenuStart : MonoBehaviour
 {
     void Awake()
     {
-#pragma warning disable CS0612
         foreach (var script in new MonoBehaviour[] { gameObject.AddComponent<MenuScript>(), gameObject.AddComponent<RecommendedGamesScript>() })
-#pragma warning restore CS0612
             foreach (var m in script.GetType().GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
                 new GameObject(m.Name, typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => m.Invoke(script, null));
     }
