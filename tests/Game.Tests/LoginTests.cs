@@ -58,6 +58,13 @@ public abstract class ServerTest : IDisposable
         SceneManager.Load("login");
         Assert.True(runUntil(() => GuiScreen.Click("Normal Start")));
     }
+
+    /// <summary>Normal Start, through to the scene after the login.</summary>
+    protected static void normalLogin()
+    {
+        normalStart();
+        Assert.True(runUntil(() => SceneManager.GetActiveScene().name == "firstRead"));
+    }
 }
 
 /// <summary>The login scene run by the frame runner against the server stand-in.</summary>
@@ -66,8 +73,7 @@ public class LoginTests : ServerTest
     [Fact]
     public void NormalStartMakesAnAccountLogsInAndChangesScene()
     {
-        normalStart();
-        Assert.True(runUntil(() => SceneManager.GetActiveScene().name == "firstRead"));
+        normalLogin();
 
         var account = server_.Store.BySession(client().SessionId);
         Assert.NotNull(account);

@@ -2,7 +2,6 @@ extern alias server;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
-using UnityEngine.SceneManagement;
 using WebApi;
 using WebApi.Decoder.Home;
 using Xunit;
@@ -17,8 +16,7 @@ public class RaidTests : ServerTest
     public RaidTests()
     {
         RaidManager.cleanup();
-        normalStart();
-        Assert.True(runUntil(() => SceneManager.GetActiveScene().name == "firstRead"));
+        normalLogin();
         me_ = server_.Store.BySession(client().SessionId);
         raid_ = RaidManager.Instance;
     }

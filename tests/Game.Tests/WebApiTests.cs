@@ -12,12 +12,6 @@ public class WebApiTests : ServerTest
 {
     private static readonly Dictionary<string, object> none_g = new Dictionary<string, object>();
 
-    private static void login()
-    {
-        normalStart();
-        Assert.True(runUntil(() => SceneManager.GetActiveScene().name == "firstRead"));
-    }
-
     /// <summary>Runs a Caller call with a MonoBehaviour; gives what res had got when the call's coroutine ended.</summary>
     private static T call<T>(Func<Action<T>, MonoBehaviour, Coroutine> caller) where T : class
     {
@@ -44,7 +38,7 @@ public class WebApiTests : ServerTest
     [Fact]
     public void GetProfileAfterLoginGivesTheAccountsProfileAndServerTime()
     {
-        login();
+        normalLogin();
         var got = profile(false);
 
         var account = server_.Store.BySession(client().SessionId);
@@ -66,7 +60,7 @@ public class WebApiTests : ServerTest
     [Fact]
     public void MessagePackGivesTheSameValuesAsJson()
     {
-        login();
+        normalLogin();
         var json = profile(false);
         var pack = profile(true);
 
@@ -80,7 +74,7 @@ public class WebApiTests : ServerTest
     [Fact]
     public void RotateReplacesTheSession()
     {
-        login();
+        normalLogin();
         var before = client().SessionId;
         var rotated = call<WebApi.Decoder.Session.Rotate>((res, mb) => Caller.session_rotate(none_g, res, mb));
 
@@ -92,7 +86,7 @@ public class WebApiTests : ServerTest
     [Fact]
     public void ServerThatDoesNotAnswerGivesTheNetworkError()
     {
-        login();
+        normalLogin();
         server_.Dispose();
         var got = call<WebApi.Decoder.Server.Ping>((res, mb) => Caller.server_ping(none_g, res, mb));
         Assert.Equal(4, got.ResultCode);
