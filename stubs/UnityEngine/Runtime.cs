@@ -152,7 +152,7 @@ namespace UnityEngine
             {
                 var spec = parse(doc.RootElement);
                 spec.name = spec.name ?? name;
-                return spec.build(null, true);
+                return spec.build(null);
             }
         }
 
@@ -167,9 +167,9 @@ namespace UnityEngine
             return s;
         }
 
-        internal GameObject build(Transform parent, bool asset)
+        private GameObject build(Transform parent)
         {
-            var go = new GameObject(name, asset);
+            var go = new GameObject(name, true);
             go.activeSelf_ = active;
             if (parent != null) go.transform.SetParent(parent, false);
             foreach (var c in components)
@@ -178,7 +178,7 @@ namespace UnityEngine
                 if (t == null) { Debug.LogWarning("prefab " + name + ": no type " + c); continue; }
                 if (t != typeof(RectTransform)) go.attach(t);
             }
-            foreach (var c in children) c.build(go.transform, asset);
+            foreach (var c in children) c.build(go.transform);
             if (parent == null) link(go, go);
             return go;
         }
