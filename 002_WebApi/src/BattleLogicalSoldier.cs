@@ -2461,12 +2461,7 @@ public class BattleLogicalSoldier
     }
     void sendPanzerLockOn(BaseUnitManager.ACTION action, int target) {
         BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
-        BattleEventQueue e = new BattleEventQueue();
-        e.time = battleMain.getTime();
-        e.order = new ObjID(ObjID.OBJTYPE.Player, getUnitId()).ToInt();
-        e.action = (int)action;
-        e.arg0 = target;
-        battleMain.EventMan.addBattleEventQueue(e);
+        battleMain.EventMan.addBattleEventQueue(battleMain.getTime(), new ObjID(ObjID.OBJTYPE.Player, getUnitId()).ToInt(), (int)action, target, 0f, 0, 0, 0, 0);
     }
     public void setLockOn(float time) { isLockOn_ = true; }
     /// <summary>
@@ -2513,11 +2508,7 @@ public class BattleLogicalSoldier
         }
         BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
         foreach (int handle in battleMain.LogicalSoldierManager.activeSoldierHandles(sol => sol.isRidingTank() && sol.getPlayerHash() == getPlayerHash())) {
-            BattleEventQueue e = new BattleEventQueue();
-            e.time = battleMain.getTime();
-            e.order = new ObjID(ObjID.OBJTYPE.Player, battleMain.LogicalSoldierManager.getByHandle(handle).getUnitId()).ToInt();
-            e.action = (int)BaseUnitManager.ACTION.Dying;
-            battleMain.EventMan.addBattleEventQueue(e);
+            battleMain.EventMan.addBattleEventQueue(battleMain.getTime(), new ObjID(ObjID.OBJTYPE.Player, battleMain.LogicalSoldierManager.getByHandle(handle).getUnitId()).ToInt(), (int)BaseUnitManager.ACTION.Dying, 0, 0f, 0, 0, 0, 0);
         }
     }
     public void removeAttackDelayedEffect() {

@@ -48,10 +48,7 @@ public class ProgressManager : BaseUnitManager
 		BattleMain main = ServiceLocator<BattleMain>.InstanceOrNull;
 		foreach (int handle in main.LogicalSoldierManager.activeSoldierHandles(sol => 0 < sol.getLife() && sol.isPlayerSide() && sol.getPlayerHash() == MyPlayerId))
 		{
-			BattleEventQueue e = new BattleEventQueue();
-			e.order = new ObjID(ObjID.OBJTYPE.Player, main.LogicalSoldierManager.getByHandle(handle).getUnitId()).ToInt();
-			e.action = (int)action;
-			main.EventMan.addBattleEventQueue(e);
+			main.EventMan.addBattleEventQueue(0f, new ObjID(ObjID.OBJTYPE.Player, main.LogicalSoldierManager.getByHandle(handle).getUnitId()).ToInt(), (int)action, 0, 0f, 0, 0, 0, 0);
 		}
 		Debug.Log("order all: " + action);
 	}
