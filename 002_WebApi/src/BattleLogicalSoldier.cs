@@ -2274,6 +2274,18 @@ public class BattleLogicalSoldier
     public bool hasNextFsm() { return StateNext != null; }
     public void shiftNextFsm() { StateNext = null; }
     /// <summary>
+    /// Moves on to the queued state, if one is queued.
+    /// </summary>
+    bool takeNextFsm() {
+        FSMBase.State next = StateNext;
+        if (next == null) {
+            return false;
+        }
+        shiftNextFsm();
+        fsm_.transition(next);
+        return true;
+    }
+    /// <summary>
     /// The nearest living opponent within attack range (the AI's target for a boss), or -1.
     /// </summary>
     public int searchTargetEnemy() {
@@ -2564,11 +2576,7 @@ public class BattleLogicalSoldier
             if (life_ <= 0) {
                 fsm_.transition(stateDying);
             } else if (battleMain.LogicalSoldierManager.isTick() && !battleMain.IsAssociationStop) {
-                if (hasNextFsm()) {
-                    FSMBase.State next = StateNext;
-                    shiftNextFsm();
-                    fsm_.transition(next);
-                } else {
+                if (!takeNextFsm()) {
                     logic_.doIdling();
                 }
             }
@@ -2600,12 +2608,7 @@ public class BattleLogicalSoldier
             if (needWithdraw()) {
                 fsm_.transition(stateDying);
             } else if (battleMain.LogicalSoldierManager.isTick() && !battleMain.IsAssociationStop) {
-                if (hasNextFsm()) {
-                    FSMBase.State next = StateNext;
-                    shiftNextFsm();
-                    fsm_.transition(next);
-                } else if (logic_.doManeuveringInterval()) {
-                } else {
+                if (!takeNextFsm() && !logic_.doManeuveringInterval()) {
                     fsmSub_.transition(stateManeuveringMoving);
                 }
             }
@@ -2747,11 +2750,7 @@ public class BattleLogicalSoldier
             if (tank != null) {
                 savedPosition_ = tank.getLogicalPosition();
             }
-            if (hasNextFsm()) {
-                FSMBase.State next = StateNext;
-                shiftNextFsm();
-                fsm_.transition(next);
-            }
+            takeNextFsm();
             break;
         }
         return 0;
