@@ -2269,7 +2269,7 @@ public class BattleLogicalSoldier
         BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
         BattleLogicalSoldier target = battleMain.LogicalSoldierManager.getByHandle(targetEnemyHandle_);
         float interval = battleMain.SoldierManager.getByHandle(Handle).DamageParameter.getAttackInterval(sharedInfo_->specs.attackInterval);
-        return target != null && target.getLife() > 0 && isTargetInRange(target, getAttackRange()) && battleMain.getTime() - lastAttackTime_ >= interval;
+        return target != null && target.getLife() > 0 && isTargetInBattleRange(target) && battleMain.getTime() - lastAttackTime_ >= interval;
     }
     public bool hasNextFsm() { return StateNext != null; }
     public void shiftNextFsm() { StateNext = null; }
@@ -2295,7 +2295,7 @@ public class BattleLogicalSoldier
         BattleLogicalSoldierManager manager = ServiceLocator<BattleMain>.InstanceOrNull.LogicalSoldierManager;
         int found = -1;
         float nearest = float.MaxValue;
-        foreach (int handle in manager.activeSoldierHandles(sol => !sol.isSide(getSide()) && sol.getLife() > 0 && !sol.isRidingTank() && isTargetInRange(sol, getAttackRange()))) {
+        foreach (int handle in manager.activeSoldierHandles(sol => !sol.isSide(getSide()) && sol.getLife() > 0 && !sol.isRidingTank() && isTargetInBattleRange(sol))) {
             float distance = Mathf.Abs(manager.getByHandle(handle).logicalPosition_.x - logicalPosition_.x);
             if (distance < nearest) {
                 nearest = distance;
@@ -2448,7 +2448,7 @@ public class BattleLogicalSoldier
         DamageParameter param = battleMain.SoldierManager.getByHandle(Handle).DamageParameter;
         DamageParameter.HitParameter hit = DamageParameter.buildSkillHitParameter(param, false);
         hit.volume *= param.attack.skillPower;
-        foreach (int handle in battleMain.LogicalSoldierManager.activeSoldierHandles(sol => !sol.isSide(getSide()) && sol.getLife() > 0 && isTargetInRange(sol, getAttackRange()))) {
+        foreach (int handle in battleMain.LogicalSoldierManager.activeSoldierHandles(sol => !sol.isSide(getSide()) && sol.getLife() > 0 && isTargetInBattleRange(sol))) {
             battleMain.LogicalSoldierManager.storeDamage(Handle, handle, BattleSharedObjectManager.DamageType.Normal, ref hit, getAttackRange(), position_, 0f, 0f);
         }
         Debug.Log("skill: " + battleMain.SoldierManager.getSoldierId(getSoldierHash()) + "#" + Handle);
