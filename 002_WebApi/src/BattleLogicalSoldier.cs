@@ -2269,10 +2269,22 @@ public class BattleLogicalSoldier
         BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
         BattleLogicalSoldier target = battleMain.LogicalSoldierManager.getByHandle(targetEnemyHandle_);
         float interval = battleMain.SoldierManager.getByHandle(Handle).DamageParameter.getAttackInterval(sharedInfo_->specs.attackInterval);
-        return target != null && target.getLife() > 0 && isTargetInRange(target, getAttackRange()) && battleMain.getTime() - lastAttackTime_ >= interval;
+        return target != null && target.getLife() > 0 && isTargetInBattleRange(target) && battleMain.getTime() - lastAttackTime_ >= interval;
     }
     public bool hasNextFsm() { return StateNext != null; }
     public void shiftNextFsm() { StateNext = null; }
+    /// <summary>
+    /// Moves on to the queued state, if one is queued.
+    /// </summary>
+    bool takeNextFsm() {
+        FSMBase.State next = StateNext;
+        if (next == null) {
+            return false;
+        }
+        shiftNextFsm();
+        fsm_.transition(next);
+        return true;
+    }
     /// <summary>
     /// The nearest living opponent within attack range (the AI's target for a boss), or -1.
     /// </summary>
@@ -2283,7 +2295,7 @@ public class BattleLogicalSoldier
         BattleLogicalSoldierManager manager = ServiceLocator<BattleMain>.InstanceOrNull.LogicalSoldierManager;
         int found = -1;
         float nearest = float.MaxValue;
-        foreach (int handle in manager.activeSoldierHandles(sol => !sol.isSide(getSide()) && sol.getLife() > 0 && !sol.isRidingTank() && isTargetInRange(sol, getAttackRange()))) {
+        foreach (int handle in manager.activeSoldierHandles(sol => !sol.isSide(getSide()) && sol.getLife() > 0 && !sol.isRidingTank() && isTargetInBattleRange(sol))) {
             float distance = Mathf.Abs(manager.getByHandle(handle).logicalPosition_.x - logicalPosition_.x);
             if (distance < nearest) {
                 nearest = distance;
@@ -2436,7 +2448,7 @@ public class BattleLogicalSoldier
         DamageParameter param = battleMain.SoldierManager.getByHandle(Handle).DamageParameter;
         DamageParameter.HitParameter hit = DamageParameter.buildSkillHitParameter(param, false);
         hit.volume *= param.attack.skillPower;
-        foreach (int handle in battleMain.LogicalSoldierManager.activeSoldierHandles(sol => !sol.isSide(getSide()) && sol.getLife() > 0 && isTargetInRange(sol, getAttackRange()))) {
+        foreach (int handle in battleMain.LogicalSoldierManager.activeSoldierHandles(sol => !sol.isSide(getSide()) && sol.getLife() > 0 && isTargetInBattleRange(sol))) {
             battleMain.LogicalSoldierManager.storeDamage(Handle, handle, BattleSharedObjectManager.DamageType.Normal, ref hit, getAttackRange(), position_, 0f, 0f);
         }
         Debug.Log("skill: " + battleMain.SoldierManager.getSoldierId(getSoldierHash()) + "#" + Handle);
@@ -2461,12 +2473,7 @@ public class BattleLogicalSoldier
     }
     void sendPanzerLockOn(BaseUnitManager.ACTION action, int target) {
         BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
-        BattleEventQueue e = new BattleEventQueue();
-        e.time = battleMain.getTime();
-        e.order = new ObjID(ObjID.OBJTYPE.Player, getUnitId()).ToInt();
-        e.action = (int)action;
-        e.arg0 = target;
-        battleMain.EventMan.addBattleEventQueue(e);
+        battleMain.EventMan.addBattleEventQueue(battleMain.getTime(), new ObjID(ObjID.OBJTYPE.Player, getUnitId()).ToInt(), (int)action, target, 0f, 0, 0, 0, 0);
     }
     public void setLockOn(float time) { isLockOn_ = true; }
     /// <summary>
@@ -2513,11 +2520,7 @@ public class BattleLogicalSoldier
         }
         BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
         foreach (int handle in battleMain.LogicalSoldierManager.activeSoldierHandles(sol => sol.isRidingTank() && sol.getPlayerHash() == getPlayerHash())) {
-            BattleEventQueue e = new BattleEventQueue();
-            e.time = battleMain.getTime();
-            e.order = new ObjID(ObjID.OBJTYPE.Player, battleMain.LogicalSoldierManager.getByHandle(handle).getUnitId()).ToInt();
-            e.action = (int)BaseUnitManager.ACTION.Dying;
-            battleMain.EventMan.addBattleEventQueue(e);
+            battleMain.EventMan.addBattleEventQueue(battleMain.getTime(), new ObjID(ObjID.OBJTYPE.Player, battleMain.LogicalSoldierManager.getByHandle(handle).getUnitId()).ToInt(), (int)BaseUnitManager.ACTION.Dying, 0, 0f, 0, 0, 0, 0);
         }
     }
     public void removeAttackDelayedEffect() {
@@ -2573,11 +2576,7 @@ public class BattleLogicalSoldier
             if (life_ <= 0) {
                 fsm_.transition(stateDying);
             } else if (battleMain.LogicalSoldierManager.isTick() && !battleMain.IsAssociationStop) {
-                if (hasNextFsm()) {
-                    FSMBase.State next = StateNext;
-                    shiftNextFsm();
-                    fsm_.transition(next);
-                } else {
+                if (!takeNextFsm()) {
                     logic_.doIdling();
                 }
             }
@@ -2609,12 +2608,7 @@ public class BattleLogicalSoldier
             if (needWithdraw()) {
                 fsm_.transition(stateDying);
             } else if (battleMain.LogicalSoldierManager.isTick() && !battleMain.IsAssociationStop) {
-                if (hasNextFsm()) {
-                    FSMBase.State next = StateNext;
-                    shiftNextFsm();
-                    fsm_.transition(next);
-                } else if (logic_.doManeuveringInterval()) {
-                } else {
+                if (!takeNextFsm() && !logic_.doManeuveringInterval()) {
                     fsmSub_.transition(stateManeuveringMoving);
                 }
             }
@@ -2756,11 +2750,7 @@ public class BattleLogicalSoldier
             if (tank != null) {
                 savedPosition_ = tank.getLogicalPosition();
             }
-            if (hasNextFsm()) {
-                FSMBase.State next = StateNext;
-                shiftNextFsm();
-                fsm_.transition(next);
-            }
+            takeNextFsm();
             break;
         }
         return 0;
