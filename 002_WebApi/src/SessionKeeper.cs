@@ -18,65 +18,53 @@ public class SessionKeeper
             this.accountLogin(onEnd);
             return;
         }
-        ServiceLocator<RpcQueue>.Instance.sequential(sender =>
+        Caller.account_create(new Dictionary<string, object>(), dec =>
         {
-            ((Client)sender).account_create(new Dictionary<string, object>(), result =>
+            if (0 != dec.ResultCode || 0 != dec.ErrorCode || null == dec.Result)
             {
-                var dec = (WebApi.Decoder.Account.Create)result;
-                if (0 != dec.ResultCode || 0 != dec.ErrorCode || null == dec.Result)
-                {
-                    onEnd(false, (int)dec.ErrorCode);
-                    return;
-                }
-                configs.LoginId = (long)dec.Result.LoginId;
-                configs.PassCode = dec.Result.PassCode;
-                this.accountLogin(onEnd);
-            }, configs.IsUseMessagePack);
-        });
+                onEnd(false, (int)dec.ErrorCode);
+                return;
+            }
+            configs.LoginId = (long)dec.Result.LoginId;
+            configs.PassCode = dec.Result.PassCode;
+            this.accountLogin(onEnd);
+        }, null, configs.IsUseMessagePack);
     }
 
     private void accountLogin(Action<bool, int> onEnd)
     {
         var configs = ServiceLocator<Configs>.Instance;
         var param = new Dictionary<string, object> { { "login_id", configs.LoginId }, { "pass_code", configs.PassCode } };
-        ServiceLocator<RpcQueue>.Instance.sequential(sender =>
+        Caller.account_login(param, dec =>
         {
-            ((Client)sender).account_login(param, result =>
+            var ok = 0 == dec.ResultCode && 0 == dec.ErrorCode && null != dec.Result;
+            if (ok)
             {
-                var dec = (WebApi.Decoder.Account.Login)result;
-                var ok = 0 == dec.ResultCode && 0 == dec.ErrorCode && null != dec.Result;
-                if (ok)
-                {
-                    keep(dec.Result.UserId, dec.Result.TutorialState);
-                    loadProfile(onEnd);
-                    return;
-                }
-                onEnd(ok, (int)dec.ErrorCode);
-            }, configs.IsUseMessagePack);
-        });
+                keep(dec.Result.UserId, dec.Result.TutorialState);
+                loadProfile(onEnd);
+                return;
+            }
+            onEnd(ok, (int)dec.ErrorCode);
+        }, null, configs.IsUseMessagePack);
     }
 
     public void debugLogin(string id, Action<bool, int> onEnd)
     {
         var configs = ServiceLocator<Configs>.Instance;
         var param = new Dictionary<string, object> { { "name", id } };
-        ServiceLocator<RpcQueue>.Instance.sequential(sender =>
+        Caller.debug_account_login_by_name(param, dec =>
         {
-            ((Client)sender).debug_account_login_by_name(param, result =>
+            var ok = 0 == dec.ResultCode && 0 == dec.ErrorCode && null != dec.Result;
+            if (ok)
             {
-                var dec = (WebApi.Decoder.Debug.Account.LoginByName)result;
-                var ok = 0 == dec.ResultCode && 0 == dec.ErrorCode && null != dec.Result;
-                if (ok)
-                {
-                    configs.DebugLoginId = id;
-                    keep(dec.Result.UserId, dec.Result.TutorialState);
-                    ServiceLocator<UserStatus>.Instance.Player.name = id;
-                    loadProfile(onEnd);
-                    return;
-                }
-                onEnd(ok, (int)dec.ErrorCode);
-            }, configs.IsUseMessagePack);
-        });
+                configs.DebugLoginId = id;
+                keep(dec.Result.UserId, dec.Result.TutorialState);
+                ServiceLocator<UserStatus>.Instance.Player.name = id;
+                loadProfile(onEnd);
+                return;
+            }
+            onEnd(ok, (int)dec.ErrorCode);
+        }, null, configs.IsUseMessagePack);
     }
 
     /// <summary>
@@ -84,19 +72,15 @@ public class SessionKeeper
     /// </summary>
     private static void loadProfile(Action<bool, int> onEnd)
     {
-        ServiceLocator<RpcQueue>.Instance.sequential(sender =>
+        Caller.user_get_profile(new Dictionary<string, object>(), dec =>
         {
-            ((Client)sender).user_get_profile(new Dictionary<string, object>(), result =>
+            var ok = 0 == dec.ResultCode && 0 == dec.ErrorCode && null != dec.Result;
+            if (ok)
             {
-                var dec = (WebApi.Decoder.User.GetProfile)result;
-                var ok = 0 == dec.ResultCode && 0 == dec.ErrorCode && null != dec.Result;
-                if (ok)
-                {
-                    ServiceLocator<UserStatus>.Instance.setup(dec.Result);
-                }
-                onEnd(ok, (int)dec.ErrorCode);
-            }, ServiceLocator<Configs>.Instance.IsUseMessagePack);
-        });
+                ServiceLocator<UserStatus>.Instance.setup(dec.Result);
+            }
+            onEnd(ok, (int)dec.ErrorCode);
+        }, null, ServiceLocator<Configs>.Instance.IsUseMessagePack);
     }
 
     private static void keep(double userId, double tutorialState)
