@@ -83,23 +83,19 @@ public class DeckManager
             { "decks", this.LocalDeckInfos.Values.Select(d => (object)d.toParam()).ToList() },
             { "active_deck_id", active },
         };
-        ServiceLocator<RpcQueue>.Instance.sequential(sender =>
+        WebApi.Caller.deck_modify(param, dec =>
         {
-            ((WebApi.Client)sender).deck_modify(param, result =>
+            if (0 == dec.ResultCode && 0 == dec.ErrorCode && null != dec.Result)
             {
-                var dec = (WebApi.Decoder.Deck.Modify)result;
-                if (0 == dec.ResultCode && 0 == dec.ErrorCode && null != dec.Result)
-                {
-                    var status = ServiceLocator<UserStatus>.Instance;
-                    status.Decks = dec.Result.Decks;
-                    status.ActiveDeckId = active;
-                }
-                else
-                {
-                    Debug.LogWarning("deck/modify failed: " + dec.ErrorCode);
-                }
-                callback();
-            }, false);
+                var status = ServiceLocator<UserStatus>.Instance;
+                status.Decks = dec.Result.Decks;
+                status.ActiveDeckId = active;
+            }
+            else
+            {
+                Debug.LogWarning("deck/modify failed: " + dec.ErrorCode);
+            }
+            callback();
         });
     }
 }
