@@ -17,8 +17,8 @@ public class GlobalDebugMenu : MonoBehaviour
 		public bool IsEnable;
 	}
 
+	// The personal windows, then the battle sub-window last.
 	private readonly List<DebugWindow> windows_ = new List<DebugWindow>();
-	private DebugWindow battle_;
 	private bool isOpen_ = false;
 
 	void Awake()
@@ -29,22 +29,18 @@ public class GlobalDebugMenu : MonoBehaviour
 		{
 			windows_.Add(menu.WindowParam);
 		}
-		battle_ = new DebugWindow { SizeRect = new Rect(0f, 0f, 200f, 400f), Title = "battle menu", WinFunc = DebugMenuSub.battleDrowWindow };
+		windows_.Add(new DebugWindow { SizeRect = new Rect(0f, 0f, 200f, 400f), Title = "battle menu", WinFunc = DebugMenuSub.battleDrowWindow });
 	}
 
 	void OnGUI()
 	{
 		// The battle sub-window works on the running battle, so it is offered only in one.
-		var windows = new List<DebugWindow>(windows_);
-		if (null != ServiceLocator<BattleMain>.InstanceOrNull)
+		var count = windows_.Count - (null != ServiceLocator<BattleMain>.InstanceOrNull ? 0 : 1);
+		for (int i = 0; i < count; i++)
 		{
-			windows.Add(battle_);
-		}
-		for (int i = 0; i < windows.Count; i++)
-		{
-			if (windows[i].IsEnable)
+			if (windows_[i].IsEnable)
 			{
-				windows[i].SizeRect = GUI.Window(i, windows[i].SizeRect, windows[i].WinFunc, windows[i].Title);
+				windows_[i].SizeRect = GUI.Window(i, windows_[i].SizeRect, windows_[i].WinFunc, windows_[i].Title);
 			}
 		}
 		if (GUI.Button(new Rect(Screen.width - 100f, 0f, 100f, 40f), isOpen_ ? "debug menu: hide" : "debug menu"))
@@ -53,11 +49,11 @@ public class GlobalDebugMenu : MonoBehaviour
 		}
 		if (isOpen_)
 		{
-			for (int i = 0; i < windows.Count; i++)
+			for (int i = 0; i < count; i++)
 			{
-				if (GUI.Button(new Rect(Screen.width - 100f, 40f * (i + 1), 100f, 40f), (windows[i].IsEnable ? "close " : "open ") + windows[i].Title))
+				if (GUI.Button(new Rect(Screen.width - 100f, 40f * (i + 1), 100f, 40f), (windows_[i].IsEnable ? "close " : "open ") + windows_[i].Title))
 				{
-					windows[i].IsEnable = !windows[i].IsEnable;
+					windows_[i].IsEnable = !windows_[i].IsEnable;
 					isOpen_ = false;
 				}
 			}
