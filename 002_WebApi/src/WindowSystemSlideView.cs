@@ -41,15 +41,11 @@ public class WindowSystemSlideView : MonoBehaviour, IEndDragHandler
     }
 
     /// <summary>
-    /// A swipe to the left shows the next page, to the right the one before.
+    /// A swipe to the left shows the next page, to the right the one before (none past the ends).
     /// </summary>
     public void OnEndDrag(PointerEventData e)
     {
-        var next = this.index_ + (e.position.x < e.pressPosition.x ? 1 : -1);
-        if (0 <= next && next < this.pages_.Count)
-        {
-            this.show(next);
-        }
+        this.show(this.index_ + (e.position.x < e.pressPosition.x ? 1 : -1));
     }
 
     private void show(int index)
