@@ -106,9 +106,11 @@ namespace com.torvatra.asdk.unity
 
         public NativePlugin(string objectName) { objectName_ = objectName; }
 
+        private void up() { if (!up_) throw new InvalidOperationException("java.lang.IllegalStateException: NativePlugin is not set up"); }
+
         private JsonNode settings(string name)
         {
-            if (!up_) throw new InvalidOperationException("java.lang.IllegalStateException: NativePlugin is not set up");
+            up();
             return JsonNode.Parse(File.ReadAllText(Path.Combine(Application.dataPath, "torvatra.json")))[name];
         }
 
@@ -132,12 +134,12 @@ namespace com.torvatra.asdk.unity
 
         public void openWebView(int kind, string url, string subjectId)
         {
-            settings("config");
+            up();
             Debug.Log("[TORVATRA] web view " + kind + (url != null ? ": " + url : "") + " (closed)");
             AndroidJavaObject.UnitySendMessage(objectName_, "OnWebViewResult", new JsonObject { ["subjectId"] = subjectId, ["webViewEvent"] = 0 }.ToJsonString());
         }
 
-        private void open(string what) { settings("config"); Debug.Log("[TORVATRA] " + what + " (closed)"); }
+        private void open(string what) { up(); Debug.Log("[TORVATRA] " + what + " (closed)"); }
         public void openGameStore() { open("game store"); }
         public void openMyGames() { open("my games"); }
         public void openInformation() { open("information"); }
