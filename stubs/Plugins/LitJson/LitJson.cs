@@ -30,14 +30,12 @@ namespace LitJson
         public bool IsArray { get { return value_ is List<JsonData>; } }
         public bool IsString { get { return value_ is string; } }
         public bool IsInt { get { return value_ is int; } }
-        public bool IsLong { get { return value_ is long; } }
         public bool IsDouble { get { return value_ is double; } }
         public bool IsBoolean { get { return value_ is bool; } }
 
         public static implicit operator JsonData(string value) { return new JsonData(value); }
         public static explicit operator string(JsonData data) { return data == null ? null : data.value_ as string ?? throw new InvalidCastException("Instance of JsonData doesn't hold a string"); }
         public static explicit operator int(JsonData data) { return Convert.ToInt32(data.value_, CultureInfo.InvariantCulture); }
-        public static explicit operator long(JsonData data) { return Convert.ToInt64(data.value_, CultureInfo.InvariantCulture); }
         public static explicit operator double(JsonData data) { return Convert.ToDouble(data.value_, CultureInfo.InvariantCulture); }
         public static explicit operator bool(JsonData data) { return (bool)data.value_; }
 
