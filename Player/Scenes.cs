@@ -10,6 +10,8 @@ public static class Scenes
     {
         SceneManager.Table["login"] = new[] { ("Login", new[] { typeof(Login) }), ("WindowSystem", new[] { typeof(WindowSystem), typeof(WindowMonoBehaviour) }),
             ("modalWindowLayer", new[] { typeof(WindowSystem), typeof(WindowMonoBehaviour) }) };
+        // The scenes the login changes to ("firstRead" on a first run, else "install") are the home scene, with the login's window layers.
+        SceneManager.Table["home"] = SceneManager.Table["firstRead"] = SceneManager.Table["install"] = new[] { ("Home", new[] { typeof(HomeStart) }), SceneManager.Table["login"][1], SceneManager.Table["login"][2] };
         SceneManager.Table["MonolithRoomTest"] = new[] { ("MonolithRoomTest", new Type[] { typeof(RoomTestStart) }) };
         SceneManager.Table["battle"] = new[] { ("BattleStart", new Type[] { typeof(BattleStart) }) };
         AddGlobal("Torvatra", typeof(TORVATRA.Unity.Torvatra), typeof(TouchScript));

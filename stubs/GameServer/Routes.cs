@@ -8,9 +8,9 @@ namespace GameServer
 {
     /// <summary>
     /// Route -> handler returning the "result" tree. A route of WebApi.URL that is not listed
-    /// answers an empty result. Error codes (error_code, with result_code 0): -1 not found, -2
+    /// answers -8 and no result. Error codes (error_code, with result_code 0): -1 not found, -2
     /// wrong pass code, -3 refused text, -4 too few resources, -5 banned, -6 already done or
-    /// not allowed in this state, -7 purchase not paid.
+    /// not allowed in this state, -7 purchase not paid, -8 unknown route.
     /// </summary>
     static class Routes
     {
@@ -50,9 +50,9 @@ namespace GameServer
                 "active_deck_id", c.A.ActiveDeckId, "profile", Profile(c.A), "resources", Res(c.A), "max_resources", MaxRes(c),
                 "quest_list", c.A.Quests, "unit_collections", D(), "unit_collection_list", c.A.Units.Values.GroupBy(u => (string)u["master_unit_id"])
                     .ToDictionary(g => g.Key, g => (object)g.Max(u => (long)u["love_rank"])), "review_mode", 0, "account_type", 0),
-            ["user/modify_name"] = c => Modify(c, c.Str("name"), (a, s, t) => { a.Name = s; a.NameTextId = t; }),
-            ["user/modify_comment"] = c => Modify(c, c.Str("comment"), (a, s, t) => { a.Comment = s; a.CommentTextId = t; }),
-            ["user/validate_input"] = c => D("success", Ng(c, c.Str("word") ?? "") ? c.Fail(-3, false) : true),
+            ["user/modify_name"] = c => Modify(c, c.Str("name"), 2, (a, s, t) => { a.Name = s; a.NameTextId = t; }),
+            ["user/modify_comment"] = c => Modify(c, c.Str("comment"), 1, (a, s, t) => { a.Comment = s; a.CommentTextId = t; }),
+            ["user/validate_input"] = c => D("success", Ng(c, c.Str("word") ?? "", c.Num("type")) ? c.Fail(-3, false) : true),
             ["user/get_present_list"] = c => D("num", c.A.Presents.Count, "presents", c.A.Presents.ToDictionary(x => x.Key.ToString(), x => (object)x.Value)),
             ["user/resolve_present"] = ResolvePresent,
             ["user/create_handoff_code"] = c =>
@@ -249,11 +249,12 @@ namespace GameServer
 
         static Dictionary<string, object> Leader(Account a) => a.Units.TryGetValue(a.MainUnitUid, out var u) ? u : a.Units.Values.FirstOrDefault();
 
-        static bool Ng(Call c, string s) => !string.IsNullOrEmpty(c.Store.NgWord) && s.Contains(c.Store.NgWord, StringComparison.OrdinalIgnoreCase);
+        /// <summary>Whether the text holds an NG word of a category the check type takes (type 1 texts: category 1; type 2 names: 1 and 2).</summary>
+        static bool Ng(Call c, string s, long type) => c.Store.NgWords.Any(w => (w.Category == 1 || w.Category == type) && s.Contains(w.Text, StringComparison.OrdinalIgnoreCase));
 
-        static object Modify(Call c, string text, Action<Account, string, string> set)
+        static object Modify(Call c, string text, long type, Action<Account, string, string> set)
         {
-            bool ok = !string.IsNullOrEmpty(text) && !Ng(c, text);
+            bool ok = !string.IsNullOrEmpty(text) && !Ng(c, text, type);
             if (ok)
             {
                 string id = c.Str("text_id");
@@ -272,12 +273,23 @@ namespace GameServer
             var ids = c.P.ContainsKey("present_ids") ? c.List("present_ids").Select(Call.Long).ToList() : a.Presents.Keys.ToList();
             var done = new List<object>();
             var failed = new List<object>();
+            var conversions = new List<object>();
             var units = D();
             foreach (long id in ids)
             {
                 if (a.Presents.Remove(id, out var p))
                 {
-                    c.Store.Give(a, (string)p["item_id"], (long)p["num"], units);
+                    string item = (string)p["item_id"];
+                    long num = (long)p["num"];
+                    if (c.Store.PartsConversions.TryGetValue(item, out var to) && a.Items.ContainsKey(item))
+                    {
+                        c.Store.Give(a, to.Id, to.Num * num);
+                        conversions.Add(D("before_id", item, "before_num", num, "after_ids", D("0", to.Id), "after_nums", D("0", to.Num)));
+                    }
+                    else
+                    {
+                        c.Store.Give(a, item, num, units);
+                    }
                     done.Add(id);
                 }
                 else
@@ -290,7 +302,7 @@ namespace GameServer
                 c.Error = -1;
             }
             return D("succeed_ids", Call.Map(done, 0), "failed_ids", Call.Map(failed, 0), "items", a.Items, "units", units, "tanks", D(),
-                "conversions", D(), "resources", Res(a));
+                "conversions", Call.Map(conversions, 0), "resources", Res(a));
         }
 
         /// <summary>Another player as the viewer sees it (CommonOtherProfileType); state is the viewer's friend state.</summary>

@@ -147,7 +147,7 @@ namespace GameServer
             }
             else
             {
-                result = Routes.Table.TryGetValue(path, out var f) ? f(c) : Store.D();
+                result = Routes.Table.TryGetValue(path, out var f) ? f(c) : c.Fail(-8);
             }
             return Store.D("result", result, "result_code", code, "error_code", c.Error, "server_time", Store.Now,
                 "session_id", c.A?.Session ?? "", "expire_at", c.A?.SessionExpire ?? 0L);

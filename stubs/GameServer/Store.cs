@@ -1,8 +1,10 @@
 // The stand-in for the game's server (a game's server can't be had here): its in-memory store.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
+using System.Text.Json;
 
 namespace GameServer
 {
@@ -43,8 +45,14 @@ namespace GameServer
     public sealed class Store
     {
         public readonly object Sync = new object();
-        /// <summary>Text containing this (case-insensitive) is refused by user/validate_input, modify_name and modify_comment.</summary>
-        public string NgWord = "ng";
+        /// <summary>
+        /// The game's NG word table (Ng_Word.json, copied beside the stand-in): category (1 every text, 2 names only) and word.
+        /// Text containing a word that applies (case-insensitive) is refused by user/validate_input, modify_name and modify_comment.
+        /// </summary>
+        public readonly List<(long Category, string Text)> NgWords = JsonDocument.Parse(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Ng_Word.json"))).RootElement
+            .GetProperty("Ng_Word").EnumerateObject().Select(w => (w.Value.GetProperty("category").GetInt64(), w.Value.GetProperty("text").GetString())).ToList();
+        /// <summary>A present of a tank part the player already holds becomes items: part id -> (item id, count per part).</summary>
+        public readonly Dictionary<string, (string Id, long Num)> PartsConversions = new Dictionary<string, (string Id, long Num)> { ["parts_001"] = ("item_001", 3) };
         public long AssetVersion = 1, RaidId = 2, RankingState = 1, EncountCost = 100, FriendMax = 30, ApMax = 100;
         public string RaidMission = "raid_001";
         /// <summary>When the store was made; the raid schedules are laid out around it.</summary>
@@ -52,7 +60,7 @@ namespace GameServer
         /// <summary>Serial code -> reward (item id, count); each user may use a code once.</summary>
         public readonly Dictionary<string, (string Id, long Num)> SerialCodes = new Dictionary<string, (string Id, long Num)>
         {
-            ["SERIAL1"] = ("gem", 100), ["SERIAL2"] = ("gold", 5000), ["SERIAL3"] = ("soldier01_001_01", 1),
+            ["SERIAL1"] = ("gem", 100), ["SERIAL2"] = ("gold", 5000), ["SERIAL3"] = ("soldier01_001_01", 1), ["SERIAL4"] = ("item_001", 2),
         };
         readonly Dictionary<long, Account> users = new Dictionary<long, Account>();
         readonly Dictionary<string, Account> sessions = new Dictionary<string, Account>();
@@ -123,7 +131,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>A new account with one unit in deck 1 and a welcome present.</summary>
+        /// <summary>A new account with one unit in deck 1, a tank part, and welcome presents (one more of that part among them).</summary>
         public Account Create(string name = null)
         {
             lock (Sync)
@@ -139,6 +147,8 @@ namespace GameServer
                 a.Decks["1"] = D("deck_id", 1, "name", "Deck 1", "tank_id", "", "tank_base", "", "tank_armor", "", "tank_option", "",
                     "unit_ids", D("0", a.MainUnitUid));
                 AddPresent(a, "gem", 50, "Welcome");
+                a.Items["parts_001"] = 1L;
+                AddPresent(a, "parts_001", 1, "Welcome");
                 return a;
             }
         }

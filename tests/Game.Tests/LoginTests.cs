@@ -21,7 +21,6 @@ public abstract class ServerTest : IDisposable
         PlayerPrefs.DeleteAll();
         FrameRunner.Reset();
         Scenes.Fill();
-        SceneManager.Table["firstRead"] = new (string, Type[])[0];
     }
 
     public void Dispose()

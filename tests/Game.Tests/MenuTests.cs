@@ -158,7 +158,7 @@ public class MenuTests : LoginNameTest
     {
         account("ivy").Items["item_001"] = 3L;
         login("ivy");
-        var item = Assert.Single(new ItemInfoHandler().getItemInfo());
+        var item = Assert.Single(new ItemInfoHandler().getItemInfo(), i => i.amount == 3);
         Assert.Equal(3, item.amount);
         Assert.Equal("回復薬", item.name);
         Assert.Equal("item_icon_001", item.sprite.name);
@@ -212,6 +212,17 @@ public class MenuTests : LoginNameTest
 
         h.setSelectEventArea(Assert.Single(h.getEventQuestArea()));
         Assert.Equal("夜店の騒ぎ（前編）", Assert.Single(h.getEventMissionList()).name);
+    }
+
+    [Fact]
+    public void HomeSceneAfterTheLoginChangesTheNameThroughTheChecker()
+    {
+        normalLogin();
+        Assert.True(runUntil(() => shown("change name")));
+        Assert.True(GuiScreen.Type(GuiScreen.Controls.ToList().FindIndex(c => c.Text == "change name") - 1, "Taro"));
+        Assert.True(GuiScreen.Click("change name"));
+        Assert.True(runUntil(() => ServiceLocator<UserStatus>.Instance.Player.PlayerName == "Taro"));
+        Assert.Equal("Taro", server_.Store.BySession(client().SessionId).Name);
     }
 
     [Fact]

@@ -74,7 +74,7 @@ public class WindowTests : LoginNameTest
     {
         login("mia");
         Assert.Equal((false, "使用できない言葉が含まれています"), check("badword"));
-        Assert.Equal((false, "使用できない言葉が含まれています"), check("King"));
+        Assert.Equal((false, "使用できない言葉が含まれています"), check("sysadmin"));
         Assert.Equal((true, ""), check("Taro"));
     }
 
