@@ -21,7 +21,7 @@ public class HomeStart : MonoBehaviour
     private readonly SoldierLibraryHandler library_ = new SoldierLibraryHandler();
     private readonly Font font_ = new Font();
     private Vector2 scrollPos_;
-    private string friendCode_ = string.Empty, name_ = string.Empty, comment_ = string.Empty, serialCode_ = string.Empty, seVolume_, bgmVolume_;
+    private string friendCode_ = string.Empty, name_ = string.Empty, comment_ = string.Empty, serialCode_ = string.Empty, stage_ = "1", seVolume_, bgmVolume_;
 
     private static WindowMonoBehaviour top { get { return WindowSystem.getInstance("WindowSystem").getTop(); } }
 
@@ -159,6 +159,63 @@ public class HomeStart : MonoBehaviour
         {
             WebApi.Caller.user_resolve_present(new Dictionary<string, object>(), this.presentsReceived);
         }
+        var raid = RaidManager.Instance;
+        if (GlobalDebugMenu.helperButton("raid top info"))
+        {
+            raid.executeRaidInfo();
+            StartCoroutine(report(raid.waitExecuteRaidInfo, () => "raid top info: raid point " + raid.getRepelPoint() + ", rank " + raid.getRaidRanking() + ", max damage " + raid.getMaxDamageRecord()
+                + ", search cost " + raid.getSearchCost() + "; my boss: " + quest(raid.MyRaidEnemyData) + "; rescue requests: " + string.Join(", ", raid.getRescuePlayerList().Select(quest).DefaultIfEmpty("none"))
+                + "; log: " + string.Join(", ", raid.getRaidHelpLog().Select(l => l.message).DefaultIfEmpty("none"))));
+        }
+        if (GlobalDebugMenu.helperButton("raid search"))
+        {
+            raid.executeSearchRaid();
+            StartCoroutine(report(raid.waitExecuteSearchRaid, () => "raid search: " + quest(raid.MyRaidEnemyData) + ", gold " + ServiceLocator<UserStatus>.Instance.Player.Gold));
+        }
+        if (GlobalDebugMenu.helperButton("raid retreat"))
+        {
+            raid.executeRetreat();
+            StartCoroutine(report(raid.waitRetreatRaid, () => "raid retreat: my boss " + quest(raid.MyRaidEnemyData)));
+        }
+        if (GlobalDebugMenu.helperButton("raid rescue request"))
+        {
+            raid.executeRescueRequest();
+            StartCoroutine(report(raid.waitExecuteRescueRequest, () => "raid rescue request: state " + raid.rescueRequestStatus()));
+        }
+        if (GlobalDebugMenu.helperButton("raid ranking"))
+        {
+            // The ranking is the running raid's, whose schedule the home page gives.
+            WebApi.Caller.home_mypage(new Dictionary<string, object>(), dec =>
+            {
+                raid.setRaidSchedule(dec.Result.RaidSchedule);
+                raid.executeGetRanking(1, 10, true);
+                StartCoroutine(report(raid.waitExecuteGetRanking, () => "raid ranking: " + (raid.isRankingTotalization() ? "being totalled" : string.Join(", ", raid.getRankingInfoList()
+                    .Select(r => r.rank + ". " + r.name + " " + r.point + (r.isYou ? " (you)" : "")).DefaultIfEmpty("none"))) + "; ranked " + raid.getRankingInfoCount()));
+            });
+        }
+        if (GlobalDebugMenu.helperButton("raid boss battle"))
+        {
+            // One's own boss, else the first rescue request of the last top info.
+            raid.selectRaidQuest(raid.MyRaidEnemyData ?? raid.getRescuePlayerList().FirstOrDefault());
+            if (null == raid.CurrentRaidQuest)
+            {
+                Debug.Log("raid boss battle: no boss");
+            }
+            else
+            {
+                battle(raid.CurrentRaidQuest.enemyData.raidEnemyId);
+            }
+        }
+        GlobalDebugMenu.helperLabel("quest stage:");
+        this.stage_ = GUILayout.TextField(this.stage_);
+        if (GlobalDebugMenu.helperButton("quest battle"))
+        {
+            battle(this.stage_);
+        }
+        if (GlobalDebugMenu.helperButton("info page"))
+        {
+            top.openWindow("modalWindowLayer/InfoWindow");
+        }
         GlobalDebugMenu.helperEnd();
     }
 
@@ -198,6 +255,26 @@ public class HomeStart : MonoBehaviour
     private static string name(FriendInfo f)
     {
         return null == f ? "none" : f.name + " (user " + f.id + ", level " + f.level + (f.locked ? ", locked)" : ")");
+    }
+
+    private static string quest(RaidManager.RaidQuest q)
+    {
+        return null == q ? "none" : q.name + "'s " + q.enemyData.name + " (level " + q.enemyData.level + ", hp " + q.enemyData.currentHp + " of " + q.enemyData.maxHp + ")";
+    }
+
+    /// <summary>Opens the battle scene with the active deck, as deck edit saved it, against the stage (a raid's is its boss).</summary>
+    private static void battle(string stageId)
+    {
+        var status = ServiceLocator<UserStatus>.Instance;
+        DeckManager.Instance.setup();
+        var deck = DeckManager.Instance.CurrentDeck;
+        DeckManager.Instance.cleanup();
+        status.BattleParam = new BattleExecParam { stageId = stageId };
+        var info = status.BattleParam.playerParams[0].deckInfo;
+        info.tankBaseId = deck.tankBase;
+        info.soldierIds = deck.unitIds.Select(id => status.Units[id.ToString()].MasterUnitId).ToList();
+        Debug.Log("battle: " + deck.name + " (tank " + info.tankBaseId + ", soldiers " + string.Join(" ", info.soldierIds) + ") against stage " + stageId);
+        ServiceLocator<SceneChanger>.Instance.process("battle", 0f);
     }
 
     private static string records(List<RecordInfo> list)

@@ -10,8 +10,10 @@ public static class Scenes
     {
         SceneManager.Table["login"] = new[] { ("Login", new[] { typeof(Login) }), ("WindowSystem", new[] { typeof(WindowSystem), typeof(WindowMonoBehaviour) }),
             ("modalWindowLayer", new[] { typeof(WindowSystem), typeof(WindowMonoBehaviour) }) };
-        // The scenes the login changes to ("firstRead" on a first run, else "install") are the home scene, with the login's window layers.
-        SceneManager.Table["home"] = SceneManager.Table["firstRead"] = SceneManager.Table["install"] = new[] { ("Home", new[] { typeof(HomeStart) }), SceneManager.Table["login"][1], SceneManager.Table["login"][2] };
+        // The scenes the login changes to ("firstRead" on a first run, else "install") are the home scene, with the login's window layers
+        // and the home's window root "HomeInfos" (the info page's callback replaces it with the quest top).
+        SceneManager.Table["home"] = SceneManager.Table["firstRead"] = SceneManager.Table["install"] = new[] { ("Home", new[] { typeof(HomeStart) }), SceneManager.Table["login"][1],
+            SceneManager.Table["login"][2], ("HomeInfos", new Type[] { typeof(WindowMonoBehaviour) }) };
         SceneManager.Table["MonolithRoomTest"] = new[] { ("MonolithRoomTest", new Type[] { typeof(RoomTestStart) }) };
         SceneManager.Table["battle"] = new[] { ("BattleStart", new Type[] { typeof(BattleStart) }) };
         AddGlobal("Torvatra", typeof(TORVATRA.Unity.Torvatra), typeof(TouchScript));

@@ -28,7 +28,7 @@ public class BattleExecParam
 	public PlayerParam[] playerParams = new PlayerParam[] { new PlayerParam() };
 
 	/// <summary>
-	/// The stage whose enemies (Enemy table rows with this stage) are spawned.
+	/// The stage whose enemies (Enemy table rows with this stage) are spawned, or in a raid its boss (a Raid_Enemy row).
 	/// </summary>
 	public string stageId = string.Empty;
 

@@ -91,7 +91,10 @@ public class BattleMain : MonoBehaviour, ScenePrefab
 	public float getReversTime() { return timeLimit_g - time_; }
 	public void setReverseTime( float seconds ) { time_ = timeLimit_g - seconds; }
 	public void tankEnergyGain( int energy ) { TankEnergy += energy; }
-	public bool isRaidMission() { return false; }
+	/// <summary>
+	/// A raid battle: its stage is a raid boss (a Raid_Enemy row).
+	/// </summary>
+	public bool isRaidMission() { return null != Singleton<Raid_EnemyTableAccessor>.Instance.get( ServiceLocator<UserStatus>.Instance.BattleParam.stageId ); }
 
 	/// <summary>
 	/// The local player's tank, or null without one.
@@ -192,11 +195,15 @@ public class BattleMain : MonoBehaviour, ScenePrefab
 	}
 
 	/// <summary>
-	/// The Enemy table's rows of the stage, at their own cells.
+	/// The Enemy table's rows of the stage, at their own cells, or the raid's boss alone.
 	/// </summary>
 	private void spawnEnemies()
 	{
 		string stage = ServiceLocator<UserStatus>.Instance.BattleParam.stageId;
+		if( isRaidMission() ) {
+			spawn( Singleton<Raid_EnemyTableAccessor>.Instance, stage, 1, ObjID.calcUID2( 1, 0 ), 0, 40, 8, false, true );
+			return;
+		}
 		EnemyTableAccessor enemies = Singleton<EnemyTableAccessor>.Instance;
 		for( int i=0 ; i<enemies.Count ; i++ ) {
 			string id = enemies.Keys[i];
@@ -277,7 +284,8 @@ public class BattleMain : MonoBehaviour, ScenePrefab
 			}
 		}
 		int enemies = LogicalSoldierManager.countEnemyUnit();
-		int players = LogicalSoldierManager.countActiveUnit() - enemies;
+		// A fallen raid boss stays active: the player units are counted by side.
+		int players = LogicalSoldierManager.activeSoldierHandles( sol => sol.isPlayerSide() ).Count;
 		if( enemies == 0 || players == 0 || time_ >= timeLimit_g ) {
 			Outcome = enemies == 0 ? "win" : players == 0 ? "lose" : "time up";
 			isEnd_ = true;

@@ -39,7 +39,7 @@ public class WebViewManager : MonoBehaviour
 		if (null == instance_) {
 			return;
 		}
-		UnityEngine.Object.Destroy (instance_);
+		UnityEngine.Object.Destroy (instance_.gameObject);
 
 	}
 

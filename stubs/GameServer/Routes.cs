@@ -474,7 +474,7 @@ namespace GameServer
                 o.Raid = null;
             }
             a.RaidPoint += dmg + bonus;
-            a.MaxDamage += dmg;
+            a.MaxDamage = Math.Max(a.MaxDamage, dmg);
             a.Gold += gold;
             o.RaidLogs.Add(D("user_id", a.UserId, "name", a.Name, "mission_id", r.MissionId, "enemy_level", r.Level, "state", beat ? 2 : 1,
                 "damage", dmg, "message", a.Name + (beat ? " beat the boss" : " dealt " + dmg + " damage"), "time", Now));

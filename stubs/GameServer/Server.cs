@@ -90,6 +90,15 @@ namespace GameServer
                 string path = c.Request.Url.AbsolutePath.Trim('/');
                 path = path.StartsWith("alt/") ? path.Substring(4) : path;
                 bool pack = (c.Request.ContentType ?? "").Contains("msgpack");
+                if (path.StartsWith("asset/web_assets/") && path.EndsWith(".html"))
+                {
+                    // The web view's pages (info, help, agreements): a plain page each, naming its path.
+                    var page = System.Text.Encoding.UTF8.GetBytes("<html><body>" + path + "</body></html>");
+                    res.ContentType = "text/html; charset=utf-8";
+                    res.OutputStream.Write(page, 0, page.Length);
+                    res.Close();
+                    return;
+                }
                 if (!Known.Contains(path) || (c.Request.HttpMethod != "POST" && path != "servers"))
                 {
                     res.StatusCode = 404;

@@ -131,7 +131,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>A new account with one unit in deck 1, a tank part, and welcome presents (one more of that part among them).</summary>
+        /// <summary>A new account with a tank and a unit in each of decks 1 and 2, a tank part, and welcome presents (one more of that part among them).</summary>
         public Account Create(string name = null)
         {
             lock (Sync)
@@ -144,8 +144,10 @@ namespace GameServer
                 };
                 users[id] = a;
                 a.MainUnitUid = (long)AddUnit(a, "soldier01_001_01")["unit_id"];
-                a.Decks["1"] = D("deck_id", 1, "name", "Deck 1", "tank_id", "", "tank_base", "", "tank_armor", "", "tank_option", "",
+                a.Decks["1"] = D("deck_id", 1, "name", "Deck 1", "tank_id", "", "tank_base", "tank_01", "tank_armor", "", "tank_option", "",
                     "unit_ids", D("0", a.MainUnitUid));
+                a.Decks["2"] = D("deck_id", 2, "name", "Deck 2", "tank_id", "", "tank_base", "tank_02", "tank_armor", "", "tank_option", "",
+                    "unit_ids", D("0", AddUnit(a, "soldier_02")["unit_id"]));
                 AddPresent(a, "gem", 50, "Welcome");
                 a.Items["parts_001"] = 1L;
                 AddPresent(a, "parts_001", 1, "Welcome");

@@ -2,6 +2,7 @@ extern alias server;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
+using UnityEngine;
 using WebApi;
 using WebApi.Decoder.Home;
 using Xunit;
@@ -104,6 +105,20 @@ public class RaidTests : ServerTest
         Assert.True(raid_.isRankingTotalization());
         Assert.Empty(raid_.getRankingInfoList());
         Assert.Equal(1, raid_.getRankingInfoCount());
+    }
+
+    [Fact]
+    public void HomeRaidSearchThenBossBattleEndsWhenTheBossFalls()
+    {
+        Assert.True(runUntil(() => GuiScreen.Click("raid search")));
+        Assert.True(runUntil(() => raid_.MyRaidEnemyData != null));
+        Assert.True(GuiScreen.Click("raid boss battle"));
+        Assert.True(runUntil(() => ServiceLocator<BattleMain>.InstanceOrNull?.Spawned == true));
+        var main = ServiceLocator<BattleMain>.Instance;
+        var boss = main.LogicalSoldierManager.getByHandle(Assert.Single(main.LogicalSoldierManager.activeSoldierHandles(s => s.isRaidBoss())));
+        for (int i = 0; i < 6000 && main.Outcome == null; i++) FrameRunner.Step();
+        Assert.Equal("win", main.Outcome);
+        Assert.Equal(BattleSoldierState.RaidDead, boss.getState());
     }
 
     [Fact]

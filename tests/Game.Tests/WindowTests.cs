@@ -37,6 +37,40 @@ public class WindowTests : LoginNameTest
     }
 
     [Fact]
+    public void QuestBattleFromHomePlaysTheDeckChosenInDeckEditOnTheTypedStage()
+    {
+        normalLogin();
+        Assert.True(runUntil(() => GuiScreen.Click("deck edit")));
+        GameObject window = null;
+        Assert.True(runUntil(() => (window = GameObject.Find("deckEditTop")) != null && text(window, "battleLevel") == "1"));
+        window.GetComponentInChildren<WindowSystemSlideView>().OnEndDrag(new PointerEventData { pressPosition = new Vector2(300, 0), position = new Vector2(100, 0) });
+        Assert.True(GuiScreen.Click("backButton"));
+        Assert.True(runUntil(() => window == null));
+        Assert.True(GuiScreen.Type(GuiScreen.Controls.ToList().FindIndex(c => c.Text == "quest battle") - 1, "2"));
+        Assert.True(GuiScreen.Click("quest battle"));
+        Assert.True(runUntil(() => ServiceLocator<BattleMain>.InstanceOrNull?.Spawned == true));
+        var main = ServiceLocator<BattleMain>.Instance;
+        var units = main.LogicalSoldierManager.activeSoldierHandles(s => true).Select(h => main.SoldierManager.getSoldierId(main.LogicalSoldierManager.getByHandle(h).getSoldierHash()));
+        Assert.Equal(new[] { "tank_02", "soldier_02", "enemy_02", "enemy_03" }, units);
+    }
+
+    [Fact]
+    public void InfoShowsTheServersPageAndItsCallbackOpensTheQuestTop()
+    {
+        string fetched = null;
+        Application.logMessageReceived += (text, stack, type) => fetched = text.StartsWith("WebViewObject: http") ? text : fetched;
+        normalLogin();
+        Assert.True(runUntil(() => GuiScreen.Click("info page")));
+        Assert.True(runUntil(() => fetched != null));
+        Assert.Matches(@"/asset/web_assets/android/info/index_0\.html\?v=\d+ -> \d+ chars$", fetched);
+
+        GameObject.Find("WebView").GetComponent<WebViewObject>().CallFromJS("quest");
+        Assert.True(runUntil(() => GameObject.Find("InfoWindow") == null && GameObject.Find("HomeInfos") == null));
+        Assert.Equal("QuestTop", WindowSystem.getInstance("WindowSystem").getTop().name);
+        Assert.Null(WebViewManager.Instance);
+    }
+
+    [Fact]
     public void PartsConversionListsARowPerPartWithTheItemName()
     {
         start();

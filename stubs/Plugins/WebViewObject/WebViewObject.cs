@@ -27,6 +27,8 @@ public class WebViewObject : MonoBehaviour
 
     public void SetPosition(int x, int y, int width, int height) { }
 
+    void OnDestroy() { Debug.Log("WebViewObject: closed"); }
+
     /// <summary>What the page's script sends to the game.</summary>
     public void CallFromJS(string message) { callback_?.Invoke(message); }
 }
