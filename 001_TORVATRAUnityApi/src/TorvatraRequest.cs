@@ -212,9 +212,7 @@ namespace TORVATRA.Unity.Api
 				{
 					Torvatra.Log(this.BodyParam);
 
-					// The body is encoded as ASCII here but as UTF-8 in ExecuteAsync, so non-ASCII
-					// text is sent differently on the two paths.
-					data = Encoding.ASCII.GetBytes(this.BodyParam);
+					data = Encoding.UTF8.GetBytes(this.BodyParam);
 
 				}
 			}
