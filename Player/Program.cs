@@ -1,5 +1,5 @@
 // The start: does the engine's part. It fills the scene table, loads the first scene and runs
-// frames; standard input takes one command a line (screen, click N, type N text, wait N, quit).
+// frames; standard input takes one command a line (screen, click N, type N text, wait N, press X Y, release X Y, quit).
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -16,7 +16,7 @@ public static class Program
     {
         var scene = args.Length > 0 ? args[0] : "login";
         Scenes.Fill();
-        Console.WriteLine("Player: scene '" + scene + "'. Commands: screen, click N, type N text, wait N, quit");
+        Console.WriteLine("Player: scene '" + scene + "'. Commands: screen, click N, type N text, wait N, press X Y, release X Y, quit");
         if (!SceneManager.Table.ContainsKey(scene))
         {
             Console.WriteLine("Scene '" + scene + "' is not in this build. Scenes: " + string.Join(", ", SceneManager.Table.Keys.DefaultIfEmpty("(none)")));
@@ -36,6 +36,8 @@ public static class Program
         reader.Start();
 
         int shown = -1, quiet = 0;
+        // A press holds the frames until the next command (its release), so a swipe takes no game time.
+        bool held = false;
         while (!Application.quitRequested)
         {
             FrameRunner.Step();
@@ -50,7 +52,7 @@ public static class Program
             {
                 quiet++;
             }
-            if (quiet < IdleFrames)
+            if (quiet < IdleFrames && !held)
             {
                 Thread.Sleep(1);
                 continue;
@@ -60,7 +62,8 @@ public static class Program
                 if (quiet >= IdleFrames * 4) break;
                 continue;
             }
-            if (!input.TryTake(out var command, 15)) continue;
+            if (!input.TryTake(out var command, held ? Timeout.Infinite : 15)) continue;
+            held = command.StartsWith("press ");
             if (!run(command.Trim())) break;
             quiet = 0;
         }
@@ -77,6 +80,16 @@ public static class Program
         var hasNumber = parts.Length > 1 && int.TryParse(parts[1], out n);
         switch (parts[0])
         {
+            case "press":
+            case "release":
+                if (!hasNumber || parts.Length < 3 || !int.TryParse(parts[2], out var y))
+                {
+                    Console.WriteLine("no point " + (parts.Length > 1 ? parts[1] : ""));
+                    break;
+                }
+                Input.mousePosition = new Vector3(n, y, 0);
+                if (parts[0] == "press") Input.Press(KeyCode.Mouse0); else Input.Release(KeyCode.Mouse0);
+                break;
             case "quit":
                 return false;
             case "screen":
@@ -92,7 +105,7 @@ public static class Program
                 for (int i = 0; i < (hasNumber ? n : 1); i++) FrameRunner.Step();
                 break;
             default:
-                Console.WriteLine("commands: screen, click N, type N text, wait N, quit");
+                Console.WriteLine("commands: screen, click N, type N text, wait N, press X Y, release X Y, quit");
                 break;
         }
         return true;

@@ -16,7 +16,8 @@ public static class Scenes
         AddGlobal("GlobalDebugMenu", typeof(GlobalDebugMenu));
         AddGlobal("GameRestarter", typeof(GameRestarter));
         SceneManager.Table["restart"] = new[] { ("Restart", new Type[] { typeof(RestartStart) }) };
-        SceneManager.Table["sdkmenu"] = new[] { ("RecommendedLabel1", new[] { typeof(UnityEngine.UI.Text) }), ("RecommendedLabel2", new[] { typeof(UnityEngine.UI.Text) }), ("SdkMenu", new[] { typeof(SdkMenuStart) }) };
+        SceneManager.Table["sdkmenu"] = new[] { ("RecommendedLabel1", new[] { typeof(UnityEngine.UI.Text) }), ("RecommendedLabel2", new[] { typeof(UnityEngine.UI.Text) }), ("SdkMenu", new[] { typeof(SdkMenuStart), typeof(SdkExample) }),
+            ("MenuButton", new[] { typeof(UnityEngine.UI.Button) }), ("Container", new[] { typeof(Animator) }) };
     }
 
     /// <summary>

@@ -101,7 +101,7 @@ namespace GameServer
                 Dictionary<string, object> p;
                 try
                 {
-                    p = body.Length == 0 ? new Dictionary<string, object>() : (Dictionary<string, object>)Decode(body.ToArray(), pack);
+                    p = body.Length == 0 ? new Dictionary<string, object>() : (Dictionary<string, object>)Decode(body.ToArray(), pack, c.Request.ContentType);
                 }
                 catch (Exception)
                 {
@@ -153,8 +153,11 @@ namespace GameServer
                 "session_id", c.A?.Session ?? "", "expire_at", c.A?.SessionExpire ?? 0L);
         }
 
-        /// <summary>Turns a request body into maps of string keys, lists, longs, doubles, bools and strings.</summary>
-        static object Decode(byte[] b, bool pack) => pack ? Norm(MessagePackSerializer.Deserialize<object>(b, Pack)) : Json(JsonDocument.Parse(b).RootElement);
+        /// <summary>Turns a request body into maps of string keys, lists, longs, doubles, bools and strings; a form body into a map of strings.</summary>
+        static object Decode(byte[] b, bool pack, string type) => pack ? Norm(MessagePackSerializer.Deserialize<object>(b, Pack))
+            : (type ?? "").Contains("form-urlencoded") ? Form(System.Web.HttpUtility.ParseQueryString(System.Text.Encoding.UTF8.GetString(b))) : Json(JsonDocument.Parse(b).RootElement);
+
+        static Dictionary<string, object> Form(System.Collections.Specialized.NameValueCollection f) => f.AllKeys.Where(k => k != null).ToDictionary(k => k, k => (object)f[k]);
 
         static object Json(JsonElement e) => e.ValueKind switch
         {

@@ -1,3 +1,4 @@
+extern alias server;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,6 +51,18 @@ public class SdkTests : IDisposable
             }
         });
         return site;
+    }
+
+    /// <summary>Runs the start on a scene with the given typed input; gives what it prints.</summary>
+    internal static string play(string scene, string input)
+    {
+        var output = new System.IO.StringWriter();
+        var console = Console.Out;
+        Console.SetIn(new System.IO.StringReader(input));
+        Console.SetOut(output);
+        try { Program.Main(new[] { scene }); }
+        finally { Console.SetOut(console); }
+        return output.ToString();
     }
 
     internal static void stepUntil(Func<bool> done)
@@ -164,10 +177,32 @@ public class SdkTests : IDisposable
             Assert.Equal("/api/raid?unit=7&count=2", async.Data);
         }
     }
+
+    [Fact]
+    public void SdkMenuButtonsSendTheTypedInputAndLogTheReplies()
+    {
+        using (var game = new server::GameServer.Server())
+        {
+            game.Start();
+            server_.RelayBase = "http://127.0.0.1:" + game.Port + "/";
+            var output = play("sdkmenu", "type 0 1005\nclick 7\nclick 10\nclick 12\nquit\n");
+            Assert.Contains("sdk message to 1005: 400 recipients must be friends", output);
+            Assert.Contains("sdk user text read: 200 クラン募集 café", output);
+            Assert.Contains("sdk makeRequest with post data: 200 200 {", output);
+            Assert.NotNull(game.Store.ByName("クラン募集 café"));
+        }
+    }
 }
 
 public class SdkBridgeTests
 {
+    [Fact]
+    public void APressAndReleaseAtTheEdgeOpenTheSideMenu()
+    {
+        var output = SdkTests.play("sdkmenu", "click 3\npress 10 300\nrelease 200 310\nquit\n");
+        Assert.Contains("label: side menu open", output);
+    }
+
     public SdkBridgeTests() { FrameRunner.Reset(); }
 
     [Fact]
