@@ -27,7 +27,7 @@ namespace GameServer
                 var a = c.Store.Create();
                 return D("login_id", a.LoginId, "pass_code", a.PassCode, "user_id", a.UserId, "tutorial_state", a.TutorialState, "asset_version", c.Store.AssetVersion);
             },
-            ["account/login"] = c => LogIn(c, c.Store.ByLoginId(c.Num("login_id")), c.Str("pass_code")),
+            ["account/login"] = c => LogIn(c, c.Store.ByLoginId(c.Num("login_id")), c.Str("pass_code") ?? ""),
             ["debug/account/login_by_name"] = c => string.IsNullOrEmpty(c.Str("name")) ? c.Fail(-1) : LogIn(c, c.Store.ByName(c.Str("name")) ?? c.Store.Create(c.Str("name")), null),
             ["account/handoff"] = c =>
             {
@@ -226,9 +226,10 @@ namespace GameServer
 
         static object LogIn(Call c, Account a, string pass)
         {
-            if (a == null || (pass != null && pass != a.PassCode) || a.Banned)
+            bool banned = a != null && (c.Server.Banned.Contains(a.LoginId.ToString()) || c.Server.Banned.Contains(a.Name));
+            if (a == null || (pass != null && pass != a.PassCode) || banned)
             {
-                return c.Fail(a == null ? -1 : a.Banned ? -5 : -2);
+                return c.Fail(a == null ? -1 : banned ? -5 : -2);
             }
             c.Store.Login(a);
             c.A = a;

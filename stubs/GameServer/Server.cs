@@ -35,6 +35,8 @@ namespace GameServer
         public Store Store { get; } = new Store();
         public int Port { get; }
         public bool Maintenance { get; set; }
+        /// <summary>Login ids or names whose login answers banned (-5).</summary>
+        public HashSet<string> Banned { get; set; } = new HashSet<string>();
         /// <summary>The app version server/maintenance_status reports.</summary>
         public string Version { get; set; } = "1.0.0";
 

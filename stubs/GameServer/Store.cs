@@ -13,7 +13,6 @@ namespace GameServer
         public long Ap = 100, Gold = 10000, GemF = 100, GemP, Medal, Fp, MaxUnit = 100;
         public long RaidPoint, MaxDamage, RaidWins, InvitedBy, Invitees, SessionExpire, LoginAt;
         public string PassCode, Name, NameTextId = "", Comment = "", CommentTextId = "", PlayerId, Session = "";
-        public bool Banned;
         public Raid Raid;
         /// <summary>unit uid -> CommonUnitType tree.</summary>
         public readonly Dictionary<long, Dictionary<string, object>> Units = new Dictionary<long, Dictionary<string, object>>();
@@ -106,23 +105,6 @@ namespace GameServer
             lock (Sync) return users.Values.FirstOrDefault(a => a.Name == name);
         }
 
-        /// <summary>Bans the account and ends its session; false when the login id is unknown.</summary>
-        public bool Ban(long loginId)
-        {
-            lock (Sync)
-            {
-                var a = ByLoginId(loginId);
-                if (a == null)
-                {
-                    return false;
-                }
-                a.Banned = true;
-                sessions.Remove(a.Session);
-                a.Session = "";
-                return true;
-            }
-        }
-
         /// <summary>A new account with one unit in deck 1 and a welcome present.</summary>
         public Account Create(string name = null)
         {
@@ -162,7 +144,7 @@ namespace GameServer
         {
             lock (Sync)
             {
-                if (string.IsNullOrEmpty(session) || !sessions.TryGetValue(session, out var a) || a.Banned || a.SessionExpire < Now)
+                if (string.IsNullOrEmpty(session) || !sessions.TryGetValue(session, out var a) || a.SessionExpire < Now)
                 {
                     return null;
                 }

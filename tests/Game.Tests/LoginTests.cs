@@ -89,7 +89,7 @@ public class LoginTests : ServerTest
     {
         server_.Maintenance = kind == "maintenance";
         var account = server_.Store.Create();
-        if (kind == "banned") server_.Store.Ban(account.LoginId);
+        if (kind == "banned") server_.Banned.Add(account.Name);
         PlayerPrefs.SetString("LoginId", kind == "unknown" ? "1" : account.LoginId.ToString());
         PlayerPrefs.SetString("PassCode", account.PassCode);
 
@@ -98,5 +98,19 @@ public class LoginTests : ServerTest
         Assert.True(GuiScreen.Click("CloseButton"));
         Assert.True(runUntil(() => shown("Normal Start")));
         Assert.Equal("login", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void ANewerLatestVersionAdvisesTheUpdateThenOpensTheStore()
+    {
+        server_.Version = "9.0.0";
+        var logs = new System.Collections.Generic.List<string>();
+        Application.LogCallback log = (text, stack, type) => logs.Add(text);
+        Application.logMessageReceived += log;
+        normalStart();
+        Assert.True(runUntil(() => shown("A new version is out")));
+        Assert.True(GuiScreen.Click("CloseButton"));
+        Assert.True(runUntil(() => logs.Contains("OpenURL: " + ServiceLocator<Configs>.Instance.StoreUrl)));
+        Application.logMessageReceived -= log;
     }
 }
