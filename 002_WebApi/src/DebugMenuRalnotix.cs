@@ -35,6 +35,7 @@ public class DebugMenuRalnotix : DebugMenuePersonal
 			// The tutorial state is written first, then a restart runs so the new state takes
 			// effect from the title.
 			ServiceLocator<UserStatus>.Instance.TutorialState = 199;
+			WebApi.Caller.tutorial_modify_tutorial_state(new System.Collections.Generic.Dictionary<string, object> { { "tutorial_state", 199 } }, res => { });
 			ServiceLocator<SceneChanger>.Instance.process("restart", 0.0f);
 		}
 

@@ -44,6 +44,17 @@ public class DebugTests : LoginNameTest
     }
 
     [Fact]
+    public void TutorialSkipReachesTheServerSoTheLoginAfterTheRestartGoesToInstall()
+    {
+        SceneManager.Table["install"] = new (string, System.Type[])[0];
+        normalLogin();
+        open("ralnotix menu");
+        press("TutorialSkip");
+        Assert.True(runUntil(() => GuiScreen.Click("Normal Start")));
+        Assert.True(runUntil(() => SceneManager.GetActiveScene().name == "install"));
+    }
+
+    [Fact]
     public void AWindowClosedByItsCloseButtonIsNotDrawnOnTheNextPass()
     {
         start();
