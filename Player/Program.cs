@@ -88,6 +88,9 @@ public static class Program
             case "type":
                 if (!hasNumber || !GuiScreen.Type(n, parts.Length > 2 ? parts[2] : "")) Console.WriteLine("no field " + (parts.Length > 1 ? parts[1] : ""));
                 break;
+            case "swipe":
+                if (!hasNumber || parts.Length < 3 || !int.TryParse(parts[2], out var dx) || !GuiScreen.Swipe(n, dx)) Console.WriteLine("no item " + (parts.Length > 1 ? parts[1] : ""));
+                break;
             case "wait":
                 for (int i = 0; i < (hasNumber ? n : 1); i++) FrameRunner.Step();
                 break;

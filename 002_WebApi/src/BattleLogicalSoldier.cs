@@ -2470,6 +2470,7 @@ public class BattleLogicalSoldier
     public void setPanzerLockOn(int target, bool isLockOn) {
         Target = target;
         isLockOn_ = isLockOn;
+        Debug.Log("lock-on: #" + Handle + (isLockOn ? " locks on #" : " releases #") + target);
     }
     void sendPanzerLockOn(BaseUnitManager.ACTION action, int target) {
         BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;

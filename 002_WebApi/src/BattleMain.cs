@@ -201,7 +201,8 @@ public class BattleMain : MonoBehaviour, ScenePrefab
 		for( int i=0 ; i<enemies.Count ; i++ ) {
 			string id = enemies.Keys[i];
 			if( enemies.getStage( id ) == stage ) {
-				spawn( enemies, id, 1, ObjID.calcUID2( (byte)( i + 1 ), 0 ), 0, enemies.getX( id ), enemies.getZ( id ), false, false );
+				// Enemies take the last player number, so no unit id is shared with a player's unit.
+				spawn( enemies, id, 1, ObjID.calcUID2( (byte)( i + 1 ), short.MaxValue ), 0, enemies.getX( id ), enemies.getZ( id ), false, false );
 			}
 		}
 	}
@@ -241,7 +242,15 @@ public class BattleMain : MonoBehaviour, ScenePrefab
 			Debug.LogWarning( "spawn: no room for " + id + " at " + x + "," + z );
 			return -1;
 		}
-		SoldierManager.add( handle, id, damage, table.getModel( id ) );
+		BattleSoldier view = SoldierManager.add( handle, id, damage, table.getModel( id ) );
+		if( side == 1 ) {
+			// An enemy carries the lock-on sight that a tap on it toggles.
+			GameObject sight = (GameObject)Instantiate( Resources.Load( "prefabs/LockOnSight" ) );
+			sight.name = id + "#" + handle;
+			sight.transform.SetParent( view.Model.transform, false );
+			view.PanzerLockOn = sight.GetComponentInChildren<PanzerLockOn>();
+			view.PanzerLockOn.setup( handle );
+		}
 		LogicalWorld.add( LogicalSoldierManager.getByHandle( handle ) );
 		Debug.Log( "spawn: " + id + "#" + handle + ( side == 0 ? " (player)" : " (enemy)" ) + " at " + x + "," + z + " life " + specs.life + " attack " + specs.attack + " range " + specs.attackRange );
 		return handle;

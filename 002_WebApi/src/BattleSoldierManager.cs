@@ -14,9 +14,11 @@ public class BattleSoldierManager
 
 	public BattleSoldierManager()
 	{
-		// The pool loads through the loader service and binds to the 2D engine: both are up first.
+		// The pool loads through the loader service and binds to the 2D engine, and the units' sights
+		// play their sounds (without a title first, nothing else makes the sound player): all are up first.
 		_ = ServiceLocator<AsyncAssetLoader>.Instance;
 		_ = Singleton<E2dCoreBinder>.Instance;
+		_ = ServiceLocator<SoundPlayer>.Instance;
 	}
 
 	public BattleSoldier add(int handle, string soldierId, DamageParameter damageParameter, string model)

@@ -15,6 +15,7 @@ namespace UnityEngine
         public string Value;
         public Rect Rect;
         internal Action press_;
+        internal Action<float> drag_;
         public override string ToString()
         {
             var text = (Text ?? "").Replace("\r", "").Replace("\n", " | ");
@@ -54,6 +55,14 @@ namespace UnityEngine
         {
             var i = last_.FindIndex(c => (c.Kind == "button" || c.Kind == "toggle" || c.press_ != null) && (c.Text ?? "").Contains(text));
             return i >= 0 && Click(i);
+        }
+        /// <summary>Drags item N by dx on the next frame (its end-drag handler).</summary>
+        public static bool Swipe(int n, float dx)
+        {
+            if (n < 0 || n >= last_.Count || last_[n].drag_ == null) return false;
+            var drag = last_[n].drag_;
+            FrameRunner.Post(() => drag(dx));
+            return true;
         }
         /// <summary>Fills text field N on the next pass.</summary>
         public static bool Type(int n, string text)

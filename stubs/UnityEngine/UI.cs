@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: uGUI (UnityEngine.UI), UnityEvents and the event-system interfaces.
-// uGUI items on active objects are listed on the screen after the IMGUI controls; buttons can be pressed.
+// uGUI items on active objects are listed on the screen after the IMGUI controls; buttons can be pressed,
+// and objects with a pointer-up or end-drag handler tapped or swiped.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -51,11 +52,25 @@ namespace UnityEngine.UI
                     foreach (var c in g.components_)
                     {
                         if (c.destroyed_ || !(c is Behaviour b) || !b.enabled) continue;
-                        var item = c is Graphic gr ? gr.screenItem() : (c is Selectable s ? s.screenItem() : null);
+                        var item = c is Graphic gr ? gr.screenItem() : (c is Selectable s ? s.screenItem() : handlerItem(c));
                         if (item != null) yield return item;
                     }
                 }
             }
+        }
+
+        /// <summary>An object with a pointer-up or end-drag handler: a click taps it, a swipe drags it by dx.</summary>
+        private static GuiControl handlerItem(Component c)
+        {
+            var up = c as EventSystems.IPointerUpHandler;
+            var drag = c as EventSystems.IEndDragHandler;
+            if (up == null && drag == null) return null;
+            return new GuiControl
+            {
+                Kind = "item", Text = (c.transform.parent != null ? c.transform.parent.name + "/" : "") + c.gameObject.name,
+                press_ = up == null ? null : () => { if (c) up.OnPointerUp(new EventSystems.PointerEventData()); },
+                drag_ = drag == null ? null : dx => { if (c) drag.OnEndDrag(new EventSystems.PointerEventData { position = new Vector2(dx, 0), delta = new Vector2(dx, 0) }); },
+            };
         }
     }
 

@@ -244,29 +244,24 @@ public class AssetsTests
         var main = ServiceLocator<BattleMain>.InstanceOrNull;
         Assert.NotNull(ServiceLocator<SoundPlayer>.Instance);
         int enemy = main.LogicalSoldierManager.activeSoldierHandles(sol => sol.isEnemySide())[0];
-        var sight = new GameObject("sight");
-        foreach (var name in new[] { "normal_sight", "auto_sight", "Button" }) new GameObject(name).transform.SetParent(sight.transform);
-        var normal = sight.transform.Find("normal_sight").gameObject.AddComponent<Animator>();
+        var lockOn = main.SoldierManager.getByHandle(enemy).PanzerLockOn;
+        var normal = lockOn.transform.parent.Find("normal_sight").GetComponent<Animator>();
         normal.states["out"] = 0.3f;
-        sight.transform.Find("auto_sight").gameObject.AddComponent<Animator>().states["out"] = 0.3f;
-        var lockOn = sight.transform.Find("Button").gameObject.AddComponent<PanzerLockOn>();
-        main.SoldierManager.getByHandle(enemy).PanzerLockOn = lockOn;
-        lockOn.setup(enemy);
         var tank = main.getMyTank();
 
         main.StatePlayer.IsTutorialNoLockOn = true;
-        lockOn.OnPointerUp(new UnityEngine.EventSystems.PointerEventData());
+        Assert.True(GuiScreen.Click("enemy_01#" + enemy));
         step(3);
         Assert.False(tank.IsLockOn);
 
         main.StatePlayer.IsTutorialNoLockOn = false;
-        lockOn.OnPointerUp(new UnityEngine.EventSystems.PointerEventData());
+        Assert.True(GuiScreen.Click("enemy_01#" + enemy));
         step(3);
         Assert.True(tank.IsLockOn);
         Assert.Equal(enemy, tank.Target);
         Assert.True(main.SoldierManager.getByHandle(enemy).isActivePanzerLockOn());
 
-        lockOn.OnPointerUp(new UnityEngine.EventSystems.PointerEventData());
+        Assert.True(GuiScreen.Click("enemy_01#" + enemy));
         step(3);
         Assert.False(tank.IsLockOn);
         Assert.False(lockOn.isLockOn());

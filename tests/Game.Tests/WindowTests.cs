@@ -2,7 +2,6 @@ extern alias server;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using Store = server::GameServer.Store;
@@ -24,10 +23,11 @@ public class WindowTests : LoginNameTest
         var window = layer().openWindow("WindowSystem/deckEditTop");
         Assert.True(runUntil(() => text(window, "battleLevel") == "1"));
 
-        window.GetComponentInChildren<WindowSystemSlideView>().OnEndDrag(new PointerEventData { pressPosition = new Vector2(300, 0), position = new Vector2(100, 0) });
+        FrameRunner.Step();
+        Assert.True(GuiScreen.Swipe(GuiScreen.Controls.ToList().FindIndex(c => c.Text.EndsWith("/deckSlideView")), -200));
+        FrameRunner.Step();
         Assert.Equal(2, DeckManager.Instance.CurrentDeckIndex);
         Assert.Equal("2", text(window, "battleLevel"));
-        FrameRunner.Step();
         Assert.True(GuiScreen.Click("tankButton"));
         Assert.True(runUntil(() => WindowSystem.getInstance("WindowSystem").getTop().name == "tankEditTop"));
         Assert.True(GuiScreen.Click("backButton"));
