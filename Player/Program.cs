@@ -1,5 +1,5 @@
 // The start: does the engine's part. It fills the scene table, loads the first scene and runs
-// frames; standard input takes one command a line (screen, click N, type N text, wait N, press X Y, release X Y, quit).
+// frames; standard input takes one command a line (screen, click N, type N text, swipe N DX, wait N, press X Y, release X Y, quit).
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -16,7 +16,7 @@ public static class Program
     {
         var scene = args.Length > 0 ? args[0] : "login";
         Scenes.Fill();
-        Console.WriteLine("Player: scene '" + scene + "'. Commands: screen, click N, type N text, wait N, press X Y, release X Y, quit");
+        Console.WriteLine("Player: scene '" + scene + "'. Commands: screen, click N, type N text, swipe N DX, wait N, press X Y, release X Y, quit");
         if (!SceneManager.Table.ContainsKey(scene))
         {
             Console.WriteLine("Scene '" + scene + "' is not in this build. Scenes: " + string.Join(", ", SceneManager.Table.Keys.DefaultIfEmpty("(none)")));
@@ -101,11 +101,14 @@ public static class Program
             case "type":
                 if (!hasNumber || !GuiScreen.Type(n, parts.Length > 2 ? parts[2] : "")) Console.WriteLine("no field " + (parts.Length > 1 ? parts[1] : ""));
                 break;
+            case "swipe":
+                if (!hasNumber || parts.Length < 3 || !int.TryParse(parts[2], out var dx) || !GuiScreen.Swipe(n, dx)) Console.WriteLine("no item " + (parts.Length > 1 ? parts[1] : ""));
+                break;
             case "wait":
                 for (int i = 0; i < (hasNumber ? n : 1); i++) FrameRunner.Step();
                 break;
             default:
-                Console.WriteLine("commands: screen, click N, type N text, wait N, press X Y, release X Y, quit");
+                Console.WriteLine("commands: screen, click N, type N text, swipe N DX, wait N, press X Y, release X Y, quit");
                 break;
         }
         return true;
