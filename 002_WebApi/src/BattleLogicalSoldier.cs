@@ -2289,10 +2289,11 @@ public class BattleLogicalSoldier
     /// The nearest living opponent within attack range (the AI's target for a boss), or -1.
     /// </summary>
     public int searchTargetEnemy() {
-        if (isValidAi() && aiTarget() != -1) {
+        BattleLogicalSoldierManager manager = ServiceLocator<BattleMain>.InstanceOrNull.LogicalSoldierManager;
+        // The AI's target holds while that unit is there.
+        if (isValidAi() && manager.getByHandle(aiTarget()) != null) {
             return aiTarget();
         }
-        BattleLogicalSoldierManager manager = ServiceLocator<BattleMain>.InstanceOrNull.LogicalSoldierManager;
         int found = -1;
         float nearest = float.MaxValue;
         foreach (int handle in manager.activeSoldierHandles(sol => !sol.isSide(getSide()) && sol.getLife() > 0 && !sol.isRidingTank() && isTargetInBattleRange(sol))) {
@@ -2470,6 +2471,7 @@ public class BattleLogicalSoldier
     public void setPanzerLockOn(int target, bool isLockOn) {
         Target = target;
         isLockOn_ = isLockOn;
+        Debug.Log("lock-on: #" + Handle + (isLockOn ? " locks on #" : " releases #") + target);
     }
     void sendPanzerLockOn(BaseUnitManager.ACTION action, int target) {
         BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;

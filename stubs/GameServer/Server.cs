@@ -35,6 +35,8 @@ namespace GameServer
         public Store Store { get; } = new Store();
         public int Port { get; }
         public bool Maintenance { get; set; }
+        /// <summary>Login ids or names whose login answers banned (-5).</summary>
+        public HashSet<string> Banned { get; set; } = new HashSet<string>();
         /// <summary>The app version server/maintenance_status reports.</summary>
         public string Version { get; set; } = "1.0.0";
 
@@ -110,7 +112,7 @@ namespace GameServer
                 Dictionary<string, object> p;
                 try
                 {
-                    p = body.Length == 0 ? new Dictionary<string, object>() : (Dictionary<string, object>)Decode(body.ToArray(), pack);
+                    p = body.Length == 0 ? new Dictionary<string, object>() : (Dictionary<string, object>)Decode(body.ToArray(), pack, c.Request.ContentType);
                 }
                 catch (Exception)
                 {
@@ -162,8 +164,11 @@ namespace GameServer
                 "session_id", c.A?.Session ?? "", "expire_at", c.A?.SessionExpire ?? 0L);
         }
 
-        /// <summary>Turns a request body into maps of string keys, lists, longs, doubles, bools and strings.</summary>
-        static object Decode(byte[] b, bool pack) => pack ? Norm(MessagePackSerializer.Deserialize<object>(b, Pack)) : Json(JsonDocument.Parse(b).RootElement);
+        /// <summary>Turns a request body into maps of string keys, lists, longs, doubles, bools and strings; a form body into a map of strings.</summary>
+        static object Decode(byte[] b, bool pack, string type) => pack ? Norm(MessagePackSerializer.Deserialize<object>(b, Pack))
+            : (type ?? "").Contains("form-urlencoded") ? Form(System.Web.HttpUtility.ParseQueryString(System.Text.Encoding.UTF8.GetString(b))) : Json(JsonDocument.Parse(b).RootElement);
+
+        static Dictionary<string, object> Form(System.Collections.Specialized.NameValueCollection f) => f.AllKeys.Where(k => k != null).ToDictionary(k => k, k => (object)f[k]);
 
         static object Json(JsonElement e) => e.ValueKind switch
         {
