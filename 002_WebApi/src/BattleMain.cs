@@ -300,8 +300,25 @@ public class BattleMain : MonoBehaviour, ScenePrefab
 			isEnd_ = true;
 			StatePlayer.MissionProgressState = BattleStatePlayer.State.EndGame;
 			Debug.Log( "battle end: " + Outcome + " at " + time_.ToString( "0.00" ) + " s, " + players + " player units and " + enemies + " enemies left" );
+			if( isRaidMission() && null != RaidManager.Instance.CurrentRaidQuest ) {
+				sendRaidEnd( RaidManager.Instance.CurrentRaidQuest );
+			}
 			SoldierManager.clear();
 		}
+	}
+
+	/// <summary>
+	/// Sends the damage dealt to the raid boss to the server, as the raid's result screen does.
+	/// </summary>
+	private void sendRaidEnd( RaidManager.RaidQuest quest )
+	{
+		int damage = 0;
+		foreach( int handle in LogicalSoldierManager.activeSoldierHandles( sol => sol.isRaidBoss() ) ) {
+			BattleLogicalSoldier boss = LogicalSoldierManager.getByHandle( handle );
+			damage += boss.getLifeMax() - Math.Max( 0, boss.getLife() );
+		}
+		var param = new Dictionary<string, object> { { "target_user_id", (long)quest.id }, { "damage", damage } };
+		WebApi.Caller.raid_battle_end_single( param, dec => Debug.Log( "raid battle end: state " + dec.Result.State + ", damage " + dec.Result.Damage + ", raid point " + dec.Result.NowRaidPoint ) );
 	}
 
 	/// <summary>

@@ -119,6 +119,7 @@ public class RaidTests : ServerTest
         for (int i = 0; i < 6000 && main.Outcome == null; i++) FrameRunner.Step();
         Assert.Equal("win", main.Outcome);
         Assert.Equal(BattleSoldierState.RaidDead, boss.getState());
+        Assert.True(runUntil(() => me_.MaxDamage > 0));
     }
 
     [Fact]
