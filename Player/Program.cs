@@ -48,7 +48,7 @@ public static class Program
                 Console.WriteLine("--- screen (frame " + Time.frameCount + ")");
                 Console.Write(GuiScreen.Render());
             }
-            else if (FrameRunner.Pending == 0)
+            else if (FrameRunner.Pending == 0 && !(ServiceLocator<Fx.Fader>.InstanceOrNull?.IsRunning ?? false))
             {
                 quiet++;
             }
