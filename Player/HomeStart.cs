@@ -33,7 +33,7 @@ public class HomeStart : MonoBehaviour
         if (GlobalDebugMenu.helperButton("friend search"))
         {
             this.friend_.executeFriendSearch(this.friendCode_);
-            StartCoroutine(report(() => this.friend_.Wait, () => "friend search: " + name(this.friend_.getCurrentFriendInfo())));
+            StartCoroutine(report(() => this.friend_.Wait, () => "friend search: " + friendLine(this.friend_.getCurrentFriendInfo())));
         }
         if (GlobalDebugMenu.helperButton("friend request"))
         {
@@ -249,10 +249,10 @@ public class HomeStart : MonoBehaviour
 
     private static string names(List<FriendInfo> list)
     {
-        return null == list ? "-" : string.Join(", ", list.Select(name).DefaultIfEmpty("none"));
+        return null == list ? "-" : string.Join(", ", list.Select(friendLine).DefaultIfEmpty("none"));
     }
 
-    private static string name(FriendInfo f)
+    private static string friendLine(FriendInfo f)
     {
         return null == f ? "none" : f.name + " (user " + f.id + ", level " + f.level + (f.locked ? ", locked)" : ")");
     }
