@@ -34,7 +34,7 @@ public class BattleLogicalSoldier
 			// soldier exists and is not this unit, that soldier is at least DefX ahead of the
 			// tank, the unit is locked on, and the target is alive but beyond attack range. In
 			// every other case it attacks while standing.
-			if (battleLogicalSoldier != null && (object)battleLogicalSoldier != (object)this && battleLogicalSoldier.diffTank() >= battleLogicalSoldier.DefX && this.isLockOn_ && byHandle != null && byHandle.getLife() > 0 && byHandle.diffTank() > this.getAttackRange())
+			if (battleLogicalSoldier != null && (object)battleLogicalSoldier != (object)this && battleLogicalSoldier.diffTank() >= battleLogicalSoldier.DefX && this.isLockOn_ && byHandle != null && byHandle.getLife() > 0 && !this.isTargetInBattleRange(byHandle))
 			{
 				this.fsmSub_.transition(new FSMBase.State(this.stateMainAttackActionWithMoving));
 			}
@@ -2286,13 +2286,19 @@ public class BattleLogicalSoldier
         return true;
     }
     /// <summary>
-    /// The nearest living opponent within attack range (the AI's target for a boss), or -1.
+    /// The nearest living opponent within attack range (the AI's target for a boss, the lock-on
+    /// target for a locked-on unit), or -1.
     /// </summary>
     public int searchTargetEnemy() {
         BattleLogicalSoldierManager manager = ServiceLocator<BattleMain>.InstanceOrNull.LogicalSoldierManager;
         // The AI's target holds while that unit is there.
         if (isValidAi() && manager.getByHandle(aiTarget()) != null) {
             return aiTarget();
+        }
+        // A locked-on unit takes its lock-on target while that unit is there and alive.
+        BattleLogicalSoldier locked = manager.getByHandle(Target);
+        if (isLockOn_ && locked != null && locked.getLife() > 0) {
+            return Target;
         }
         int found = -1;
         float nearest = float.MaxValue;

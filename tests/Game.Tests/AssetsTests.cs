@@ -234,37 +234,52 @@ public class AssetsTests
     }
 
     [Fact]
-    public void TapTogglesTheTanksLockOnAnEnemyPastTheTutorialGate()
+    public void TapTogglesTheTanksLockOnAnEnemyPastTheTutorialGateAndTheTankAttacksIt()
     {
         reset();
-        ServiceLocator<UserStatus>.Instance.BattleParam = BattleStart.DefaultDeck();
+        var deck = BattleStart.DefaultDeck();
+        deck.stageId = "2";
+        ServiceLocator<UserStatus>.Instance.BattleParam = deck;
         Scenes.Fill();
         UnityEngine.SceneManagement.SceneManager.Load("battle");
         step(2);
         var main = ServiceLocator<BattleMain>.InstanceOrNull;
         Assert.NotNull(ServiceLocator<SoundPlayer>.Instance);
-        int enemy = main.LogicalSoldierManager.activeSoldierHandles(sol => sol.isEnemySide())[0];
+        // enemy_03, the farther of stage 2's two enemies
+        int enemy = main.LogicalSoldierManager.activeSoldierHandles(sol => sol.isEnemySide())[1];
         var lockOn = main.SoldierManager.getByHandle(enemy).PanzerLockOn;
         var normal = lockOn.transform.parent.Find("normal_sight").GetComponent<Animator>();
         normal.states["out"] = 0.3f;
         var tank = main.getMyTank();
 
         main.StatePlayer.IsTutorialNoLockOn = true;
-        Assert.True(GuiScreen.Click("enemy_01#" + enemy));
+        Assert.True(GuiScreen.Click("enemy_03#" + enemy));
         step(3);
         Assert.False(tank.IsLockOn);
 
         main.StatePlayer.IsTutorialNoLockOn = false;
-        Assert.True(GuiScreen.Click("enemy_01#" + enemy));
+        Assert.True(GuiScreen.Click("enemy_03#" + enemy));
         step(3);
         Assert.True(tank.IsLockOn);
         Assert.Equal(enemy, tank.Target);
         Assert.True(main.SoldierManager.getByHandle(enemy).isActivePanzerLockOn());
 
-        Assert.True(GuiScreen.Click("enemy_01#" + enemy));
+        Assert.True(GuiScreen.Click("enemy_03#" + enemy));
         step(3);
         Assert.False(tank.IsLockOn);
         Assert.False(lockOn.isLockOn());
         Assert.True(normal.GetCurrentAnimatorStateInfo(0).IsName("out"));
+
+        Assert.True(GuiScreen.Click("enemy_03#" + enemy));
+        float start = tank.getLogicalPosition().x;
+        var attacks = new List<string>();
+        Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("attack: tank_01")) attacks.Add(text); };
+        Application.logMessageReceived += log;
+        for (int i = 0; i < 6000 && main.LogicalSoldierManager.getByHandle(enemy).getLife() > 0; ++i) step(1);
+        Application.logMessageReceived -= log;
+        Assert.NotEmpty(attacks);
+        Assert.All(attacks, a => Assert.EndsWith("enemy_03#" + enemy, a));
+        // the tank moved up to its target, which stood beyond its range
+        Assert.True(tank.getLogicalPosition().x > start);
     }
 }
