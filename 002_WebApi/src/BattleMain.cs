@@ -226,7 +226,8 @@ public class BattleMain : MonoBehaviour, ScenePrefab
 		specs.unitId = unitId;
 		specs.playerHash = player;
 		specs.soldierHash = SoldierManager.getHash( id );
-		specs.life = table.getHp( id );
+		// A raid's boss enters with the hp its raid quest holds; the rest comes from its table row.
+		specs.life = isRaidBoss && isRaidMission() ? RaidManager.Instance.CurrentRaidQuest.enemyData.currentHp : table.getHp( id );
 		specs.attack = table.getAttack( id );
 		specs.attackRange = table.getRange( id );
 		specs.speed = table.getSpeed( id );

@@ -108,18 +108,24 @@ public class RaidTests : ServerTest
     }
 
     [Fact]
-    public void HomeRaidSearchThenBossBattleEndsWhenTheBossFalls()
+    public void HomeRaidBossBattleSpawnsTheBossWithItsHpLeftAndItsFallBeatsItOnTheServer()
     {
         Assert.True(runUntil(() => GuiScreen.Click("raid search")));
         Assert.True(runUntil(() => raid_.MyRaidEnemyData != null));
+        lock (server_.Store.Sync) me_.Raid.Hp = 321;
+        Assert.True(GuiScreen.Click("raid top info"));
+        Assert.True(runUntil(() => raid_.MyRaidEnemyData.enemyData.currentHp == 321));
         Assert.True(GuiScreen.Click("raid boss battle"));
         Assert.True(runUntil(() => ServiceLocator<BattleMain>.InstanceOrNull?.Spawned == true));
         var main = ServiceLocator<BattleMain>.Instance;
         var boss = main.LogicalSoldierManager.getByHandle(Assert.Single(main.LogicalSoldierManager.activeSoldierHandles(s => s.isRaidBoss())));
+        Assert.Equal(321, boss.getLife());
         for (int i = 0; i < 6000 && main.Outcome == null; i++) FrameRunner.Step();
         Assert.Equal("win", main.Outcome);
         Assert.Equal(BattleSoldierState.RaidDead, boss.getState());
         Assert.True(runUntil(() => me_.MaxDamage > 0));
+        Assert.Equal(321, me_.MaxDamage);
+        Assert.Null(me_.Raid);
     }
 
     [Fact]
