@@ -135,10 +135,8 @@ namespace TORVATRA.Unity.Api
                 String str = null;
                 // The format specifiers have no effect on strings, so this produces plain
                 // "key=value".
-                str = string.Format("{0:s}={1:d}", item.Key, item.Value);
-                // EscapeUriString leaves "=" as it is, and "&" is not encoded either, so a key or
-                // value that contains "&" breaks the pairing.
-                tmp += Uri.EscapeUriString(str);
+                str = string.Format("{0:s}={1:d}", Uri.EscapeDataString(item.Key), Uri.EscapeDataString(item.Value));
+                tmp += Uri.EscapeDataString(str);
                 if (PostData.Count == i) break;
                 tmp += "%26";
                 i++;

@@ -158,23 +158,23 @@ public class SdkTests : IDisposable
     }
 
     [Fact]
-    public void MakeRequestRefreshesAnExpiredTokenAndPostsItsForm()
+    public void MakeRequestRefreshesAnExpiredTokenAndPostsItsFormAsGiven()
     {
         using (var game = listen(c => c.Request.Url.AbsolutePath + "?" + new System.IO.StreamReader(c.Request.InputStream).ReadToEnd(), out var port))
         {
             server_.RelayBase = "http://127.0.0.1:" + port + "/";
             Torvatra.StUpdateTime = DateTime.Now.AddMinutes(-31);
-            var form = new Dictionary<string, string> { { "unit", "7" }, { "count", "2" } };
+            var form = new Dictionary<string, string> { { "unit", "7" }, { "name", "q&b+1%41=" } };
 
             var reply = Torvatra.RequestApi.PostMakeRequest("http://game/api/raid", form).Execute();
             Assert.Equal(200, reply.Code);
-            Assert.Equal("/api/raid?unit=7&count=2", reply.Data);
+            Assert.Equal("/api/raid?unit=7&name=q%26b%2B1%2541%3D", reply.Data);
             Assert.True(Torvatra.StUpdateTime > DateTime.Now.AddMinutes(-1));
 
             TorvatraMakeResponse async = null;
             Torvatra.RequestApi.PostMakeRequest("http://game/api/raid", form).ExecuteAsync(r => async = r);
             stepUntil(() => async != null);
-            Assert.Equal("/api/raid?unit=7&count=2", async.Data);
+            Assert.Equal("/api/raid?unit=7&name=q%26b%2B1%2541%3D", async.Data);
         }
     }
 
