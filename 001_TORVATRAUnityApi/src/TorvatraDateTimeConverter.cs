@@ -75,21 +75,21 @@ namespace TORVATRA.Unity.Api
 			if (value is String)
 			{
 				// The whole string must match FormatString exactly, or ParseExact throws a
-				// FormatException. The null provider means the current culture's format info is
-				// used.
-				return DateTime.ParseExact((String)value, FormatString, null);
+				// FormatException. The invariant culture keeps the Gregorian calendar and ':' whatever
+				// the device's culture.
+				return DateTime.ParseExact((String)value, FormatString, CultureInfo.InvariantCulture);
 			}
 			else if (value is DateTime)
 			{
 				// A DateTime goes the other way and becomes a string in FormatString.
-				return ((DateTime)value).ToString(FormatString);
+				return ((DateTime)value).ToString(FormatString, CultureInfo.InvariantCulture);
 			}
 			else if (value is DateTime?)
 			{
 				// A boxed DateTime? with a value is already caught by the DateTime branch above,
 				// so this branch is reached only in rare cases; .Value throws if it holds no
 				// value.
-				return ((DateTime?)value).Value.ToString(FormatString);
+				return ((DateTime?)value).Value.ToString(FormatString, CultureInfo.InvariantCulture);
 			}
 
 			// Other source types are left to the base class, which throws NotSupportedException.
@@ -113,8 +113,8 @@ namespace TORVATRA.Unity.Api
 				return value;
 			}
 
-			// valueの型がdestinationTypeと同じなら変換処理は必要ない
-			if (destinationType == value.GetType())
+			// valueの型がdestinationTypeと同じなら変換処理は必要ない（DateTime から DateTime? も同じ）
+			if (destinationType == value.GetType() || Nullable.GetUnderlyingType(destinationType) == value.GetType())
 			{
 				return value;
 			}

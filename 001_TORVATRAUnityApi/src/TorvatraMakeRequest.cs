@@ -122,7 +122,7 @@ namespace TORVATRA.Unity.Api
             // the callback URL.
             StringBuilder bodyParam = new StringBuilder();
 
-            bodyParam.Append("url=" + Uri.EscapeUriString(CallbackUrl));
+            bodyParam.Append("url=" + Uri.EscapeDataString(CallbackUrl));
             bodyParam.Append("&httpMethod=POST");
             bodyParam.Append("&headers=" + Uri.EscapeUriString("application/x-www-form-urlencoded"));
             bodyParam.Append("&postData=");

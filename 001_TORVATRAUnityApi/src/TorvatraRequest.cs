@@ -162,14 +162,14 @@ namespace TORVATRA.Unity.Api
 								object[] values = valueCollection.Cast<object>().Where(v => v != null).ToArray();
 								if (values.Length > 0)
 								{
-									return set.Key + "=" + string.Join(",", values.Select(v => v.ToString()).ToArray());
+									return set.Key + "=" + string.Join(",", values.Select(v => Uri.EscapeDataString(v.ToString())).ToArray());
 								}
 								else
 								{
 									return null;
 								}
 							}
-							return set.Key + "=" + set.Value;
+							return set.Key + "=" + Uri.EscapeDataString(set.Value.ToString());
 						}
 					)
 					.Where(v => v != null)
@@ -350,6 +350,11 @@ namespace TORVATRA.Unity.Api
 						if (error != null)
 						{
 							error(e);
+						}
+						// The response is never asked for, so complete runs here.
+						if (complete != null)
+						{
+							complete();
 						}
 					}
 				}, null);

@@ -160,7 +160,7 @@ public class SdkTests : IDisposable
     [Fact]
     public void MakeRequestRefreshesAnExpiredTokenAndPostsItsFormAsGiven()
     {
-        using (var game = listen(c => c.Request.Url.AbsolutePath + "?" + new System.IO.StreamReader(c.Request.InputStream).ReadToEnd(), out var port))
+        using (var game = listen(c => c.Request.Url.PathAndQuery + "?" + new System.IO.StreamReader(c.Request.InputStream).ReadToEnd(), out var port))
         {
             server_.RelayBase = "http://127.0.0.1:" + port + "/";
             Torvatra.StUpdateTime = DateTime.Now.AddMinutes(-31);
@@ -170,6 +170,7 @@ public class SdkTests : IDisposable
             Assert.Equal(200, reply.Code);
             Assert.Equal("/api/raid?unit=7&name=q%26b%2B1%2541%3D", reply.Data);
             Assert.True(Torvatra.StUpdateTime > DateTime.Now.AddMinutes(-1));
+            Assert.Equal("/api/raid?a=1&b=2?unit=7&name=q%26b%2B1%2541%3D", Torvatra.RequestApi.PostMakeRequest("http://game/api/raid?a=1&b=2", form).Execute().Data);
 
             TorvatraMakeResponse async = null;
             Torvatra.RequestApi.PostMakeRequest("http://game/api/raid", form).ExecuteAsync(r => async = r);
