@@ -48,8 +48,9 @@ public class ActionMotor
 	public void update()
 	{
 		// Each update uses up one charge; 3 charges fire the action on three updates in a row.
+		// The charge is used before the action runs, so an action that calls clear or setup leaves Amount at 0.
 		if( Amount == 0 ) return;
-		if( action_ != null ) action_();
 		--Amount;
+		if( action_ != null ) action_();
 	}
 }

@@ -49,6 +49,40 @@ public class HelpersTests
     }
 
     [Fact]
+    public void TimeLineStopsWhenClearedAndChasesTheTargetsLastPosition()
+    {
+        var t = new Target();
+        TimeLine tl = null;
+        tl = new TimeLine(t).then(() => tl.clear()).then(() => t.Scale = Vector3.one);
+        Assert.True(tl.step());
+        Assert.Equal(Vector3.zero, t.Scale);
+
+        FrameRunner.Reset();
+        var go = new GameObject("goal");
+        go.transform.position = new Vector3(10, 0, 0);
+        tl = new TimeLine(t).moveTo(go.transform, 4);
+        tl.step();
+        go.transform.position = new Vector3(20, 0, 0);
+        tl.step();
+        Object.Destroy(go);
+        while (!tl.step()) { }
+        Assert.Equal(new Vector3(20, 0, 0), t.Position);
+    }
+
+    [Fact]
+    public void ActionMotorStopsWhenItsActionClearsIt()
+    {
+        var motor = new ActionMotor();
+        int calls = 0;
+        motor.setup(() => { ++calls; motor.clear(); });
+        motor.charge(3);
+        motor.update();
+        motor.update();
+        Assert.Equal(1, calls);
+        Assert.Equal(0, motor.Amount);
+    }
+
+    [Fact]
     public void MovableClampsToItsMarginAndSnapsBack()
     {
         var m = new SmoothLimitedRangeMovableVector2(Vector2.zero, new Vector2(10, 10), new Vector2(2, 2), new Vector2(2, 2), 0.5f, 0.5f);

@@ -379,8 +379,8 @@ namespace PMath
         public bool step()
         {
             // Loops at most once per entry, always running the head, so several finished-at-once
-            // steps run in one frame.
-            for (int i = list_.Count - 1; 0 <= i; --i)
+            // steps run in one frame; it stops once a callback has emptied the list.
+            for (int i = list_.Count - 1; 0 <= i && 0 < list_.Count; --i)
             {
                 // Always the head: steps run in sequence and a step still in progress blocks the
                 // rest.
@@ -462,7 +462,7 @@ namespace PMath
             {
                 var tr = wrTr.Target as Transform;
                 if (null == tr) return lastPos;
-                else            return tr.position;
+                else            return lastPos = tr.position;
             });
             // Radius 0 means the tracer ends only by its frame count or when exactly on the
             // target.

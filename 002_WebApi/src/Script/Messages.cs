@@ -50,8 +50,8 @@ namespace Script
 						}
 						Dictionary<string,object> d=new Dictionary<string, object>();
 						// Only one leading and one trailing newline are removed, and the text is
-						// stored only under "jp". Reading the entry under another language throws.
-						d.Add("jp",System.Text.RegularExpressions.Regex.Replace(value, @"\A\n|\n\z" , ""));
+						// stored under the current language.
+						d.Add(language_,System.Text.RegularExpressions.Regex.Replace(value, @"\A\n|\n\z" , ""));
 						collection_.Add(key,d);
 						return key;
 				}
@@ -138,10 +138,9 @@ namespace Script
 								Dictionary<string,object> tmp=(Dictionary<string,object>)i.Value;
 								foreach(KeyValuePair<string,object> j in tmp){
 										string str=(string)j.Value;
-										// Newlines are written as the two characters backslash and
-										// n, and deserialize turns them back. A text that already
-										// holds a literal "\n" comes back as a real newline.
-										table2.Add(j.Key ,str.Replace("\n","\\n"));
+										// Backslashes are doubled and newlines are written as the two
+										// characters backslash and n; deserialize turns both back.
+										table2.Add(j.Key ,str.Replace("\\","\\\\").Replace("\n","\\n"));
 								}
 								t.Add(i.Key,table2);
 						}
@@ -160,7 +159,7 @@ namespace Script
 								Dictionary<string,object> texts=(Dictionary<string,object>)i.Value;
 								foreach(KeyValuePair<string,object> j in texts){
 										string str=(string)j.Value;
-										table.Add(j.Key ,str.Replace("\\n","\n"));
+										table.Add(j.Key ,Regex.Replace(str,@"\\[\\n]",(Match m)=>"\\n"==m.Value?"\n":"\\"));
 								}
 									t.Add(i.Key,table);
 						}
@@ -182,9 +181,11 @@ namespace Script
 				/// <param name="json">Json.</param>
 				public bool load(Dictionary<string,object> json)
 				{
-						// A table without the "message" root gives null, which makes later calls
-						// throw.
-						collection_=deserialize(json);
+						// A table without the "message" root gives null: false is returned and the
+						// messages are kept.
+						Dictionary<string,object> loaded=deserialize(json);
+						if(null==loaded) return false;
+						collection_=loaded;
 						return true;
 				}
 				/// <summary>
@@ -197,12 +198,13 @@ namespace Script
 						try{
 							Dictionary<string,object> loaded=deserialize(json);
 							// A duplicate key throws and stops the merge, but entries added before
-							// it are kept. The method still returns true.
+							// it are kept. The method then returns false.
 							foreach(KeyValuePair<string,object > i in loaded){
 									collection_.Add(i.Key,i.Value);
 							}
 						}catch(Exception e){
 								Debug.LogError(e.Message);
+								return false;
 						}
 						return true;
 				}

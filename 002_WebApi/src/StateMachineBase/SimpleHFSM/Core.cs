@@ -219,7 +219,7 @@ namespace StateMachineBase.SimpleHFSM
 
         public override void invProcessEvent(Signal e)
         {
-            base.processEvent(e);
+            base.invProcessEvent(e);
             this.processEventCore(e);
         }
 
