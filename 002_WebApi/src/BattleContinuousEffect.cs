@@ -30,9 +30,8 @@ public struct BattleContinuousEffect
 			return;
 		}
 		this.val += other.val;
-		// Durations add as well. If either time is zero or less, the sum may no longer count as
-		// permanent.
-		this.time += other.time;
+		// Durations add as well, but a permanent part keeps the sum permanent.
+		this.time = (this.isPermanentTimeEffect() || other.isPermanentTimeEffect()) ? 0.0f : this.time + other.time;
 	}
 	//! タイプが攻撃力効果
 	public static bool isTypeAttackEffect(int type)

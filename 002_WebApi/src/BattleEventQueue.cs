@@ -15,10 +15,9 @@ public struct BattleEventQueue
 	
 	public short MainAction 
 	{
-		// The low 16 bits of action hold the main action. Setting it ORs in a short, so a negative
-		// value sign-extends into the high bits.
+		// The low 16 bits of action hold the main action.
 		get{ return (short)(action & 0xffff); }
-		set{ action = (action & ~0xffff) | value;}
+		set{ action = (action & ~0xffff) | (value & 0xffff);}
 	}
 	
 	public short SubAction

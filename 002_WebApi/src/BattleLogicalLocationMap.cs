@@ -61,6 +61,11 @@ public class BattleLogicalLocationMap
         *(cells_ + index) = id;
     }
 
+    public void @set(int id, int side, int x, int z, int size)
+    {
+        fill(id, side, x, z, size);
+    }
+
     unsafe public void clear(int id, int side, int x, int z, int size)
     {
         if (size == 1)

@@ -139,7 +139,7 @@ public class BattleLogicalSoldier
 			{
 				this.state_ = BattleSoldierState.MainAttacking;
 				this.execAttack(this.targetEnemyHandle_);
-				if (instanceOrNull.IsChainTimeMode)
+				if (this.isPlayerSide() && !this.isTank() && instanceOrNull.IsChainTimeMode)
 				{
 					this.addChain();
 				}

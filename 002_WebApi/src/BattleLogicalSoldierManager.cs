@@ -190,7 +190,7 @@ public class BattleLogicalSoldierManager
 
 	/// <summary>
 	/// The entry is silently dropped when the storage is full. The source soldier is looked up to
-	/// fill the four damage hashes.
+	/// fill the four damage hashes; a source that is gone (or -1) gives hashes of 0.
 	/// </summary>
 	public virtual unsafe void storeDamage( int srcHandle, int targetHandle, BattleSharedObjectManager.DamageType type, ref DamageParameter.HitParameter damage, int range, Vector3 origin, float delay, float viewDelay )
 	{
@@ -210,7 +210,9 @@ public class BattleLogicalSoldierManager
 			int tgtHandle = dp->targetHandle;
 			if( tgtHandle == -1 ) {
 				*dp = new BattleSharedObjectManager.Damage( srcHandle, targetHandle, type, ref damage, range,
-					origin_pos, ServiceLocator<BattleMain>.Instance.getTime() + delay, viewDelay, soldier.getDamageHash(0), soldier.getDamageHash(1), soldier.getDamageHash(2), soldier.getDamageHash(3) );
+					origin_pos, ServiceLocator<BattleMain>.Instance.getTime() + delay, viewDelay,
+					soldier == null ? 0 : soldier.getDamageHash(0), soldier == null ? 0 : soldier.getDamageHash(1),
+					soldier == null ? 0 : soldier.getDamageHash(2), soldier == null ? 0 : soldier.getDamageHash(3) );
 				damageStorage_->count++;
 				break;
 			}

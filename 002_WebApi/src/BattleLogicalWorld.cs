@@ -40,7 +40,7 @@ public class BattleLogicalWorld
 		int posX = Mathf.RoundToInt( pos.x );
 		int posZ = Mathf.RoundToInt( pos.z );
 		int side = soldier.getSide();
-		locationMap_.set( soldier.Handle, side, posX, posZ );
+		locationMap_.set( soldier.Handle, side, posX, posZ, soldier.getGridSize() );
 		int area_index = areas_[side].calcAreaIndex( posX, posZ );
 		areas_[side].add( area_index, soldier );
 	}
@@ -53,8 +53,6 @@ public class BattleLogicalWorld
 		int side = soldier.getSide();
 		int size = soldier.getGridSize();
 		locationMap_.clear( soldier.Handle, side, posX, posZ, size );
-		// The location map is cleared using the soldier's grid size, while add sets only a single
-		// cell.
 		areas_[side].remove( soldier );
 	}
 

@@ -92,14 +92,16 @@ public class DamageParameter
 			status = null;
 		}
 		/// <summary>
-		/// status takes lhs's list itself, not a copy, so rhs's effects are also appended to lhs's
-		/// list. Both end up sharing one list. range is not combined and keeps the target's value.
+		/// status takes a copy of lhs's list (or keeps its own when it is lhs's) with rhs's effects
+		/// appended. range is not combined and keeps the target's value.
 		/// </summary>
 		public void add(ref DamageParameter.BaseParameter lhs, ref DamageParameter.BaseParameter rhs) {
 			elementTypes.merge( ref lhs.elementTypes, ref rhs.elementTypes );
 			// Speeds add, so two cleared values (1 each) give 2.
 			moveSpeed = lhs.moveSpeed + rhs.moveSpeed;
-			status = lhs.status;
+			if( status != lhs.status ) {
+				status = new List<BattleContinuousEffect>( lhs.status );
+			}
 			status.AddRange( rhs.status );
 		}
 		/// <summary>
@@ -756,7 +758,7 @@ public class DamageParameter
 	public static DamageParameter operator +( DamageParameter lhs, DamageParameter rhs ) {
 		DamageParameter ret = new DamageParameter();
 		// The new instance was already cleared by its constructor. Its status list is then
-		// replaced by lhs's list in add.
+		// replaced by a copy of lhs's list in add.
 		ret.clear();
 		ret.baseParam.add( ref lhs.baseParam, ref rhs.baseParam );
 		ret.attack.add( ref lhs.attack, ref rhs.attack );

@@ -55,8 +55,8 @@ public class DebugMenuNorsatix : DebugMenuePersonal
 				BattleLogicalSoldier sol = main.LogicalSoldierManager.getByHandle(ph);
 				BattleSharedObjectManager.Damage drm = new BattleSharedObjectManager.Damage();
 				drm.clear();
-				// rambu is not null-checked here, unlike the tank destroy button.
-				drm.srcHandle = rambu.Handle;
+				// Without the slot 0 unit the buff still goes on, with no source.
+				drm.srcHandle = rambu != null ? rambu.Handle : -1;
 				drm.damage = DamageParameter.buildAtkSpdBuffParameter(1000.0f);
 				drm.type = (int)BattleSharedObjectManager.DamageType.TYPE_ATKSPD_BUFF;
 				sol.applyDamage(ref drm);
@@ -199,7 +199,7 @@ public class DebugMenuNorsatix : DebugMenuePersonal
 				BattleLogicalSoldier sol = main.LogicalSoldierManager.getByHandle(ph);
 				BattleSharedObjectManager.Damage drm = new BattleSharedObjectManager.Damage();
 				drm.clear();
-				drm.srcHandle = rambu.Handle;
+				drm.srcHandle = rambu != null ? rambu.Handle : -1;
 				drm.damage = DamageParameter.buildFixDamageParameter(sol.getLife(), 0.0f);
 				drm.type = (int)BattleSharedObjectManager.DamageType.TYPE_TEIDAN;
 				sol.applyDamage(ref drm);
@@ -221,7 +221,7 @@ public class DebugMenuNorsatix : DebugMenuePersonal
 				BattleLogicalSoldier sol = main.LogicalSoldierManager.getByHandle(ph);
 				BattleSharedObjectManager.Damage drm = new BattleSharedObjectManager.Damage();
 				drm.clear();
-				drm.srcHandle = rambu.Handle;
+				drm.srcHandle = rambu != null ? rambu.Handle : -1;
 				drm.damage = DamageParameter.buildFixDamageParameter(sol.getLife(), 0.0f);
 				drm.type = (int)BattleSharedObjectManager.DamageType.TYPE_TEIDAN;
 				sol.applyDamage(ref drm);

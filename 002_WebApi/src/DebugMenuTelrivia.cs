@@ -17,8 +17,9 @@ public class DebugMenuTelrivia : DebugMenuePersonal
 
 		if (GlobalDebugMenu.helperButton("effect"))
 		{
-			// InstanceOrNull is dereferenced directly, so this button needs a live BattleMain.
-			var particle = ServiceLocator<BattleMain>.InstanceOrNull.ParticlePlayer;
+			// Outside a battle there is no BattleMain and nothing is played.
+			var main = ServiceLocator<BattleMain>.InstanceOrNull;
+			var particle = null != main ? main.ParticlePlayer : null;
 			if(null != particle)
 			{
 				var baseX = 400f;

@@ -21,9 +21,7 @@ public struct ObjID
 
 	public static int calcUID2(byte uID0, short uID1)
 	{
-		// uID1 is sign-extended, so a negative value sets the high bits and overwrites uID0 before
-		// the mask.
-		return (uID0 << 16 | uID1) & 0xFFFFFF;
+		return (uID0 << 16 | (ushort)uID1) & 0xFFFFFF;
 	}
 
 	public int Id { get{return id_;} set{id_ = value;} }

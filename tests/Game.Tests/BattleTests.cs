@@ -77,6 +77,39 @@ public class BattleTests
     }
 
     [Fact]
+    public void AWideSoldierHoldsItsWholeFootprintInTheMap()
+    {
+        var main = start(BattleStart.DefaultDeck());
+        var specs = new BattleSharedObjectManager.Specs { side = 1, sizeGrid = 3, front = -1, life = 10 };
+        var wide = main.LogicalSoldierManager.getByHandle(main.LogicalSoldierManager.spawn(new BattleSharedObjectManager.Position3 { x = 20, z = 3 }, ref specs));
+        main.LogicalWorld.add(wide);
+        Assert.Equal(new[] { wide.Handle, wide.Handle, wide.Handle }, new[] { 19, 20, 21 }.Select(x => main.LogicalWorld.LocationMap.get(x, 3)));
+    }
+
+    [Fact]
+    public void AHitWhoseSourceIsGoneStillLands()
+    {
+        var main = start(BattleStart.DefaultDeck());
+        var enemy = unit(main, "enemy_01");
+        var hit = DamageParameter.buildFixDamageParameter(5f);
+        main.LogicalSoldierManager.storeDamage(-1, enemy.Handle, BattleSharedObjectManager.DamageType.Normal, ref hit, 0, Vector3.zero, 0f, 0f);
+        FrameRunner.Step();
+        Assert.Equal(enemy.getLifeMax() - 5, enemy.getLife());
+    }
+
+    [Fact]
+    public void IdsAndDamageSumsKeepTheirParts()
+    {
+        var id = new ObjID(ObjID.OBJTYPE.Player, 0x128001);
+        Assert.Equal(id.UniqueId, ObjID.calcUID2(id.UID0, id.UID));
+        var lhs = new DamageParameter();
+        var rhs = new DamageParameter();
+        rhs.addStatus(new BattleContinuousEffect(0, 5f, 0f));
+        Assert.Single((lhs + rhs).baseParam.status);
+        Assert.Empty(lhs.baseParam.status);
+    }
+
+    [Fact]
     public void TheAiScriptStepsRunInRowOrder()
     {
         var main = start(BattleStart.DefaultDeck());
