@@ -9,9 +9,10 @@ using UnityEngine;
 public class AnimationCallback : MonoBehaviour 
 {
 	/// <summary>
-	/// Only ever increases, so handles are never reused within one component.
+	/// Shared by every component and only ever increases, so a key is never reused and the events
+	/// one object adds to a shared clip match no other object's callbacks.
 	/// </summary>
-	int	counter_;		//!< コールバック用カウンター
+	static int	counter_;		//!< コールバック用カウンター
 	/// <summary>
 	/// Repeating callbacks stay registered until removed and fire each time the clip passes the
 	/// event.

@@ -123,7 +123,10 @@ public class AssetPool
 		}
 		
 		// E2DTextureEngineが生成済みの場合、登録の反映を行なう
-		Singleton<E2dCoreBinder>.InstanceOrNull.addTexture(asset);
+		if (Singleton<E2dCoreBinder>.Valid)
+		{
+			Singleton<E2dCoreBinder>.InstanceOrNull.addTexture(asset);
+		}
 
 		// Poolに保持
 		texturePool_.Add(nameHash, asset);
@@ -155,7 +158,10 @@ public class AssetPool
 		}
 		
 		// E2DModelEngineが生成済みの場合、登録の反映を行なう
-		Singleton<E2dCoreBinder>.InstanceOrNull.addModel(asset);
+		if (Singleton<E2dCoreBinder>.Valid)
+		{
+			Singleton<E2dCoreBinder>.InstanceOrNull.addModel(asset);
+		}
 
 		// Poolに保持
 		modelNameList_.Add(nameHash, asset);

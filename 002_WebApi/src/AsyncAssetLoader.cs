@@ -118,8 +118,12 @@ public class AsyncAssetLoader : MonoBehaviour
         /// </summary>
         public void clear()
         {
-            // Drops pending and in-flight entries without calling cancel on them, so loads already
-            // running are not stopped by this.
+            // Loads already running are cancelled, so their callbacks never fire, then every
+            // pending and in-flight entry is dropped.
+            foreach ( AsyncLoadAsset<T> asset in loadList_.Values )
+            {
+                asset.cancel();
+            }
             queueList_.Clear();
             loadList_.Clear();
         }

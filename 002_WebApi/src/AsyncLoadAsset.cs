@@ -209,13 +209,14 @@ public class AsyncLoadAsset<T>
         
         AsyncLoadAssetHolder.Parameter param = holder.Param;
         assetLoadHandle_ = param.addCallback( callback );
+        holder_ = new WeakReference( holder );
         return true;
     }
 
     private string createKey( string fileName, string assetName )
     {
-        // No separator is used, so "ab"+"c" and "a"+"bc" give the same key.
-        return fileName + assetName;
+        // '|' is in no file or asset name, so two different pairs never give the same key.
+        return fileName + "|" + assetName;
     }
 
     /// <summary>
@@ -311,11 +312,23 @@ public class AsyncLoadAssetHolder : MonoBehaviour
         /// </summary>
         public void callback( object asset )
         {
-            // A callback that adds or removes entries in this dictionary while this loop runs
-            // makes the enumeration throw.
-            foreach ( KeyValuePair<int,Callback> pair in callbackPool_ )
+            // The handles are copied first, so a callback may cancel another request (which is then
+            // skipped); an exception in one callback is logged and the others still run.
+            foreach ( int handle in new List<int>( callbackPool_.Keys ) )
             {
-                pair.Value( asset );
+                Callback func;
+                if ( !callbackPool_.TryGetValue( handle, out func ) )
+                {
+                    continue;
+                }
+                try
+                {
+                    func( asset );
+                }
+                catch ( Exception e )
+                {
+                    Debug.LogException( e );
+                }
             }
         }
 
@@ -397,8 +410,8 @@ public class AsyncLoadAssetHolder : MonoBehaviour
         // Cleared before the callbacks, so requests made from inside them start a new load instead
         // of joining this one.
         IsValid = false;
-        // Exceptions from callbacks are swallowed so that Destroy below still runs. The remaining
-        // callbacks are skipped.
+        // Each callback's exception is caught in Parameter.callback; this catch is kept so that
+        // Destroy below still runs.
         try
         {
             parameter_.callback(asset);

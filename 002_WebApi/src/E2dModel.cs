@@ -526,10 +526,12 @@ public class E2dModel
 
 		// Each line reads the managed copy and writes it back, which pushes every cached value
 		// into the newly allocated native slot. A property added to this class needs a line here
-		// too, or a reused component keeps the native slot's old value.
+		// too, or a reused component keeps the native slot's old value. Position also moves the
+		// shadow, so the shadow's own position is read before it.
+		Vector3 shadowPosition = ShadowPosition;
 		Position = Position;
 		Rotation = Rotation;
-		ShadowPosition = ShadowPosition;
+		ShadowPosition = shadowPosition;
 		Scale = Scale;
 		Color = Color;
 		AnimationId = AnimationId;

@@ -54,6 +54,21 @@ public class AssetsTests
     }
 
     [Fact]
+    public void AJoinedRequestCancelledByAnEarlierCallbackNeverCallsBack()
+    {
+        reset();
+        var loader = ServiceLocator<AsyncAssetLoader>.Instance;
+        uint second = 0;
+        bool firstRan = false, secondRan = false;
+        loader.loadAsync(FILE, "soldier01_3.png", "", (Texture2D t) => { firstRan = true; loader.cancel<Texture2D>(second); });
+        for (int i = 0; i < 10 && Object.FindObjectOfType<AsyncLoadAssetHolder>() == null; ++i) step(1);
+        second = loader.loadAsync(FILE, "soldier01_3.png", "", (Texture2D t) => secondRan = true);
+        step(5);
+        Assert.True(firstRan);
+        Assert.False(secondRan);
+    }
+
+    [Fact]
     public void BundleFileListAnswersByPathAndAnUnlistedBundleDoesNotLoad()
     {
         reset();
@@ -180,6 +195,24 @@ public class AssetsTests
     }
 
     [Fact]
+    public void TwoObjectsOnOneClipEachGetTheirOwnCallbackOnce()
+    {
+        reset();
+        var clip = new AnimationClip { length = 0.5f };
+        var a = new GameObject("a");
+        var b = new GameObject("b");
+        a.AddComponent<Animation>().AddClip(clip, "clip");
+        b.AddComponent<Animation>().AddClip(clip, "clip");
+        int fromA = 0, fromB = 0;
+        AnimationCallback.add(a, 0.1f, () => ++fromA);
+        AnimationCallback.add(b, 0.2f, () => ++fromB);
+        a.GetComponent<Animation>().Play();
+        step(40);
+        Assert.Equal(1, fromA);
+        Assert.Equal(0, fromB);
+    }
+
+    [Fact]
     public void PoolLoadsASoldiersFourAssetsBindsThemAndRemovesThem()
     {
         reset();
@@ -212,6 +245,19 @@ public class AssetsTests
         pool.asyncLoadTankAsset("tank_01", new System.Collections.BitArray(2), 0);
         Assert.False(loader.IsLoading);
         Assert.False(pool.loadAsset("tank_01"));
+    }
+
+    [Fact]
+    public void APoolFilledBeforeTheEngineBinderExistsKeepsItsAssets()
+    {
+        reset();
+        Assert.NotNull(ServiceLocator<AsyncAssetLoader>.Instance);
+        var pool = new AssetPool();
+        var flags = new System.Collections.BitArray(2);
+        pool.asyncLoadTankAsset("tank_01", flags, 0);
+        step(5);
+        Assert.True(flags[0] && flags[1]);
+        Assert.True(pool.isTankLoaded("tank_01"));
     }
 
     [Fact]
