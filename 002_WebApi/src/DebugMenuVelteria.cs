@@ -10,8 +10,9 @@ using UnityEngine.Events;
 public class DebugMenuVelteria : DebugMenuePersonal
 {
 	/// <summary>
-	/// Set before a debug request is queued and cleared only in its result callback; while set, the
-	/// story and unit buttons do nothing, so a double click cannot queue the same request twice.
+	/// Set before a debug request is queued and cleared in its result callback, or when no session
+	/// lets it be sent; while set, the story and unit buttons do nothing, so a double click cannot
+	/// queue the same request twice.
 	/// </summary>
 	private bool waitApi_ = false;
 
@@ -67,10 +68,12 @@ public class DebugMenuVelteria : DebugMenuePersonal
 				string[] strMissionList = missionList.ToArray();
 				ServiceLocator<RpcQueue>.Instance.sequential(delegate(object sender) {
 					var webApiClient = (WebApi.Client)sender;
-					// Without a session the request is dropped, the result callback never runs,
-					// and waitApi_ and the waiting effect stay on.
+					// Without a session the request is dropped, and waitApi_ and the waiting
+					// effect are cleared.
 					if (string.Empty == webApiClient.SessionId)
 					{
+						this.waitApi_ = false;
+						GUIEffectManager.clear("Effect");
 						return;
 					}
 					webApiClient.debugQuestOpen(strMissionList, delegate(object result) {
@@ -111,6 +114,8 @@ public class DebugMenuVelteria : DebugMenuePersonal
 					var webApiClient = (WebApi.Client)sender;
 					if (string.Empty == webApiClient.SessionId)
 					{
+						this.waitApi_ = false;
+						GUIEffectManager.clear("Effect");
 						return;
 					}
 					webApiClient.debugQuestOpen(strMissionList, delegate(object result) {
@@ -159,8 +164,7 @@ public class DebugMenuVelteria : DebugMenuePersonal
 
 		if (GlobalDebugMenu.helperButton("addUnit") && !this.waitApi_)
 		{
-			// Set before the request is queued, so it stays set when there is no session, just
-			// like the story buttons.
+			// Set before the request is queued, just like the story buttons.
 			this.waitApi_ = true;
 			string[] units = {
 				"soldier01_001_01",
@@ -185,6 +189,8 @@ public class DebugMenuVelteria : DebugMenuePersonal
 				var webApiClient = (WebApi.Client)sender;
 				if (string.Empty == webApiClient.SessionId)
 				{
+					this.waitApi_ = false;
+					GUIEffectManager.clear("Effect");
 					return;
 				}
 				webApiClient.debugUnitAdd(units, delegate(object result) {

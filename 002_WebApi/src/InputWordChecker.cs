@@ -194,7 +194,7 @@ public class InputWordChecker
     public void checkPermitEmpty(string word, Font font, NgType ngType, Callback callback, bool waitEffect = true)
     {
         callback_ = callback;
-        word_ = word;
+        word_ = word ?? string.Empty;
         font_ = font;
         ngType_ = ngType;
 
@@ -323,8 +323,6 @@ public class InputWordChecker
                     if (category == NG_NAME_CHAT ||
                         category == NG_NAME)
                     {
-                        // With NgType.Name a null word throws here; only reached after the
-                        // bad-word checks, and checkPermitEmpty lets null through.
                         if (word_.Trim() == text)
                         {
                             return true;
@@ -419,9 +417,14 @@ public class InputWordChecker
             delegate (object sender) // queueからコール
             {
                 WebApi.Client client = (WebApi.Client)sender;
-                // Without a session the request is skipped and the callback never fires.
+                // Without a session the request is skipped and the check fails.
                 if (string.Empty == client.SessionId)
                 {
+                    if (callback_ != null)
+                    {
+                        callback_(false);
+                        reset();
+                    }
                     return;
                 }
                 else

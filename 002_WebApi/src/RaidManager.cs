@@ -370,13 +370,14 @@ public class RaidManager
 	public void executeRaidInfo()
 	{
 		// Set before queuing, so waitExecuteRaidInfo reports true right away. If the session id is
-		// empty the request is skipped, no callback runs and the flag stays set.
+		// empty the request is skipped and the flag is cleared.
 		this.waitFlags_[9] = true;
 		ServiceLocator<RpcQueue>.Instance.sequential(delegate(object sender)
 		{
 			WebApi.Client client = (WebApi.Client)sender;
 			if (client.SessionId == string.Empty)
 			{
+				this.waitFlags_[9] = false;
 				return;
 			}
 			client.raidTopInfo(new WebApi.Client.Responder(this.executeRaidInfoCallBack));
@@ -502,8 +503,8 @@ public class RaidManager
 	}
 
 	/// <summary>
-	/// The flag is set before queuing; with an empty session id no callback runs and
-	/// waitExecuteSearchRaid stays true.
+	/// The flag is set before queuing; with an empty session id no request is sent and
+	/// waitExecuteSearchRaid turns false.
 	/// </summary>
 	public void executeSearchRaid()
 	{
@@ -513,6 +514,7 @@ public class RaidManager
 			WebApi.Client client = (WebApi.Client)sender;
 			if (string.Empty == client.SessionId)
 			{
+				this.waitFlags_[0] = false;
 				return;
 			}
 			client.raidTopEncount(new WebApi.Client.Responder(this.executeSearchRaidCallback));
@@ -562,6 +564,7 @@ public class RaidManager
 			if (string.Empty == client.SessionId)
 			{
 				// The local boss is dropped only in the callback, after the server reply.
+				this.waitFlags_[8] = false;
 				return;
 			}
 			client.raidTopEscape(new WebApi.Client.Responder(this.executeRetreatRaidCallback));
@@ -661,6 +664,7 @@ public class RaidManager
 			WebApi.Client client = (WebApi.Client)sender;
 			if (string.Empty == client.SessionId)
 			{
+				this.waitFlags_[2] = false;
 				return;
 			}
 			client.raidBattleHelpRequest(new WebApi.Client.Responder(this.executeRescueRequestCallback));
@@ -726,6 +730,7 @@ public class RaidManager
 			WebApi.Client client = (WebApi.Client)sender;
 			if (string.Empty == client.SessionId)
 			{
+				this.waitFlags_[5] = false;
 				return;
 			}
 			client.raidRankingGetRanking((!isCurrent) ? this.OldRaidSchedule.RaidId : this.RaidSchedule.RaidId, low, high, new WebApi.Client.Responder(this.executeGetRankingCallback));

@@ -28,6 +28,9 @@ public class TouchScript : MonoBehaviour
             }
             
             this.touchStartPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, Input.mousePosition.z);
+            // Each press starts afresh: the last press's flag and timer are dropped.
+            isFlick = false;
+            CancelInvoke("FlickOff");
 
             // A swipe starts only within 40 px of the menu-side edge, or anywhere while the menu
             // is shown.

@@ -32,6 +32,7 @@ namespace UnityEngine
         public void StopAllCoroutines() { foreach (var c in coroutines_) c.done_ = true; }
 
         public void Invoke(string methodName, float time) { FrameRunner.After(time, () => { if (this) FrameRunner.invokeByName(this, methodName, null); }, this, methodName); }
+        public void CancelInvoke(string methodName) { FrameRunner.cancelInvoke(this, methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }

@@ -69,6 +69,12 @@ public class MenuTests : LoginNameTest
         wait(() => h.Wait);
         Assert.Equal("bob", Assert.Single(h.FriendList).name);
         Assert.Equal(0, HomeManager.Instance.FriendRequestCount);
+
+        var fresh = new FriendInfoHandler();
+        fresh.setCurrentFriendInfo(h.FriendList[0]);
+        fresh.executeFriendLock();
+        wait(() => fresh.Wait);
+        Assert.True(h.FriendList[0].locked);
     }
 
     [Fact]
@@ -226,16 +232,20 @@ public class MenuTests : LoginNameTest
     }
 
     [Fact]
-    public void HandlerWithoutSessionKeepsWaitingAndSendsNothing()
+    public void HandlerWithoutSessionSendsNothingAndStopsWaiting()
     {
         start();
         var h = new FriendInfoHandler();
         h.executeGetFriendList();
+        var stone = new StoneInfoHandler();
+        stone.executeGetStoneRecord();
         for (int i = 0; i < 30; ++i)
         {
             FrameRunner.Step();
         }
-        Assert.True(h.Wait);
+        Assert.False(h.Wait);
         Assert.Null(h.FriendList);
+        Assert.False(stone.Wait);
+        Assert.Null(stone.getStoneRecord());
     }
 }

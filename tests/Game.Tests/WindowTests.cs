@@ -70,6 +70,7 @@ public class WindowTests : LoginNameTest
         Assert.True(runUntil(() => GameObject.Find("InfoWindow") == null && GameObject.Find("HomeInfos") == null));
         Assert.Equal("QuestTop", WindowSystem.getInstance("WindowSystem").getTop().name);
         Assert.Null(WebViewManager.Instance);
+        Assert.Null(GameObject.Find("WebView"));
     }
 
     [Fact]
@@ -120,5 +121,6 @@ public class WindowTests : LoginNameTest
         login("ned");
         Assert.Equal((false, "使用できない文字が含まれています"), check(""));
         Assert.Equal((true, ""), check("", true));
+        Assert.Equal((true, ""), check(null, true));
     }
 }

@@ -87,10 +87,10 @@ namespace Menu
 		{
 			ServiceLocator<RpcQueue>.Instance.sequential((sender) => {
 				WebApi.Client client = (WebApi.Client)sender;
-				// With no session the request is skipped and no callback is queued here, so Wait
-				// stays true.
+				// With no session the request is skipped and Wait is cleared.
 				if(string.Empty == client.SessionId)
 				{
+					this.wait_ = false;
 					return;
 				}
 				
@@ -129,6 +129,7 @@ namespace Menu
 				WebApi.Client client = (WebApi.Client)sender;
 				if(string.Empty == client.SessionId)
 				{
+					this.wait_ = false;
 					return;
 				}
 				
@@ -145,7 +146,7 @@ namespace Menu
 			this.result_ = (int)dec.Result.State;
 			if(this.result_ == FRIEND_RESULT_STATE_SUCCESS)
 			{
-				// The list may not have been fetched yet; this is the only callback that checks.
+				// The list may not have been fetched yet.
 				if(null != this.friendList_)
 				{
 					this.friendList_.RemoveAll(info => {
@@ -165,6 +166,7 @@ namespace Menu
 				WebApi.Client client = (WebApi.Client)sender;
 				if(string.Empty == client.SessionId)
 				{
+					this.wait_ = false;
 					return;
 				}
 				
@@ -185,7 +187,7 @@ namespace Menu
 
 			// The current entry may be a separate object from the list entry, so the list copy is
 			// updated too.
-			FriendInfo info = this.friendList_.Find(target => {
+			FriendInfo info = (null == this.friendList_) ? null : this.friendList_.Find(target => {
 				return target.id == this.currentFriendInfo_.id;
 			});
 			if(null != info)
@@ -201,6 +203,7 @@ namespace Menu
 				WebApi.Client client = (WebApi.Client)sender;
 				if(string.Empty == client.SessionId)
 				{
+					this.wait_ = false;
 					return;
 				}
 				
@@ -237,6 +240,7 @@ namespace Menu
 				WebApi.Client client = (WebApi.Client)sender;
 				if(string.Empty == client.SessionId)
 				{
+					this.wait_ = false;
 					return;
 				}
 				
@@ -268,6 +272,7 @@ namespace Menu
 				WebApi.Client client = (WebApi.Client)sender;
 				if(string.Empty == client.SessionId)
 				{
+					this.wait_ = false;
 					return;
 				}
 				
@@ -290,6 +295,7 @@ namespace Menu
 				WebApi.Client client = (WebApi.Client)sender;
 				if(string.Empty == client.SessionId)
 				{
+					this.wait_ = false;
 					return;
 				}
 				

@@ -42,8 +42,9 @@ namespace Menu
 		public void executeGetStoneRecord() {
 			ServiceLocator<RpcQueue>.Instance.sequential((sender) => {
 				WebApi.Client client = (WebApi.Client)sender;
-				// Without a session nothing is sent and Wait stays true.
+				// Without a session nothing is sent and Wait is cleared.
 				if (string.Empty == client.SessionId) 	{
+					this.wait_ = false;
 					return;
 				}
 				

@@ -36,8 +36,9 @@ namespace RTC
 						connectionFail,
 						null , null );
 			
-			// A PhotonView already on the object is kept, and in that case View stays null.
+			// A PhotonView already on the object is kept as View.
 			PhotonView view = base.gameObject.GetComponent<PhotonView>();
+			View = view;
 			if(null == view)
 			{
 				View = base.gameObject.AddComponent<PhotonView>();

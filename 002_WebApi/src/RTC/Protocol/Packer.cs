@@ -296,12 +296,11 @@ namespace RTC.Protocol
 		public void write(String value)
         {
 			int len = stringEncoder_g.GetByteCount(value);
-			// Strings longer than 65535 UTF-8 bytes are skipped without any error and nothing is
-			// written, so the reader on the other side falls out of step with the data that
-			// follows.
+			// Strings longer than 65535 UTF-8 bytes do not fit the length prefix; nothing is
+			// written and the caller gets the error.
 			if(len > UInt16.MaxValue)
 			{
-				return ;
+				throw new ArgumentOutOfRangeException("value");
 			}
 			
 			write ( (UInt16)len );
