@@ -239,6 +239,14 @@ public class MenuTests : LoginNameTest
         h.executeGetFriendList();
         var stone = new StoneInfoHandler();
         stone.executeGetStoneRecord();
+        var player = new PlayerInfoHandler();
+        player.executeUpdateShortComment(ServiceLocator<RpcQueue>.Instance, "hi");
+        var code = new EventCodeHandler();
+        code.executeEventCodeSending("serial2");
+        var handOff = new DataTransferalHandler();
+        handOff.executeCodeIssue();
+        var invite = new InvitationCodeHandler();
+        invite.executeInviteCount();
         for (int i = 0; i < 30; ++i)
         {
             FrameRunner.Step();
@@ -247,5 +255,6 @@ public class MenuTests : LoginNameTest
         Assert.Null(h.FriendList);
         Assert.False(stone.Wait);
         Assert.Null(stone.getStoneRecord());
+        Assert.False(player.Wait || code.wait || handOff.Wait || invite.Wait);
     }
 }

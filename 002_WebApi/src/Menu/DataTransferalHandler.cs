@@ -18,14 +18,14 @@ namespace Menu {
 		}
 	
 		/// <summary>
-		/// wait_ is set after queueing, and stays true if there is no session, because the callback
-		/// then never runs.
+		/// wait_ is set after queueing; the queued job clears it when there is no session, as the
+		/// callback then never runs.
 		/// </summary>
 		public void executeCodeIssue()
 		{
 			ServiceLocator<RpcQueue>.Instance.sequential( (sender)=>{
 				WebApi.Client client = (WebApi.Client)sender;
-				if( string.Empty == client.SessionId ) return;
+				if( string.Empty == client.SessionId ) { wait_ = false; return; }
 				
 				client.createHandOffCode( (result)=>{
 					executeCodeIssueCallback( result );

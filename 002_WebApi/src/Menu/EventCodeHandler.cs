@@ -22,12 +22,12 @@ namespace Menu {
 		public void executeEventCodeSending( string eventCode )
 		{
 			// Reset before sending so isSuccess and isRepeated read false until the reply arrives;
-			// with no session, wait stays true.
+			// with no session, wait is cleared again.
 			wait = true;
 			resultState_	= 0;
 			ServiceLocator<RpcQueue>.Instance.sequential( (sender)=>{
 				WebApi.Client client = (WebApi.Client)sender;
-				if( string.Empty == client.SessionId ) return;
+				if( string.Empty == client.SessionId ) { wait = false; return; }
 				
 				client.userRegisterSerialCode( eventCode,(result)=>{
 					executeEventCodeSending( result );
@@ -62,7 +62,7 @@ namespace Menu {
 			resultState_	= 0;
 			ServiceLocator<RpcQueue>.Instance.sequential( (sender)=>{
 				WebApi.Client client = (WebApi.Client)sender;
-				if( string.Empty == client.SessionId ) return;
+				if( string.Empty == client.SessionId ) { wait = false; return; }
 				
 				client.userSerialCodeHistory((result)=>{
 					executeEventCodeHistory( result );

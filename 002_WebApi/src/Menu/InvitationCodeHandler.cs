@@ -24,9 +24,10 @@ namespace Menu
 		{
 			ServiceLocator<RpcQueue>.Instance.sequential((sender) => {
 				WebApi.Client client = (WebApi.Client)sender;
-				// Without a session no request is sent and Wait stays true.
+				// Without a session no request is sent and Wait is cleared.
 				if (string.Empty == client.SessionId)
 				{
+					this.wait_ = false;
 					return;
 				}
 

@@ -66,6 +66,7 @@ namespace Menu
             ServiceLocator<RpcQueue>.Instance.sequential((sender) => {
                 WebApi.Client client = (WebApi.Client)sender;
                 if (string.Empty == client.SessionId) {
+                    this.wait_ = false;
                     return;
                 }
 
@@ -113,6 +114,7 @@ namespace Menu
             ServiceLocator<RpcQueue>.Instance.sequential((sender) => {
                 WebApi.Client client = (WebApi.Client)sender;
                 if (string.Empty == client.SessionId) {
+                    this.wait_ = false;
                     return;
                 }
 
@@ -158,6 +160,7 @@ namespace Menu
             ServiceLocator<RpcQueue>.Instance.sequential((sender) => {
                 WebApi.Client client = (WebApi.Client)sender;
                 if (string.Empty == client.SessionId) {
+                    this.wait_ = false;
                     return;
                 }
 
