@@ -231,33 +231,20 @@ public class AssetsTests
     }
 
     [Fact]
-    public void PooledAssetsAreNotLoadedAgain()
+    public void AssetsPooledBeforeTheEngineBinderExistsAreNotLoadedAgain()
     {
         reset();
         var loader = ServiceLocator<AsyncAssetLoader>.Instance;
-        Singleton<E2dCoreBinder>.Instance.register();
         var pool = new AssetPool();
         var flags = new System.Collections.BitArray(2);
         pool.asyncLoadTankAsset("tank_01", flags, 0);
         step(5);
         Assert.True(flags[0] && flags[1]);
         Assert.True(pool.isTankLoaded("tank_01"));
+        Singleton<E2dCoreBinder>.Instance.register();
         pool.asyncLoadTankAsset("tank_01", new System.Collections.BitArray(2), 0);
         Assert.False(loader.IsLoading);
         Assert.False(pool.loadAsset("tank_01"));
-    }
-
-    [Fact]
-    public void APoolFilledBeforeTheEngineBinderExistsKeepsItsAssets()
-    {
-        reset();
-        Assert.NotNull(ServiceLocator<AsyncAssetLoader>.Instance);
-        var pool = new AssetPool();
-        var flags = new System.Collections.BitArray(2);
-        pool.asyncLoadTankAsset("tank_01", flags, 0);
-        step(5);
-        Assert.True(flags[0] && flags[1]);
-        Assert.True(pool.isTankLoaded("tank_01"));
     }
 
     [Fact]

@@ -247,6 +247,8 @@ public class MenuTests : LoginNameTest
         handOff.executeCodeIssue();
         var invite = new InvitationCodeHandler();
         invite.executeInviteCount();
+        RaidManager.cleanup();
+        RaidManager.Instance.executeRaidInfo();
         for (int i = 0; i < 30; ++i)
         {
             FrameRunner.Step();
@@ -255,6 +257,6 @@ public class MenuTests : LoginNameTest
         Assert.Null(h.FriendList);
         Assert.False(stone.Wait);
         Assert.Null(stone.getStoneRecord());
-        Assert.False(player.Wait || code.wait || handOff.Wait || invite.Wait);
+        Assert.False(player.Wait || code.wait || handOff.Wait || invite.Wait || RaidManager.Instance.waitExecuteRaidInfo());
     }
 }
