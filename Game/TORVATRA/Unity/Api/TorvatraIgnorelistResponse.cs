@@ -46,13 +46,13 @@ namespace TORVATRA.Unity.Api
             // Only a successful reply is parsed. On a failed reply Ignorelist is set to an empty
             // list rather than null, and TotalResults and ItemsPerPage keep their default of 0.
             if (IsSuccess) {
-                JsonData JS_A = JsonMapper.ToObject(json);
+                JsonData data = JsonMapper.ToObject(json);
                 // A missing key becomes 0. The (int) cast expects the JSON value to be an integer.
-                TotalResults = JS_A.Contains("totalResults") ? (int)JS_A["totalResults"] : 0;
-                ItemsPerPage = JS_A.Contains("itemsPerPage") ? (int)JS_A["itemsPerPage"] : 0;
+                TotalResults = data.Contains("totalResults") ? (int)data["totalResults"] : 0;
+                ItemsPerPage = data.Contains("itemsPerPage") ? (int)data["itemsPerPage"] : 0;
                 // Each item under "entry" is mapped through its TorvatraJsonProperty names, for example
                 // "id" to OwnerId.
-                Ignorelist = new ReadOnlyCollection<TorvatraIgnorelistItem> (LoadEntry<TorvatraIgnorelistItem>(JS_A, "entry").ToList()); 
+                Ignorelist = new ReadOnlyCollection<TorvatraIgnorelistItem> (LoadEntry<TorvatraIgnorelistItem>(data, "entry").ToList()); 
 			}
 			else {
 				Ignorelist = new ReadOnlyCollection<TorvatraIgnorelistItem> (new TorvatraIgnorelistItem[0]);

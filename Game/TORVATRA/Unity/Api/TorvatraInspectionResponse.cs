@@ -32,8 +32,8 @@ namespace TORVATRA.Unity.Api
         {
             // On failure, UserTexts is an empty list and never null.
             if (IsSuccess) {
-                JsonData JS_A = JsonMapper.ToObject(json);
-                UserTexts = new ReadOnlyCollection<TorvatraUserText>(LoadEntry<TorvatraUserText>(JS_A, "entry").ToList());
+                JsonData data = JsonMapper.ToObject(json);
+                UserTexts = new ReadOnlyCollection<TorvatraUserText>(LoadEntry<TorvatraUserText>(data, "entry").ToList());
 			}
 			else {
 				UserTexts = new ReadOnlyCollection<TorvatraUserText>(new TorvatraUserText[0]);

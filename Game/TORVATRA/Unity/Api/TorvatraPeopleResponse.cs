@@ -40,13 +40,13 @@ namespace TORVATRA.Unity.Api
         protected override void LoadJson(string json) {
             // On failure, Persons is an empty list, and the counts stay at 0.
             if (IsSuccess) {
-                LitJson.JsonData JS_A = LitJson.JsonMapper.ToObject(json);
+                LitJson.JsonData data = LitJson.JsonMapper.ToObject(json);
                 // A missing count becomes 0. The cast expects an integer JSON value.
-                TotalResults = JS_A.Contains("totalResults") ? (int)JS_A["totalResults"] : 0;
-                ItemsPerPage = JS_A.Contains("itemsPerPage") ? (int)JS_A["itemsPerPage"] : 0;
+                TotalResults = data.Contains("totalResults") ? (int)data["totalResults"] : 0;
+                ItemsPerPage = data.Contains("itemsPerPage") ? (int)data["itemsPerPage"] : 0;
                 // Each entry maps to TorvatraPerson through the names in its TorvatraJsonProperty
                 // attributes.
-                Persons = new ReadOnlyCollection<TorvatraPerson> (LoadEntry<TorvatraPerson> (JS_A, "entry").ToList());
+                Persons = new ReadOnlyCollection<TorvatraPerson> (LoadEntry<TorvatraPerson> (data, "entry").ToList());
 			}
 			else {
 				Persons = new ReadOnlyCollection<TorvatraPerson> (new TorvatraPerson[0]);
