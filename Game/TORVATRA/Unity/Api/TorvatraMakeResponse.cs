@@ -75,17 +75,17 @@ namespace TORVATRA.Unity.Api
             }
 
             // レスポンスからJSON部分を切り出す
-            var jStructure = resData.IndexOf("{");
-            var json = resData.Substring(jStructure);
+            var jsonStart = resData.IndexOf("{");
+            var json = resData.Substring(jsonStart);
 
-            JsonData JS_A = JsonMapper.ToObject(json);
+            JsonData data = JsonMapper.ToObject(json);
 
             // レスポンスから値を取り出す
-            JsonData rtnJS = JS_A[key];
+            JsonData reply = data[key];
             // "rc" is the response code that the game server returned. A missing value becomes 0,
             // and a missing body becomes null.
-            Code = rtnJS.Contains("rc") ? (int)rtnJS["rc"] : 0;
-            Data = rtnJS.Contains("body") ? (string)rtnJS["body"] : null;
+            Code = reply.Contains("rc") ? (int)reply["rc"] : 0;
+            Data = reply.Contains("body") ? (string)reply["body"] : null;
         }
     }
 }
