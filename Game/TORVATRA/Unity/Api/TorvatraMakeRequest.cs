@@ -126,22 +126,22 @@ namespace TORVATRA.Unity.Api
             bodyParam.Append("&httpMethod=POST");
             bodyParam.Append("&headers=" + Uri.EscapeUriString("application/x-www-form-urlencoded"));
             bodyParam.Append("&postData=");
-            String tmp = null;
+            String encodedPairs = null;
             int i = 1;
             // PostData must not be null. Pairs are joined by an encoded "%26" so they stay one
             // postData value; the break stops a trailing separator after the last pair.
             foreach (var item in PostData)
             {
-                String str = null;
+                String pair = null;
                 // The format specifiers have no effect on strings, so this produces plain
                 // "key=value".
-                str = string.Format("{0:s}={1:d}", Uri.EscapeDataString(item.Key), Uri.EscapeDataString(item.Value));
-                tmp += Uri.EscapeDataString(str);
+                pair = string.Format("{0:s}={1:d}", Uri.EscapeDataString(item.Key), Uri.EscapeDataString(item.Value));
+                encodedPairs += Uri.EscapeDataString(pair);
                 if (PostData.Count == i) break;
-                tmp += "%26";
+                encodedPairs += "%26";
                 i++;
             }
-            bodyParam.Append(tmp);
+            bodyParam.Append(encodedPairs);
             bodyParam.Append("&authz=signed");
             // The token is added without encoding, and Execute must already have refreshed it.
             bodyParam.Append("&st=" + Torvatra.Settings.SecurityToken);
