@@ -148,28 +148,28 @@ namespace TORVATRA.Unity.Api
 				(
 					"&",
 					this.Parameters
-					.Where(set => set.Value != null)
+					.Where(parameter => parameter.Value != null)
 					.Select
 					(
-						set =>
+						parameter =>
 						{
 							// A non-string collection is flattened to one comma-joined value, e.g.
 							// {"a","b"} becomes key=a,b. A collection with no non-null items drops
 							// the key entirely.
-							IEnumerable valueCollection = set.Value as IEnumerable;
+							IEnumerable valueCollection = parameter.Value as IEnumerable;
 							if (!(valueCollection is string) && valueCollection != null)
 							{
 								object[] values = valueCollection.Cast<object>().Where(v => v != null).ToArray();
 								if (values.Length > 0)
 								{
-									return set.Key + "=" + string.Join(",", values.Select(v => Uri.EscapeDataString(v.ToString())).ToArray());
+									return parameter.Key + "=" + string.Join(",", values.Select(v => Uri.EscapeDataString(v.ToString())).ToArray());
 								}
 								else
 								{
 									return null;
 								}
 							}
-							return set.Key + "=" + Uri.EscapeDataString(set.Value.ToString());
+							return parameter.Key + "=" + Uri.EscapeDataString(parameter.Value.ToString());
 						}
 					)
 					.Where(v => v != null)
@@ -371,13 +371,13 @@ namespace TORVATRA.Unity.Api
 		/// </summary>
 		private void ProcessResponse(WebRequest request, Action<T> success, Action<Exception> error, Action complete)
 		{
-			request.BeginGetResponse((ar2) =>
+			request.BeginGetResponse((ar) =>
 			{
 				try
 				{
 					try
 					{
-						var response = this.GetTorvatraResponse(request.EndGetResponse(ar2));
+						var response = this.GetTorvatraResponse(request.EndGetResponse(ar));
 						success(response);
 					}
 					catch (WebException e)
