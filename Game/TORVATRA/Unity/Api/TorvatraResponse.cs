@@ -79,11 +79,11 @@ namespace TORVATRA.Unity.Api
 		/// An array yields one item per element, a single object yields one item, and a missing key
 		/// or other JSON type yields an empty sequence.
 		/// </summary>
-		protected static System.Collections.Generic.IEnumerable<T> LoadEntry<T>(JsonData obj, string name)
+		protected static System.Collections.Generic.IEnumerable<T> LoadEntry<T>(JsonData root, string name)
 		{
-			if (obj.Contains(name))
+			if (root.Contains(name))
 			{
-				JsonData entryJson = obj[name];
+				JsonData entryJson = root[name];
 
 				if (entryJson.IsArray)
 				{
