@@ -308,13 +308,13 @@ namespace TORVATRA.Unity
 		private void ReceiveTaskEvent(String json)
 		{
 			Log(json);
-			JsonData obj = JsonMapper.ToObject(json);
+			JsonData data = JsonMapper.ToObject(json);
 
 			// Both type fields must be integers in the JSON, or the casts throw.
-			TaskEventClassType classType = (TaskEventClassType)(int)obj["classType"];
-			TaskEventType eventType = (TaskEventType)(int)obj["eventType"];
-			JsonData resultObj = obj["result"];
-			var errorObj = (String)obj["error"];
+			TaskEventClassType classType = (TaskEventClassType)(int)data["classType"];
+			TaskEventType eventType = (TaskEventType)(int)data["eventType"];
+			JsonData resultObj = data["result"];
+			var errorMessage = (String)data["error"];
 
 			TaskEventArgs args = new TaskEventArgs(classType, eventType);
 			if (resultObj != null)
@@ -348,9 +348,9 @@ namespace TORVATRA.Unity
 				args.Parameters["result"] = resultValue;
 			}
 
-			if (errorObj != null)
+			if (errorMessage != null)
 			{
-				args.Parameters["error"] = errorObj;
+				args.Parameters["error"] = errorMessage;
 			}
 
 			if (_TaskEventListener != null)
