@@ -15,16 +15,16 @@ public class RecommendedGamesScript : MonoBehaviour {
             // and its label keeps its existing text.
             if(x.Count > 0){
                 appId1 = x[0].appId;
-                string obj1 = "RecommendedLabel1";
+                string labelName = "RecommendedLabel1";
                 // GameObject.Find returns null when no active object has this name, and
                 // GetComponent then throws.
-                GameObject.Find(obj1).GetComponent<Text>().text = x[0].title;
+                GameObject.Find(labelName).GetComponent<Text>().text = x[0].title;
             }
 
             if(x.Count > 1){
                 appId2 = x[1].appId;
-                string obj2 = "RecommendedLabel2";
-                GameObject.Find(obj2).GetComponent<Text>().text = x[1].title;
+                string labelName = "RecommendedLabel2";
+                GameObject.Find(labelName).GetComponent<Text>().text = x[1].title;
             }
             
         });
