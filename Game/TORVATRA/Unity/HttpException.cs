@@ -26,8 +26,7 @@ namespace TORVATRA.Unity
                 var result = new RawResult();
 			    result.statusCode = (int)response.StatusCode;
                 using (var stream = response.GetResponseStream()) {
-                    var body = CoreApi.ToBytesFromStream(stream, response.ContentLength);
-                    result.body = body;
+                    result.body = CoreApi.ToBytesFromStream(stream, response.ContentLength);
                 }
 
                 this.result = result;
