@@ -19,9 +19,7 @@ public class RaidManager
 	}
 
 	/// <summary>
-	/// Each member's ordinal is the index into waitFlags_, but the code indexes the BitArray with
-	/// literals (0, 2, 3, 5, 8, 9), so renumbering this enum changes nothing by itself and the
-	/// literals must be kept in step.
+	/// Each member's ordinal is the index into waitFlags_.
 	/// </summary>
 	private enum WaitFlags
 	{
@@ -232,10 +230,9 @@ public class RaidManager
 	private bool searchAfterFlag_;
 
 	/// <summary>
-	/// Sized to hold one bit per WaitFlags entry before Max; index 9 is RaidInfo, 8 RetreatRaid, 5
-	/// RankingList, 3 RescurePlayerList, 2 RescureReqest, 0 SearchRaid.
+	/// Sized to hold one bit per WaitFlags entry before Max.
 	/// </summary>
-	private BitArray waitFlags_ = new BitArray(10);
+	private BitArray waitFlags_ = new BitArray((int)RaidManager.WaitFlags.Max);
 
 	private bool rankingTotalizationFlag_;
 
@@ -371,13 +368,13 @@ public class RaidManager
 	{
 		// Set before queuing, so waitExecuteRaidInfo reports true right away. If the session id is
 		// empty the request is skipped and the flag is cleared.
-		this.waitFlags_[9] = true;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RaidInfo] = true;
 		ServiceLocator<RpcQueue>.Instance.sequential(delegate(object sender)
 		{
 			WebApi.Client client = (WebApi.Client)sender;
 			if (client.SessionId == string.Empty)
 			{
-				this.waitFlags_[9] = false;
+				this.waitFlags_[(int)RaidManager.WaitFlags.RaidInfo] = false;
 				return;
 			}
 			client.raidTopInfo(new WebApi.Client.Responder(this.executeRaidInfoCallBack));
@@ -401,7 +398,7 @@ public class RaidManager
 	{
 		WebApi.Decoder.Raid.Top.Info info = (WebApi.Decoder.Raid.Top.Info)obj;
 		this.updateMyRaidData(info.Result);
-		this.waitFlags_[9] = false;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RaidInfo] = false;
 	}
 
 	public void createOtherPlayerRaidQuestListItem(CommonRaidbossHelpType data)
@@ -431,7 +428,7 @@ public class RaidManager
 
 	public bool waitExecuteRaidInfo()
 	{
-		return this.waitFlags_[9];
+		return this.waitFlags_[(int)RaidManager.WaitFlags.RaidInfo];
 	}
 
 	public string getRaidEventTitleNotice()
@@ -508,13 +505,13 @@ public class RaidManager
 	/// </summary>
 	public void executeSearchRaid()
 	{
-		this.waitFlags_[0] = true;
+		this.waitFlags_[(int)RaidManager.WaitFlags.SearchRaid] = true;
 		ServiceLocator<RpcQueue>.Instance.sequential(delegate(object sender)
 		{
 			WebApi.Client client = (WebApi.Client)sender;
 			if (string.Empty == client.SessionId)
 			{
-				this.waitFlags_[0] = false;
+				this.waitFlags_[(int)RaidManager.WaitFlags.SearchRaid] = false;
 				return;
 			}
 			client.raidTopEncount(new WebApi.Client.Responder(this.executeSearchRaidCallback));
@@ -527,7 +524,7 @@ public class RaidManager
 		// Resources are refreshed from the response because searching charges searchCost_.
 		ServiceLocator<UserStatus>.Instance.updateResources(encount.Result.Resources);
 		this.createMyRaidData(encount.Result.Enemy);
-		this.waitFlags_[0] = false;
+		this.waitFlags_[(int)RaidManager.WaitFlags.SearchRaid] = false;
 	}
 
 	private void createMyRaidData(CommonRaidbossInfoType raidData)
@@ -557,14 +554,14 @@ public class RaidManager
 
 	public void executeRetreat()
 	{
-		this.waitFlags_[8] = true;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RetreatRaid] = true;
 		ServiceLocator<RpcQueue>.Instance.sequential(delegate(object sender)
 		{
 			WebApi.Client client = (WebApi.Client)sender;
 			if (string.Empty == client.SessionId)
 			{
 				// The local boss is dropped only in the callback, after the server reply.
-				this.waitFlags_[8] = false;
+				this.waitFlags_[(int)RaidManager.WaitFlags.RetreatRaid] = false;
 				return;
 			}
 			client.raidTopEscape(new WebApi.Client.Responder(this.executeRetreatRaidCallback));
@@ -574,17 +571,17 @@ public class RaidManager
 	private void executeRetreatRaidCallback(object result)
 	{
 		this.myRaidQuest_ = null;
-		this.waitFlags_[8] = false;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RetreatRaid] = false;
 	}
 
 	public bool waitRetreatRaid()
 	{
-		return this.waitFlags_[8];
+		return this.waitFlags_[(int)RaidManager.WaitFlags.RetreatRaid];
 	}
 
 	public bool waitExecuteSearchRaid()
 	{
-		return this.waitFlags_[0];
+		return this.waitFlags_[(int)RaidManager.WaitFlags.SearchRaid];
 	}
 
 	public string getSearchCostMessage()
@@ -646,13 +643,13 @@ public class RaidManager
 
 	public void executeGetRescuePlayerList()
 	{
-		this.waitFlags_[3] = true;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RescurePlayerList] = true;
 		this.executeGetRescuePlayerListCallback(null);
 	}
 
 	private void executeGetRescuePlayerListCallback(object result)
 	{
-		this.waitFlags_[3] = false;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RescurePlayerList] = false;
 	}
 
 	public void executeRescueRequest()
@@ -664,24 +661,24 @@ public class RaidManager
 			WebApi.Client client = (WebApi.Client)sender;
 			if (string.Empty == client.SessionId)
 			{
-				this.waitFlags_[2] = false;
+				this.waitFlags_[(int)RaidManager.WaitFlags.RescureReqest] = false;
 				return;
 			}
 			client.raidBattleHelpRequest(new WebApi.Client.Responder(this.executeRescueRequestCallback));
 		});
-		this.waitFlags_[2] = true;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RescureReqest] = true;
 	}
 
 	private void executeRescueRequestCallback(object result)
 	{
 		WebApi.Decoder.Raid.Battle.HelpRequest helpRequest = (WebApi.Decoder.Raid.Battle.HelpRequest)result;
 		this.rescureReqestStatus_ = (int)helpRequest.Result.State;
-		this.waitFlags_[2] = false;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RescureReqest] = false;
 	}
 
 	public bool waitExecuteRescueRequest()
 	{
-		return this.waitFlags_[2];
+		return this.waitFlags_[(int)RaidManager.WaitFlags.RescureReqest];
 	}
 
 	public int rescueRequestStatus()
@@ -691,7 +688,7 @@ public class RaidManager
 
 	public bool waitExecuteGetRescuePlayerList()
 	{
-		return this.waitFlags_[3];
+		return this.waitFlags_[(int)RaidManager.WaitFlags.RescurePlayerList];
 	}
 
 	public List<RaidManager.RaidHelpLog> getRaidHelpLog()
@@ -730,12 +727,12 @@ public class RaidManager
 			WebApi.Client client = (WebApi.Client)sender;
 			if (string.Empty == client.SessionId)
 			{
-				this.waitFlags_[5] = false;
+				this.waitFlags_[(int)RaidManager.WaitFlags.RankingList] = false;
 				return;
 			}
 			client.raidRankingGetRanking((!isCurrent) ? this.OldRaidSchedule.RaidId : this.RaidSchedule.RaidId, low, high, new WebApi.Client.Responder(this.executeGetRankingCallback));
 		});
-		this.waitFlags_[5] = true;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RankingList] = true;
 	}
 
 	private void executeGetRankingCallback(object result)
@@ -764,7 +761,7 @@ public class RaidManager
 			}
 		}
 		this.rankingTotalCount_ = (int)getRanking.Result.Total;
-		this.waitFlags_[5] = false;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RankingList] = false;
 	}
 
 	public bool isRankingTotalization()
@@ -774,7 +771,7 @@ public class RaidManager
 
 	public bool waitExecuteGetRanking()
 	{
-		return this.waitFlags_[5];
+		return this.waitFlags_[(int)RaidManager.WaitFlags.RankingList];
 	}
 
 	public List<RaidManager.RankingInfo> getRankingInfoList()
