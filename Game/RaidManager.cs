@@ -87,15 +87,14 @@ public class RaidManager
 		/// </summary>
 		public TimeSpan getTimeLimitTimeSpan()
 		{
-			TimeSpan result = this.timeLimit - ServiceLocator<ClockTimer>.Instance.Date;
-			return result;
+			return this.timeLimit - ServiceLocator<ClockTimer>.Instance.Date;
 		}
 
 		public string getTimeLimit()
 		{
 			MessageTableAccessor instance = MessageTableAccessor.Instance;
 			TimeSpan timeLimitTimeSpan = this.getTimeLimitTimeSpan();
-			string result = string.Format(string.Concat(new object[]
+			return string.Format(string.Concat(new object[]
 			{
 				"{0:00}",
 				instance.getMessage("system_255"),
@@ -104,7 +103,6 @@ public class RaidManager
 				"{2:00}",
 				instance.getMessage("system_257")
 			}), timeLimitTimeSpan.Hours + timeLimitTimeSpan.Days * 24, timeLimitTimeSpan.Minutes, timeLimitTimeSpan.Seconds);
-			return result;
 		}
 
 		public int getAp()
@@ -586,8 +584,7 @@ public class RaidManager
 
 	public string getSearchCostMessage()
 	{
-		string result = this.searchCost_.ToString();
-		return result;
+		return this.searchCost_.ToString();
 	}
 
 	public void updateMyRaidData(CommonRaidTopInfoType raidTopInfo)
@@ -906,22 +903,18 @@ public class RaidManager
 
 	public TimeSpan getRaidEndTime()
 	{
-		DateTime dateTimeByUnixTime = ClockTimer.getDateTimeByUnixTime((long)this.RaidSchedule.EndAt);
-		TimeSpan result = dateTimeByUnixTime - ServiceLocator<ClockTimer>.Instance.Date;
-		return result;
+		return ClockTimer.getDateTimeByUnixTime((long)this.RaidSchedule.EndAt) - ServiceLocator<ClockTimer>.Instance.Date;
 	}
 
 	public TimeSpan getRaidEndTime(long unixTime)
 	{
-		DateTime dateTimeByUnixTime = ClockTimer.getDateTimeByUnixTime(unixTime);
-		TimeSpan result = dateTimeByUnixTime - ServiceLocator<ClockTimer>.Instance.Date;
-		return result;
+		return ClockTimer.getDateTimeByUnixTime(unixTime) - ServiceLocator<ClockTimer>.Instance.Date;
 	}
 
 	public string getEndTimeString(TimeSpan timeSpan)
 	{
 		MessageTableAccessor instance = MessageTableAccessor.Instance;
-		string result = string.Format(string.Concat(new string[]
+		return string.Format(string.Concat(new string[]
 		{
 			"{0:00}",
 			instance.getMessage("system_255"),
@@ -930,7 +923,6 @@ public class RaidManager
 			"{2:00}",
 			instance.getMessage("system_257")
 		}), timeSpan.Hours + timeSpan.Days * 24, timeSpan.Minutes, timeSpan.Seconds);
-		return result;
 	}
 
 	public bool isStartBattle()
@@ -965,14 +957,12 @@ public class RaidManager
 		// Without one's own boss, falls back to the mission under key "0" in the schedule. Returns
 		// an enemy id, not a raid code.
 		string id = (this.MyRaidEnemyData != null) ? this.MyRaidEnemyData.enemyData.id : this.RaidSchedule.Missions["0"];
-		string raidEnemyId = this.getRaidEnemyId(this.RaidMissionTable.getRaidCode(id), 1f);
-		return raidEnemyId;
+		return this.getRaidEnemyId(this.RaidMissionTable.getRaidCode(id), 1f);
 	}
 
 	public bool isGetRepelReward()
 	{
-		CommonRaidResultType raidResultInfo = ServiceLocator<UserStatus>.InstanceOrNull.BattleParam.RaidResultInfo;
-		return raidResultInfo.HasQuotaReward;
+		return ServiceLocator<UserStatus>.InstanceOrNull.BattleParam.RaidResultInfo.HasQuotaReward;
 	}
 
 	public bool isScriptPlayFlag()
