@@ -92,16 +92,16 @@ public class RaidManager
 
 		public string getTimeLimit()
 		{
-			MessageTableAccessor instance = MessageTableAccessor.Instance;
+			MessageTableAccessor messageTable = MessageTableAccessor.Instance;
 			TimeSpan timeLimitTimeSpan = this.getTimeLimitTimeSpan();
 			return string.Format(string.Concat(new object[]
 			{
 				"{0:00}",
-				instance.getMessage("system_255"),
+				messageTable.getMessage("system_255"),
 				"{1:00}",
-				instance.getMessage("system_256"),
+				messageTable.getMessage("system_256"),
 				"{2:00}",
-				instance.getMessage("system_257")
+				messageTable.getMessage("system_257")
 			}), timeLimitTimeSpan.Hours + timeLimitTimeSpan.Days * 24, timeLimitTimeSpan.Minutes, timeLimitTimeSpan.Seconds);
 		}
 
@@ -392,9 +392,9 @@ public class RaidManager
 		return false;
 	}
 
-	public void executeRaidInfoCallBack(object obj)
+	public void executeRaidInfoCallBack(object result)
 	{
-		WebApi.Decoder.Raid.Top.Info info = (WebApi.Decoder.Raid.Top.Info)obj;
+		WebApi.Decoder.Raid.Top.Info info = (WebApi.Decoder.Raid.Top.Info)result;
 		this.updateMyRaidData(info.Result);
 		this.waitFlags_[(int)RaidManager.WaitFlags.RaidInfo] = false;
 	}
@@ -432,37 +432,37 @@ public class RaidManager
 	public string getRaidEventTitleNotice()
 	{
 		TimeSpan timeSpan = this.getRaidEndTime();
-		MessageTableAccessor instance = MessageTableAccessor.Instance;
+		MessageTableAccessor messageTable = MessageTableAccessor.Instance;
 		string result = string.Empty;
 		if (timeSpan.Days >= 1.0)
 		{
-			result = string.Format(instance.getMessage("system_253") + "{0:00}" + instance.getMessage("system_254"), timeSpan.Days);
+			result = string.Format(messageTable.getMessage("system_253") + "{0:00}" + messageTable.getMessage("system_254"), timeSpan.Days);
 		}
 		else if (timeSpan.Hours >= 1.0)
 		{
 			result = string.Format(string.Concat(new string[]
 			{
-				instance.getMessage("system_253"),
+				messageTable.getMessage("system_253"),
 				"{0:00}",
-				instance.getMessage("system_255"),
+				messageTable.getMessage("system_255"),
 				"{1:00}",
-				instance.getMessage("system_256")
+				messageTable.getMessage("system_256")
 			}), timeSpan.Hours, timeSpan.Minutes);
 		}
 		else if (timeSpan.Minutes >= 1.0)
 		{
 			result = string.Format(string.Concat(new string[]
 			{
-				instance.getMessage("system_253"),
+				messageTable.getMessage("system_253"),
 				"{0:00}",
-				instance.getMessage("system_256"),
+				messageTable.getMessage("system_256"),
 				"{1:00}",
-				instance.getMessage("system_257")
+				messageTable.getMessage("system_257")
 			}), timeSpan.Minutes, timeSpan.Seconds);
 		}
 		else if (timeSpan.Seconds >= 1.0)
 		{
-			result = string.Format(instance.getMessage("system_253") + "{0:00}" + instance.getMessage("system_257"), timeSpan.Seconds);
+			result = string.Format(messageTable.getMessage("system_253") + "{0:00}" + messageTable.getMessage("system_257"), timeSpan.Seconds);
 		}
 		return result;
 	}
@@ -632,10 +632,10 @@ public class RaidManager
 		{
 			this.enemyResltsType_.Remove(raidCode);
 		}
-		RaidManager.RaidEnemyResult value;
-		value.level = (int)result.EnemyLevel;
-		value.winCount = (int)result.WinCount;
-		this.enemyResltsType_.Add(raidCode, value);
+		RaidManager.RaidEnemyResult enemyResult;
+		enemyResult.level = (int)result.EnemyLevel;
+		enemyResult.winCount = (int)result.WinCount;
+		this.enemyResltsType_.Add(raidCode, enemyResult);
 	}
 
 	public void executeGetRescuePlayerList()
@@ -830,20 +830,20 @@ public class RaidManager
 
 	public List<RaidManager.RepelReward> getRepelReward(string raidCode)
 	{
-		RaidRewardContributeTableAccessor raidRewardContributeTableAccessor = new RaidRewardContributeTableAccessor();
-		raidRewardContributeTableAccessor.setup(this.raidSchedule_.PointReward);
+		RaidRewardContributeTableAccessor table = new RaidRewardContributeTableAccessor();
+		table.setup(this.raidSchedule_.PointReward);
 		this.repelRewardList_.Clear();
-		foreach (string key in raidRewardContributeTableAccessor.Keys)
+		foreach (string key in table.Keys)
 		{
 			RaidManager.RepelReward item = default(RaidManager.RepelReward);
 			item.level = 0;
 			item.reseive = false;
 			item.items = new List<RaidManager.RewardItem>();
-			item.point = (int)raidRewardContributeTableAccessor.getBeatPoint(key);
-			item.loopFlag = raidRewardContributeTableAccessor.getLoopFlag(key);
-			for (int i = 0; i < raidRewardContributeTableAccessor.getItemIds(key).Count; i++)
+			item.point = (int)table.getBeatPoint(key);
+			item.loopFlag = table.getLoopFlag(key);
+			for (int i = 0; i < table.getItemIds(key).Count; i++)
 			{
-				item.items.Add(new RaidManager.RewardItem((string)raidRewardContributeTableAccessor.getItemIds(key)[i], (int)(double)raidRewardContributeTableAccessor.getItemCounts(key)[i]));
+				item.items.Add(new RaidManager.RewardItem((string)table.getItemIds(key)[i], (int)(double)table.getItemCounts(key)[i]));
 			}
 			this.repelRewardList_.Add(item);
 		}
@@ -913,15 +913,15 @@ public class RaidManager
 
 	public string getEndTimeString(TimeSpan timeSpan)
 	{
-		MessageTableAccessor instance = MessageTableAccessor.Instance;
+		MessageTableAccessor messageTable = MessageTableAccessor.Instance;
 		return string.Format(string.Concat(new string[]
 		{
 			"{0:00}",
-			instance.getMessage("system_255"),
+			messageTable.getMessage("system_255"),
 			"{1:00}",
-			instance.getMessage("system_256"),
+			messageTable.getMessage("system_256"),
 			"{2:00}",
-			instance.getMessage("system_257")
+			messageTable.getMessage("system_257")
 		}), timeSpan.Hours + timeSpan.Days * 24, timeSpan.Minutes, timeSpan.Seconds);
 	}
 
@@ -956,8 +956,8 @@ public class RaidManager
 		}
 		// Without one's own boss, falls back to the mission under key "0" in the schedule. Returns
 		// an enemy id, not a raid code.
-		string id = (this.MyRaidEnemyData != null) ? this.MyRaidEnemyData.enemyData.id : this.RaidSchedule.Missions["0"];
-		return this.getRaidEnemyId(this.RaidMissionTable.getRaidCode(id), 1f);
+		string missionId = (this.MyRaidEnemyData != null) ? this.MyRaidEnemyData.enemyData.id : this.RaidSchedule.Missions["0"];
+		return this.getRaidEnemyId(this.RaidMissionTable.getRaidCode(missionId), 1f);
 	}
 
 	public bool isGetRepelReward()
