@@ -19,9 +19,7 @@ public class RaidManager
 	}
 
 	/// <summary>
-	/// Each member's ordinal is the index into waitFlags_, but the code indexes the BitArray with
-	/// literals (0, 2, 3, 5, 8, 9), so renumbering this enum changes nothing by itself and the
-	/// literals must be kept in step.
+	/// Each member's ordinal is the index into waitFlags_.
 	/// </summary>
 	private enum WaitFlags
 	{
@@ -89,24 +87,22 @@ public class RaidManager
 		/// </summary>
 		public TimeSpan getTimeLimitTimeSpan()
 		{
-			TimeSpan result = this.timeLimit - ServiceLocator<ClockTimer>.Instance.Date;
-			return result;
+			return this.timeLimit - ServiceLocator<ClockTimer>.Instance.Date;
 		}
 
 		public string getTimeLimit()
 		{
-			MessageTableAccessor instance = MessageTableAccessor.Instance;
+			MessageTableAccessor messageTable = MessageTableAccessor.Instance;
 			TimeSpan timeLimitTimeSpan = this.getTimeLimitTimeSpan();
-			string result = string.Format(string.Concat(new object[]
+			return string.Format(string.Concat(new object[]
 			{
 				"{0:00}",
-				instance.getMessage("system_255"),
+				messageTable.getMessage("system_255"),
 				"{1:00}",
-				instance.getMessage("system_256"),
+				messageTable.getMessage("system_256"),
 				"{2:00}",
-				instance.getMessage("system_257")
+				messageTable.getMessage("system_257")
 			}), timeLimitTimeSpan.Hours + timeLimitTimeSpan.Days * 24, timeLimitTimeSpan.Minutes, timeLimitTimeSpan.Seconds);
-			return result;
 		}
 
 		public int getAp()
@@ -232,10 +228,9 @@ public class RaidManager
 	private bool searchAfterFlag_;
 
 	/// <summary>
-	/// Sized to hold one bit per WaitFlags entry before Max; index 9 is RaidInfo, 8 RetreatRaid, 5
-	/// RankingList, 3 RescurePlayerList, 2 RescureReqest, 0 SearchRaid.
+	/// Sized to hold one bit per WaitFlags entry before Max.
 	/// </summary>
-	private BitArray waitFlags_ = new BitArray(10);
+	private BitArray waitFlags_ = new BitArray((int)RaidManager.WaitFlags.Max);
 
 	private bool rankingTotalizationFlag_;
 
@@ -371,13 +366,13 @@ public class RaidManager
 	{
 		// Set before queuing, so waitExecuteRaidInfo reports true right away. If the session id is
 		// empty the request is skipped and the flag is cleared.
-		this.waitFlags_[9] = true;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RaidInfo] = true;
 		ServiceLocator<RpcQueue>.Instance.sequential(delegate(object sender)
 		{
 			WebApi.Client client = (WebApi.Client)sender;
 			if (client.SessionId == string.Empty)
 			{
-				this.waitFlags_[9] = false;
+				this.waitFlags_[(int)RaidManager.WaitFlags.RaidInfo] = false;
 				return;
 			}
 			client.raidTopInfo(new WebApi.Client.Responder(this.executeRaidInfoCallBack));
@@ -397,11 +392,11 @@ public class RaidManager
 		return false;
 	}
 
-	public void executeRaidInfoCallBack(object obj)
+	public void executeRaidInfoCallBack(object result)
 	{
-		WebApi.Decoder.Raid.Top.Info info = (WebApi.Decoder.Raid.Top.Info)obj;
+		WebApi.Decoder.Raid.Top.Info info = (WebApi.Decoder.Raid.Top.Info)result;
 		this.updateMyRaidData(info.Result);
-		this.waitFlags_[9] = false;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RaidInfo] = false;
 	}
 
 	public void createOtherPlayerRaidQuestListItem(CommonRaidbossHelpType data)
@@ -431,43 +426,43 @@ public class RaidManager
 
 	public bool waitExecuteRaidInfo()
 	{
-		return this.waitFlags_[9];
+		return this.waitFlags_[(int)RaidManager.WaitFlags.RaidInfo];
 	}
 
 	public string getRaidEventTitleNotice()
 	{
 		TimeSpan timeSpan = this.getRaidEndTime();
-		MessageTableAccessor instance = MessageTableAccessor.Instance;
+		MessageTableAccessor messageTable = MessageTableAccessor.Instance;
 		string result = string.Empty;
 		if (timeSpan.Days >= 1.0)
 		{
-			result = string.Format(instance.getMessage("system_253") + "{0:00}" + instance.getMessage("system_254"), timeSpan.Days);
+			result = string.Format(messageTable.getMessage("system_253") + "{0:00}" + messageTable.getMessage("system_254"), timeSpan.Days);
 		}
 		else if (timeSpan.Hours >= 1.0)
 		{
 			result = string.Format(string.Concat(new string[]
 			{
-				instance.getMessage("system_253"),
+				messageTable.getMessage("system_253"),
 				"{0:00}",
-				instance.getMessage("system_255"),
+				messageTable.getMessage("system_255"),
 				"{1:00}",
-				instance.getMessage("system_256")
+				messageTable.getMessage("system_256")
 			}), timeSpan.Hours, timeSpan.Minutes);
 		}
 		else if (timeSpan.Minutes >= 1.0)
 		{
 			result = string.Format(string.Concat(new string[]
 			{
-				instance.getMessage("system_253"),
+				messageTable.getMessage("system_253"),
 				"{0:00}",
-				instance.getMessage("system_256"),
+				messageTable.getMessage("system_256"),
 				"{1:00}",
-				instance.getMessage("system_257")
+				messageTable.getMessage("system_257")
 			}), timeSpan.Minutes, timeSpan.Seconds);
 		}
 		else if (timeSpan.Seconds >= 1.0)
 		{
-			result = string.Format(instance.getMessage("system_253") + "{0:00}" + instance.getMessage("system_257"), timeSpan.Seconds);
+			result = string.Format(messageTable.getMessage("system_253") + "{0:00}" + messageTable.getMessage("system_257"), timeSpan.Seconds);
 		}
 		return result;
 	}
@@ -508,13 +503,13 @@ public class RaidManager
 	/// </summary>
 	public void executeSearchRaid()
 	{
-		this.waitFlags_[0] = true;
+		this.waitFlags_[(int)RaidManager.WaitFlags.SearchRaid] = true;
 		ServiceLocator<RpcQueue>.Instance.sequential(delegate(object sender)
 		{
 			WebApi.Client client = (WebApi.Client)sender;
 			if (string.Empty == client.SessionId)
 			{
-				this.waitFlags_[0] = false;
+				this.waitFlags_[(int)RaidManager.WaitFlags.SearchRaid] = false;
 				return;
 			}
 			client.raidTopEncount(new WebApi.Client.Responder(this.executeSearchRaidCallback));
@@ -527,7 +522,7 @@ public class RaidManager
 		// Resources are refreshed from the response because searching charges searchCost_.
 		ServiceLocator<UserStatus>.Instance.updateResources(encount.Result.Resources);
 		this.createMyRaidData(encount.Result.Enemy);
-		this.waitFlags_[0] = false;
+		this.waitFlags_[(int)RaidManager.WaitFlags.SearchRaid] = false;
 	}
 
 	private void createMyRaidData(CommonRaidbossInfoType raidData)
@@ -557,14 +552,14 @@ public class RaidManager
 
 	public void executeRetreat()
 	{
-		this.waitFlags_[8] = true;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RetreatRaid] = true;
 		ServiceLocator<RpcQueue>.Instance.sequential(delegate(object sender)
 		{
 			WebApi.Client client = (WebApi.Client)sender;
 			if (string.Empty == client.SessionId)
 			{
 				// The local boss is dropped only in the callback, after the server reply.
-				this.waitFlags_[8] = false;
+				this.waitFlags_[(int)RaidManager.WaitFlags.RetreatRaid] = false;
 				return;
 			}
 			client.raidTopEscape(new WebApi.Client.Responder(this.executeRetreatRaidCallback));
@@ -574,23 +569,22 @@ public class RaidManager
 	private void executeRetreatRaidCallback(object result)
 	{
 		this.myRaidQuest_ = null;
-		this.waitFlags_[8] = false;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RetreatRaid] = false;
 	}
 
 	public bool waitRetreatRaid()
 	{
-		return this.waitFlags_[8];
+		return this.waitFlags_[(int)RaidManager.WaitFlags.RetreatRaid];
 	}
 
 	public bool waitExecuteSearchRaid()
 	{
-		return this.waitFlags_[0];
+		return this.waitFlags_[(int)RaidManager.WaitFlags.SearchRaid];
 	}
 
 	public string getSearchCostMessage()
 	{
-		string result = this.searchCost_.ToString();
-		return result;
+		return this.searchCost_.ToString();
 	}
 
 	public void updateMyRaidData(CommonRaidTopInfoType raidTopInfo)
@@ -638,21 +632,21 @@ public class RaidManager
 		{
 			this.enemyResltsType_.Remove(raidCode);
 		}
-		RaidManager.RaidEnemyResult value;
-		value.level = (int)result.EnemyLevel;
-		value.winCount = (int)result.WinCount;
-		this.enemyResltsType_.Add(raidCode, value);
+		RaidManager.RaidEnemyResult enemyResult;
+		enemyResult.level = (int)result.EnemyLevel;
+		enemyResult.winCount = (int)result.WinCount;
+		this.enemyResltsType_.Add(raidCode, enemyResult);
 	}
 
 	public void executeGetRescuePlayerList()
 	{
-		this.waitFlags_[3] = true;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RescurePlayerList] = true;
 		this.executeGetRescuePlayerListCallback(null);
 	}
 
 	private void executeGetRescuePlayerListCallback(object result)
 	{
-		this.waitFlags_[3] = false;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RescurePlayerList] = false;
 	}
 
 	public void executeRescueRequest()
@@ -664,24 +658,24 @@ public class RaidManager
 			WebApi.Client client = (WebApi.Client)sender;
 			if (string.Empty == client.SessionId)
 			{
-				this.waitFlags_[2] = false;
+				this.waitFlags_[(int)RaidManager.WaitFlags.RescureReqest] = false;
 				return;
 			}
 			client.raidBattleHelpRequest(new WebApi.Client.Responder(this.executeRescueRequestCallback));
 		});
-		this.waitFlags_[2] = true;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RescureReqest] = true;
 	}
 
 	private void executeRescueRequestCallback(object result)
 	{
 		WebApi.Decoder.Raid.Battle.HelpRequest helpRequest = (WebApi.Decoder.Raid.Battle.HelpRequest)result;
 		this.rescureReqestStatus_ = (int)helpRequest.Result.State;
-		this.waitFlags_[2] = false;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RescureReqest] = false;
 	}
 
 	public bool waitExecuteRescueRequest()
 	{
-		return this.waitFlags_[2];
+		return this.waitFlags_[(int)RaidManager.WaitFlags.RescureReqest];
 	}
 
 	public int rescueRequestStatus()
@@ -691,7 +685,7 @@ public class RaidManager
 
 	public bool waitExecuteGetRescuePlayerList()
 	{
-		return this.waitFlags_[3];
+		return this.waitFlags_[(int)RaidManager.WaitFlags.RescurePlayerList];
 	}
 
 	public List<RaidManager.RaidHelpLog> getRaidHelpLog()
@@ -730,12 +724,12 @@ public class RaidManager
 			WebApi.Client client = (WebApi.Client)sender;
 			if (string.Empty == client.SessionId)
 			{
-				this.waitFlags_[5] = false;
+				this.waitFlags_[(int)RaidManager.WaitFlags.RankingList] = false;
 				return;
 			}
 			client.raidRankingGetRanking((!isCurrent) ? this.OldRaidSchedule.RaidId : this.RaidSchedule.RaidId, low, high, new WebApi.Client.Responder(this.executeGetRankingCallback));
 		});
-		this.waitFlags_[5] = true;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RankingList] = true;
 	}
 
 	private void executeGetRankingCallback(object result)
@@ -764,7 +758,7 @@ public class RaidManager
 			}
 		}
 		this.rankingTotalCount_ = (int)getRanking.Result.Total;
-		this.waitFlags_[5] = false;
+		this.waitFlags_[(int)RaidManager.WaitFlags.RankingList] = false;
 	}
 
 	public bool isRankingTotalization()
@@ -774,7 +768,7 @@ public class RaidManager
 
 	public bool waitExecuteGetRanking()
 	{
-		return this.waitFlags_[5];
+		return this.waitFlags_[(int)RaidManager.WaitFlags.RankingList];
 	}
 
 	public List<RaidManager.RankingInfo> getRankingInfoList()
@@ -836,20 +830,20 @@ public class RaidManager
 
 	public List<RaidManager.RepelReward> getRepelReward(string raidCode)
 	{
-		RaidRewardContributeTableAccessor raidRewardContributeTableAccessor = new RaidRewardContributeTableAccessor();
-		raidRewardContributeTableAccessor.setup(this.raidSchedule_.PointReward);
+		RaidRewardContributeTableAccessor table = new RaidRewardContributeTableAccessor();
+		table.setup(this.raidSchedule_.PointReward);
 		this.repelRewardList_.Clear();
-		foreach (string key in raidRewardContributeTableAccessor.Keys)
+		foreach (string key in table.Keys)
 		{
 			RaidManager.RepelReward item = default(RaidManager.RepelReward);
 			item.level = 0;
 			item.reseive = false;
 			item.items = new List<RaidManager.RewardItem>();
-			item.point = (int)raidRewardContributeTableAccessor.getBeatPoint(key);
-			item.loopFlag = raidRewardContributeTableAccessor.getLoopFlag(key);
-			for (int i = 0; i < raidRewardContributeTableAccessor.getItemIds(key).Count; i++)
+			item.point = (int)table.getBeatPoint(key);
+			item.loopFlag = table.getLoopFlag(key);
+			for (int i = 0; i < table.getItemIds(key).Count; i++)
 			{
-				item.items.Add(new RaidManager.RewardItem((string)raidRewardContributeTableAccessor.getItemIds(key)[i], (int)(double)raidRewardContributeTableAccessor.getItemCounts(key)[i]));
+				item.items.Add(new RaidManager.RewardItem((string)table.getItemIds(key)[i], (int)(double)table.getItemCounts(key)[i]));
 			}
 			this.repelRewardList_.Add(item);
 		}
@@ -909,31 +903,26 @@ public class RaidManager
 
 	public TimeSpan getRaidEndTime()
 	{
-		DateTime dateTimeByUnixTime = ClockTimer.getDateTimeByUnixTime((long)this.RaidSchedule.EndAt);
-		TimeSpan result = dateTimeByUnixTime - ServiceLocator<ClockTimer>.Instance.Date;
-		return result;
+		return ClockTimer.getDateTimeByUnixTime((long)this.RaidSchedule.EndAt) - ServiceLocator<ClockTimer>.Instance.Date;
 	}
 
 	public TimeSpan getRaidEndTime(long unixTime)
 	{
-		DateTime dateTimeByUnixTime = ClockTimer.getDateTimeByUnixTime(unixTime);
-		TimeSpan result = dateTimeByUnixTime - ServiceLocator<ClockTimer>.Instance.Date;
-		return result;
+		return ClockTimer.getDateTimeByUnixTime(unixTime) - ServiceLocator<ClockTimer>.Instance.Date;
 	}
 
 	public string getEndTimeString(TimeSpan timeSpan)
 	{
-		MessageTableAccessor instance = MessageTableAccessor.Instance;
-		string result = string.Format(string.Concat(new string[]
+		MessageTableAccessor messageTable = MessageTableAccessor.Instance;
+		return string.Format(string.Concat(new string[]
 		{
 			"{0:00}",
-			instance.getMessage("system_255"),
+			messageTable.getMessage("system_255"),
 			"{1:00}",
-			instance.getMessage("system_256"),
+			messageTable.getMessage("system_256"),
 			"{2:00}",
-			instance.getMessage("system_257")
+			messageTable.getMessage("system_257")
 		}), timeSpan.Hours + timeSpan.Days * 24, timeSpan.Minutes, timeSpan.Seconds);
-		return result;
 	}
 
 	public bool isStartBattle()
@@ -967,15 +956,13 @@ public class RaidManager
 		}
 		// Without one's own boss, falls back to the mission under key "0" in the schedule. Returns
 		// an enemy id, not a raid code.
-		string id = (this.MyRaidEnemyData != null) ? this.MyRaidEnemyData.enemyData.id : this.RaidSchedule.Missions["0"];
-		string raidEnemyId = this.getRaidEnemyId(this.RaidMissionTable.getRaidCode(id), 1f);
-		return raidEnemyId;
+		string missionId = (this.MyRaidEnemyData != null) ? this.MyRaidEnemyData.enemyData.id : this.RaidSchedule.Missions["0"];
+		return this.getRaidEnemyId(this.RaidMissionTable.getRaidCode(missionId), 1f);
 	}
 
 	public bool isGetRepelReward()
 	{
-		CommonRaidResultType raidResultInfo = ServiceLocator<UserStatus>.InstanceOrNull.BattleParam.RaidResultInfo;
-		return raidResultInfo.HasQuotaReward;
+		return ServiceLocator<UserStatus>.InstanceOrNull.BattleParam.RaidResultInfo.HasQuotaReward;
 	}
 
 	public bool isScriptPlayFlag()
