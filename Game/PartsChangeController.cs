@@ -42,11 +42,11 @@ public class PartsChangeController : WindowController
             partsId = conversion.BeforeId;
             partsNum = (int)conversion.BeforeNum;
             itemIds = new List<string>(conversion.AfterIds.Values);
-            List<double> temp = new List<double>(conversion.AfterNums.Values);
+            List<double> afterNums = new List<double>(conversion.AfterNums.Values);
             itemNums = new List<int>();
-            for (int i = 0; i < temp.Count; i++)
+            for (int i = 0; i < afterNums.Count; i++)
             {
-                itemNums.Add( (int)temp[i] );
+                itemNums.Add( (int)afterNums[i] );
             }
         }
 
