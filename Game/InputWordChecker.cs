@@ -313,7 +313,7 @@ public class InputWordChecker
         for (int key_count = 0; key_count < NgWordTableAccessor.Keys.Length; ++key_count)
         {
             float category = NgWordTableAccessor.getCategory(NgWordTableAccessor.Keys[key_count]);
-            string text = NgWordTableAccessor.getText(NgWordTableAccessor.Keys[key_count]);
+            string ngWord = NgWordTableAccessor.getText(NgWordTableAccessor.Keys[key_count]);
             switch (ngType_)
             {
                 case NgType.None:
@@ -323,7 +323,7 @@ public class InputWordChecker
                     if (category == NG_NAME_CHAT ||
                         category == NG_NAME)
                     {
-                        if (word_.Trim() == text)
+                        if (word_.Trim() == ngWord)
                         {
                             return true;
                         }
@@ -334,7 +334,7 @@ public class InputWordChecker
                 case NgType.Chat:
                     if (category == NG_NAME_CHAT)
                     {
-                        if (word_.Trim() == text)
+                        if (word_.Trim() == ngWord)
                         {
                             return true;
                         }
@@ -439,8 +439,7 @@ public class InputWordChecker
     private void userValidateInputCallback(object result)
     {
         WebApi.Decoder.User.ValidateInput responce = (WebApi.Decoder.User.ValidateInput)result;
-        bool success = responce.Result.Success;
-        if (success == true)
+        if (responce.Result.Success == true)
         {
             // Font coverage is checked only after the server accepts the text.
             windowMonoBehaviour_.StartCoroutine(fontSearch());
