@@ -61,7 +61,7 @@ namespace Menu
         public void setup()
 		{
 			soldierInfoList_ = new List<SoldierInfo>();
-			Dictionary<string, int> hasSoldierInfo = ServiceLocator<UserStatus>.Instance.getCollectionInfos;
+			Dictionary<string, int> collectionInfos = ServiceLocator<UserStatus>.Instance.getCollectionInfos;
 			SoldierTableAccessor soldierTable = Singleton<SoldierTableAccessor>.Instance;
 			
 			this.validCount_ = 0;
@@ -75,17 +75,17 @@ namespace Menu
 					string evolutionId = soldierTable.getEvolutionId(soldierTable.Keys[index]);
 					if(FIRST_PHASE == phase)
 					{
-						bool flag = hasSoldierInfo.ContainsKey(soldierTable.Keys[index]);
+						bool isOwned = collectionInfos.ContainsKey(soldierTable.Keys[index]);
 						
 						SoldierInfo data;
 						data.id = soldierTable.Keys[index];
 						data.evoId = evolutionId;
-						data.valid = flag;
+						data.valid = isOwned;
 
 						data.index = (int)soldierTable.getIndex(data.id);
 						soldierInfoList_.Add(data);
 						
-						if(flag)
+						if(isOwned)
 						{
 							// Counts owned first-phase soldiers only; owning just the evolved form
 							// does not count.
@@ -166,10 +166,10 @@ namespace Menu
 		
 		public int getBestLoveRank(string id)
 		{
-			Dictionary<string, int> dic = ServiceLocator<UserStatus>.Instance.getCollectionInfos;
+			Dictionary<string, int> collectionInfos = ServiceLocator<UserStatus>.Instance.getCollectionInfos;
 			// An unowned soldier gets the first key of the affection table as its rank, or 1 if
 			// that key is absent or not a number.
-			if(! dic.ContainsKey(id))
+			if(! collectionInfos.ContainsKey(id))
 			{
 				// ない場合は１
 				int originRank = 0;
@@ -181,13 +181,13 @@ namespace Menu
 				return 1;
 			}
 
-			return dic[id];
+			return collectionInfos[id];
 		}
 
 		public bool isHadEvolution(string evoId)
 		{
-			Dictionary<string, int> dic = ServiceLocator<UserStatus>.Instance.getCollectionInfos;
-			return dic.ContainsKey(evoId);
+			Dictionary<string, int> collectionInfos = ServiceLocator<UserStatus>.Instance.getCollectionInfos;
+			return collectionInfos.ContainsKey(evoId);
 		}
 	}
 }
