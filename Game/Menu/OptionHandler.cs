@@ -21,8 +21,8 @@ namespace Menu
 		}
 
 		// BGMのオンオフ
-		public void toggleBGMSetting(bool flag) {
-			ServiceLocator<SoundPlayer>.Instance.BgmEnable = flag;
+		public void toggleBGMSetting(bool enable) {
+			ServiceLocator<SoundPlayer>.Instance.BgmEnable = enable;
 		}
 
 		// BGM音量取得
@@ -51,8 +51,8 @@ namespace Menu
 		}
 
 		// SEのオンオフ
-		public void toggleSESetting(bool flag) {
-			ServiceLocator<SoundPlayer>.Instance.SeEnable = flag;
+		public void toggleSESetting(bool enable) {
+			ServiceLocator<SoundPlayer>.Instance.SeEnable = enable;
 		}
 		//-------------------------------------------------------------------------- 
 		// VOICE音量設定
@@ -71,8 +71,8 @@ namespace Menu
 		}
 
 		// VOICEのオンオフ
-		public void toggleVoiceSetting(bool flag) {
-			ServiceLocator<SoundPlayer>.Instance.VoiceEnable = flag;
+		public void toggleVoiceSetting(bool enable) {
+			ServiceLocator<SoundPlayer>.Instance.VoiceEnable = enable;
 		}
 		#endregion
 
@@ -88,7 +88,7 @@ namespace Menu
 		#region Setting
 		//-------------------------------------------------------------------------- 
 		// プッシュ通知をセットする
-		public void setPushNotice(bool flag) {
+		public void setPushNotice(bool enable) {
 		}
 		
 		// プッシュ通知情報を取得する
@@ -101,7 +101,7 @@ namespace Menu
 		#region Battle
 		//-------------------------------------------------------------------------- 
 		// ストーリースキップを設定する
-		public void setStorySkip(bool flag) {
+		public void setStorySkip(bool enable) {
 			// ここでの保存は不要
 		}
 		
