@@ -320,19 +320,19 @@ public class DeckEditController : WindowController
 	/// <summary>
 	/// デッキ番号アイコン設定
 	/// </summary>
-	private void setupDeckNumIcon(int index)
+	private void setupDeckNumIcon(int deckId)
 	{
 		// Icons are named page1 to page5. Only the icon matching the given id gets its numbered
 		// sprite and the rest get the empty sprite, so an id outside 1..DECK_MAX leaves every icon
 		// empty.
 		for (int i = 1; i <= DECK_MAX; i++)
 		{
-			Image strImage = this.getWindowItem<Image>("page" + i);
+			Image pageImage = this.getWindowItem<Image>("page" + i);
 
-			if (i == index)
-				strImage.sprite = SpriteResouceCache.Instance.getSprite("home_common_ui", this.deckpageSpriteName_[index - 1], true);
+			if (i == deckId)
+				pageImage.sprite = SpriteResouceCache.Instance.getSprite("home_common_ui", this.deckpageSpriteName_[deckId - 1], true);
 			else
-				strImage.sprite = this.emptySprite_;
+				pageImage.sprite = this.emptySprite_;
 
 		}
 	}
