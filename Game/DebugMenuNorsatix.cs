@@ -44,22 +44,22 @@ public class DebugMenuNorsatix : DebugMenuePersonal
 			// source below.
 			ObjID id = new ObjID(ObjID.OBJTYPE.Player, ObjID.calcUID2(0, (short)ProgressManager.Instance.MyPlayerId));
 			BattleLogicalSoldier rambu = solm.searchLogicalUnitFromObjid(id.UniqueId);
-			List<int> luis = main.LogicalSoldierManager.activeSoldierHandles(
+			List<int> handles = main.LogicalSoldierManager.activeSoldierHandles(
 				delegate (BattleLogicalSoldier sol) {
 					// Only living player-side units that are not tanks get the attack-speed buff.
 					return (0 < sol.getLife() && sol.isPlayerSide() && !sol.isTank());
 				}
 			);
-			foreach (var ph in luis)
+			foreach (var handle in handles)
 			{
-				BattleLogicalSoldier sol = main.LogicalSoldierManager.getByHandle(ph);
-				BattleSharedObjectManager.Damage drm = new BattleSharedObjectManager.Damage();
-				drm.clear();
+				BattleLogicalSoldier sol = main.LogicalSoldierManager.getByHandle(handle);
+				BattleSharedObjectManager.Damage dmg = new BattleSharedObjectManager.Damage();
+				dmg.clear();
 				// Without the slot 0 unit the buff still goes on, with no source.
-				drm.srcHandle = rambu != null ? rambu.Handle : -1;
-				drm.damage = DamageParameter.buildAtkSpdBuffParameter(1000.0f);
-				drm.type = (int)BattleSharedObjectManager.DamageType.TYPE_ATKSPD_BUFF;
-				sol.applyDamage(ref drm);
+				dmg.srcHandle = rambu != null ? rambu.Handle : -1;
+				dmg.damage = DamageParameter.buildAtkSpdBuffParameter(1000.0f);
+				dmg.type = (int)BattleSharedObjectManager.DamageType.TYPE_ATKSPD_BUFF;
+				sol.applyDamage(ref dmg);
 			}
 		}
 
@@ -189,20 +189,20 @@ public class DebugMenuNorsatix : DebugMenuePersonal
 			BattleLogicalSoldierManager solm = main.LogicalSoldierManager;
 			ObjID id = new ObjID(ObjID.OBJTYPE.Player, ObjID.calcUID2(0, (short)ProgressManager.Instance.MyPlayerId));
 			BattleLogicalSoldier rambu = solm.searchLogicalUnitFromObjid(id.UniqueId);
-			List<int> luis = main.LogicalSoldierManager.activeSoldierHandles(
+			List<int> handles = main.LogicalSoldierManager.activeSoldierHandles(
 				delegate (BattleLogicalSoldier sol) {
 					return (0 < sol.getLife() && sol.isEnemySide());
 				}
 			);
-			foreach (var ph in luis)
+			foreach (var handle in handles)
 			{
-				BattleLogicalSoldier sol = main.LogicalSoldierManager.getByHandle(ph);
-				BattleSharedObjectManager.Damage drm = new BattleSharedObjectManager.Damage();
-				drm.clear();
-				drm.srcHandle = rambu != null ? rambu.Handle : -1;
-				drm.damage = DamageParameter.buildFixDamageParameter(sol.getLife(), 0.0f);
-				drm.type = (int)BattleSharedObjectManager.DamageType.TYPE_TEIDAN;
-				sol.applyDamage(ref drm);
+				BattleLogicalSoldier sol = main.LogicalSoldierManager.getByHandle(handle);
+				BattleSharedObjectManager.Damage dmg = new BattleSharedObjectManager.Damage();
+				dmg.clear();
+				dmg.srcHandle = rambu != null ? rambu.Handle : -1;
+				dmg.damage = DamageParameter.buildFixDamageParameter(sol.getLife(), 0.0f);
+				dmg.type = (int)BattleSharedObjectManager.DamageType.TYPE_TEIDAN;
+				sol.applyDamage(ref dmg);
 			}
 		}
 
@@ -211,20 +211,20 @@ public class DebugMenuNorsatix : DebugMenuePersonal
 			BattleLogicalSoldierManager solm = main.LogicalSoldierManager;
 			ObjID id = new ObjID(ObjID.OBJTYPE.Player, ObjID.calcUID2(0, (short)ProgressManager.Instance.MyPlayerId));
 			BattleLogicalSoldier rambu = solm.searchLogicalUnitFromObjid(id.UniqueId);
-			List<int> luis = main.LogicalSoldierManager.activeSoldierHandles(
+			List<int> handles = main.LogicalSoldierManager.activeSoldierHandles(
 				delegate (BattleLogicalSoldier sol) {
 					return (0 < sol.getLife());
 				}
 			);
-			foreach (var ph in luis)
+			foreach (var handle in handles)
 			{
-				BattleLogicalSoldier sol = main.LogicalSoldierManager.getByHandle(ph);
-				BattleSharedObjectManager.Damage drm = new BattleSharedObjectManager.Damage();
-				drm.clear();
-				drm.srcHandle = rambu != null ? rambu.Handle : -1;
-				drm.damage = DamageParameter.buildFixDamageParameter(sol.getLife(), 0.0f);
-				drm.type = (int)BattleSharedObjectManager.DamageType.TYPE_TEIDAN;
-				sol.applyDamage(ref drm);
+				BattleLogicalSoldier sol = main.LogicalSoldierManager.getByHandle(handle);
+				BattleSharedObjectManager.Damage dmg = new BattleSharedObjectManager.Damage();
+				dmg.clear();
+				dmg.srcHandle = rambu != null ? rambu.Handle : -1;
+				dmg.damage = DamageParameter.buildFixDamageParameter(sol.getLife(), 0.0f);
+				dmg.type = (int)BattleSharedObjectManager.DamageType.TYPE_TEIDAN;
+				sol.applyDamage(ref dmg);
 			}
 		}
 
@@ -261,14 +261,14 @@ public class DebugMenuNorsatix : DebugMenuePersonal
 	{
 		BattleMain main = ServiceLocator<BattleMain>.InstanceOrNull;
 		ObjID id = new ObjID(ObjID.OBJTYPE.Player, ObjID.calcUID2((byte)n, (short)ProgressManager.Instance.MyPlayerId));
-		BattleLogicalSoldier unit1 = main.LogicalSoldierManager.searchLogicalUnitFromObjid(id.UniqueId);
-		if (unit1 != null)
+		BattleLogicalSoldier unit = main.LogicalSoldierManager.searchLogicalUnitFromObjid(id.UniqueId);
+		if (unit != null)
 		{
 			BattleLogicalSoldier tank = main.getMyTank();
 			BattleEventQueue item = new BattleEventQueue();
 			item.order = id.ToInt(); // バトルイベントを起こす順番
 			item.time = 0;
-			if (main.SoldierManager.getByHandle(unit1.Handle).IsActive && !unit1.isRidingTank())
+			if (main.SoldierManager.getByHandle(unit.Handle).IsActive && !unit.isRidingTank())
 			{
 				item.action = (int)BaseUnitManager.ACTION.RideTank; // バトルイベントの指令
 			}
@@ -278,7 +278,7 @@ public class DebugMenuNorsatix : DebugMenuePersonal
 			}
 			// arg0 holds the tank's x rounded to an int; arg1 holds the unit's z.
 			item.arg0 = Mathf.RoundToInt(tank.getLogicalPosition().x); 
-			item.arg1 = unit1.getLogicalPosition().z;
+			item.arg1 = unit.getLogicalPosition().z;
 			// When the unit shares the tank's z, arg1 is moved one step away: up from 0, down
 			// otherwise, e.g. 3 becomes 2.
 			if (tank.getLogicalPosition().z == item.arg1)
