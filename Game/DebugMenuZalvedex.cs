@@ -7,7 +7,7 @@ public class DebugMenuZalvedex : DebugMenuePersonal
 	/// Button label state: false shows "INROOM" and sends sync status 1 on the next toggle back,
 	/// true shows "READY" after sending status 2.
 	/// </summary>
-	bool okng = false;
+	bool isReady = false;
 	public DebugMenuZalvedex()
 	{
 		window_.SizeRect = new Rect(0,0,200,400);
@@ -101,21 +101,21 @@ public class DebugMenuZalvedex : DebugMenuePersonal
 		}
 
 		// The label shows the state a click will leave behind, not the state already sent.
-		if (GlobalDebugMenu.helperButton(!okng?"INROOM":"READY"))
+		if (GlobalDebugMenu.helperButton(!isReady?"INROOM":"READY"))
 		{
 			// The flag flips only while connected to a room, so label and sent status stay paired.
 			if(null != monolithManager && monolithManager.IsInRoom)
 			{
-				okng = !okng;
+				isReady = !isReady;
 				// Status 1 goes with "INROOM" and status 2 with "READY"; swapping them desyncs the
 				// label from what the room sees.
-				if(!okng)
+				if(!isReady)
 				{
-					monolithManager.updatePlayerSyncStatus(1);
+					monolithManager.updatePlayerSyncStatus(RoomTest.STATEINROOM);
 				}
 				else
 				{
-					monolithManager.updatePlayerSyncStatus(2);
+					monolithManager.updatePlayerSyncStatus(RoomTest.STATEREADY);
 				}
 			}
 		}
