@@ -48,11 +48,11 @@ namespace Script
 						if(key!=null&&""!=key){
 								key=prefix+":"+key;
 						}
-						Dictionary<string,object> d=new Dictionary<string, object>();
+						Dictionary<string,object> texts=new Dictionary<string, object>();
 						// Only one leading and one trailing newline are removed, and the text is
 						// stored under the current language.
-						d.Add(language_,System.Text.RegularExpressions.Regex.Replace(value, @"\A\n|\n\z" , ""));
-						collection_.Add(key,d);
+						texts.Add(language_,System.Text.RegularExpressions.Regex.Replace(value, @"\A\n|\n\z" , ""));
+						collection_.Add(key,texts);
 						return key;
 				}
 				/// <summary>
@@ -74,8 +74,7 @@ namespace Script
 				{
 						get{
 							if(!collection_.ContainsKey(key)) return string.Empty;
-							object table=collection_[key];
-							Dictionary<string,object> text_table=(Dictionary<string,object>)table;
+							Dictionary<string,object> text_table=(Dictionary<string,object>)collection_[key];
 							// Throws when the entry has no text for the current language.
 							return (string)text_table[language_];
 						}
@@ -100,7 +99,7 @@ namespace Script
 						//正規表現の参照に使うパターン文字列
 						Regex regex=new Regex("[a-zA-Z_][a-zA-Z_0-9]*|@");
 						//正規表現に当たったときの動作
-						MatchEvaluator me=new MatchEvaluator((Match m)=>{
+						MatchEvaluator evaluator=new MatchEvaluator((Match m)=>{
 								if(m.Value=="@")
 								{
 										// "@" is matched so it stays as it is and is never looked
@@ -121,7 +120,7 @@ namespace Script
 						// Every identifier in the text is looked up as a variable, so plain words
 						// are replaced too when a variable of that name exists. Unknown names are
 						// kept as they are and logged.
-						return regex.Replace(str, me);
+						return regex.Replace(str, evaluator);
 				}
 				/// <summary>
 				/// クリア
@@ -132,38 +131,38 @@ namespace Script
 				}
 				private static Dictionary<string,object> serialize(Dictionary<string,object>table)
 				{
-						Dictionary<string,object>t=new Dictionary<string, object>();
+						Dictionary<string,object>result=new Dictionary<string, object>();
 						foreach(KeyValuePair<string,object> i in table){
-								Dictionary<string,object> table2=new Dictionary<string, object>();
-								Dictionary<string,object> tmp=(Dictionary<string,object>)i.Value;
-								foreach(KeyValuePair<string,object> j in tmp){
+								Dictionary<string,object> escaped=new Dictionary<string, object>();
+								Dictionary<string,object> texts=(Dictionary<string,object>)i.Value;
+								foreach(KeyValuePair<string,object> j in texts){
 										string str=(string)j.Value;
 										// Backslashes are doubled and newlines are written as the two
 										// characters backslash and n; deserialize turns both back.
-										table2.Add(j.Key ,str.Replace("\\","\\\\").Replace("\n","\\n"));
+										escaped.Add(j.Key ,str.Replace("\\","\\\\").Replace("\n","\\n"));
 								}
-								t.Add(i.Key,table2);
+								result.Add(i.Key,escaped);
 						}
-						Dictionary<string,object> tmp2=new Dictionary<string,object> ();
-						tmp2.Add(tableRootKeyName_g,t);
-						return tmp2;
+						Dictionary<string,object> root=new Dictionary<string,object> ();
+						root.Add(tableRootKeyName_g,result);
+						return root;
 				}
 
 				private static Dictionary<string,object> deserialize(Dictionary<string,object> in_table)
 				{
 						if(null==in_table || !in_table.ContainsKey(tableRootKeyName_g)) return null;
-						Dictionary<string,object> tmp=(Dictionary<string,object>)in_table[tableRootKeyName_g];
-						Dictionary<string,object> t=new Dictionary<string, object>();
-						foreach(KeyValuePair<string,object> i in tmp){
+						Dictionary<string,object> entries=(Dictionary<string,object>)in_table[tableRootKeyName_g];
+						Dictionary<string,object> result=new Dictionary<string, object>();
+						foreach(KeyValuePair<string,object> i in entries){
 								Dictionary<string,object> table=new Dictionary<string, object>();
 								Dictionary<string,object> texts=(Dictionary<string,object>)i.Value;
 								foreach(KeyValuePair<string,object> j in texts){
 										string str=(string)j.Value;
 										table.Add(j.Key ,Regex.Replace(str,@"\\[\\n]",(Match m)=>"\\n"==m.Value?"\n":"\\"));
 								}
-									t.Add(i.Key,table);
+									result.Add(i.Key,table);
 						}
-							return t;
+							return result;
 				}
 
 
