@@ -36,9 +36,9 @@ namespace Menu {
 		
 		private void executeCodeIssueCallback(object result)
 		{
-			WebApi.Decoder.User.CreateHandoffCode retult = (WebApi.Decoder.User.CreateHandoffCode)result;
-				code_		= retult.Result.SerialCode;
-				expiredAt_	= retult.Result.ExpiredAt;
+			WebApi.Decoder.User.CreateHandoffCode dec = (WebApi.Decoder.User.CreateHandoffCode)result;
+				code_		= dec.Result.SerialCode;
+				expiredAt_	= dec.Result.ExpiredAt;
 				wait_		= false;
 		}
 		

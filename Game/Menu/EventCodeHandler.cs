@@ -30,7 +30,7 @@ namespace Menu {
 				if( string.Empty == client.SessionId ) { wait = false; return; }
 				
 				client.userRegisterSerialCode( eventCode,(result)=>{
-					executeEventCodeSending( result );
+					executeEventCodeSendingCallback( result );
 				} );
 			} );
 		}
@@ -39,10 +39,10 @@ namespace Menu {
 		/// Server state 1 means success and 2 means already used; any other value makes both checks
 		/// false.
 		/// </summary>
-		private void executeEventCodeSending(object result)
+		private void executeEventCodeSendingCallback(object result)
 		{
-			WebApi.Decoder.User.RegisterSerialCode retult = (WebApi.Decoder.User.RegisterSerialCode)result;
-			resultState_	= (int)retult.Result.State;
+			WebApi.Decoder.User.RegisterSerialCode dec = (WebApi.Decoder.User.RegisterSerialCode)result;
+			resultState_	= (int)dec.Result.State;
 			wait	= false;
 		}
 
@@ -65,7 +65,7 @@ namespace Menu {
 				if( string.Empty == client.SessionId ) { wait = false; return; }
 				
 				client.userSerialCodeHistory((result)=>{
-					executeEventCodeHistory( result );
+					executeEventCodeHistoryCallback( result );
 				} );
 			} );
 		}
@@ -73,11 +73,11 @@ namespace Menu {
 		/// <summary>
 		/// History is rebuilt from scratch on each reply, in the dictionary's enumeration order.
 		/// </summary>
-		private void executeEventCodeHistory(object result)
+		private void executeEventCodeHistoryCallback(object result)
 		{
-			WebApi.Decoder.User.SerialCodeHistory retult = (WebApi.Decoder.User.SerialCodeHistory)result;
+			WebApi.Decoder.User.SerialCodeHistory dec = (WebApi.Decoder.User.SerialCodeHistory)result;
 			historyList_.Clear();
-			foreach (KeyValuePair<string, WebApi.Decoder.CommonSerialCodeHistoryType> history in retult.Result) {
+			foreach (KeyValuePair<string, WebApi.Decoder.CommonSerialCodeHistoryType> history in dec.Result) {
 				historyList_.Add(new RecordInfo(history.Value.Time,history.Value.Message));
 			}
 			wait	= false;
