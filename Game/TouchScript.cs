@@ -47,8 +47,8 @@ public class TouchScript : MonoBehaviour
         {
             // Falls back to the Animator on "Container" when none is assigned.
             if(animator == null){
-                GameObject obj2 = GameObject.Find("Container");
-                animator = obj2.GetComponent<Animator>();
+                GameObject container = GameObject.Find("Container");
+                animator = container.GetComponent<Animator>();
             }
 
             this.touchEndPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, Input.mousePosition.z);
