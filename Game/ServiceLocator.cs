@@ -29,8 +29,8 @@ public static class ServiceLocator<T> where T : class
     {
         get
         {
-            var obj = instance_g as Object;
-            return null != instance_g && (null == (object)obj || obj != null);
+            var unityObject = instance_g as Object;
+            return null != instance_g && (null == (object)unityObject || unityObject != null);
         }
     }
 
@@ -40,10 +40,10 @@ public static class ServiceLocator<T> where T : class
     public static void set(T instance, bool isDontDestroyOnLoad = false)
     {
         instance_g = instance;
-        var obj = instance as Object;
-        if (isDontDestroyOnLoad && null != (object)obj)
+        var unityObject = instance as Object;
+        if (isDontDestroyOnLoad && null != (object)unityObject)
         {
-            Object.DontDestroyOnLoad(obj);
+            Object.DontDestroyOnLoad(unityObject);
         }
     }
 
