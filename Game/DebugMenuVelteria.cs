@@ -133,8 +133,8 @@ public class DebugMenuVelteria : DebugMenuePersonal
 		{
 			// Runs when the web view closes; it closes the top window of the modal layer.
 			UnityAction closeAction = delegate () {
-				WindowSystem ins = WindowSystem.getInstance("modalWindowLayer");
-				ins.getTop().closeWindow();
+				WindowSystem modalLayer = WindowSystem.getInstance("modalWindowLayer");
+				modalLayer.getTop().closeWindow();
 			};
 			WindowSystem instance = WindowSystem.getInstance("WindowSystem");
 			// The path keeps its {0}, {1} and {2} placeholders; they are passed as is to the web
