@@ -134,11 +134,11 @@ public class PartsChangeController : WindowController
         {
             if (0 < datas.Length)
             {
-                List<Conversion> c = datas[0] as List<Conversion>;
+                List<Conversion> conversions = datas[0] as List<Conversion>;
                 // The as cast already yields null on a type mismatch; this test just skips a null.
-                if ( c is List<Conversion> )
+                if ( conversions is List<Conversion> )
                 {
-                    conversions_.AddRange(c);
+                    conversions_.AddRange(conversions);
                 }
                 
             }
