@@ -42,11 +42,11 @@ public class PartsChangeController : WindowController
             partsId = conversion.BeforeId;
             partsNum = (int)conversion.BeforeNum;
             itemIds = new List<string>(conversion.AfterIds.Values);
-            List<double> temp = new List<double>(conversion.AfterNums.Values);
+            List<double> afterNums = new List<double>(conversion.AfterNums.Values);
             itemNums = new List<int>();
-            for (int i = 0; i < temp.Count; i++)
+            for (int i = 0; i < afterNums.Count; i++)
             {
-                itemNums.Add( (int)temp[i] );
+                itemNums.Add( (int)afterNums[i] );
             }
         }
 
@@ -134,11 +134,11 @@ public class PartsChangeController : WindowController
         {
             if (0 < datas.Length)
             {
-                List<Conversion> c = datas[0] as List<Conversion>;
+                List<Conversion> conversions = datas[0] as List<Conversion>;
                 // The as cast already yields null on a type mismatch; this test just skips a null.
-                if ( c is List<Conversion> )
+                if ( conversions is List<Conversion> )
                 {
-                    conversions_.AddRange(c);
+                    conversions_.AddRange(conversions);
                 }
                 
             }
