@@ -204,42 +204,42 @@ public class MonolithNetManager : NetManager
 
 	private static void register(){
 		Debug.Log("===== photon custom setting start!! =====");
-		bool flag = PhotonPeer.RegisterType(
+		bool registered = PhotonPeer.RegisterType(
 			typeof(BattleEventQueue),
 			(byte)66,
 			SerializeBattleEventQueue,
 			DeserializeBattleEventQueue);
-		if(!flag)
+		if(!registered)
 		{
 			Debug.Log("BattleEventQueue is already registered");
 		}
 
-		flag = PhotonPeer.RegisterType(
+		registered = PhotonPeer.RegisterType(
 			typeof(MonolithRuleSetting),
 			(byte)82,
 			MonolithRuleSetting.Serialize,
 			MonolithRuleSetting.Deserialize);
-		if(!flag)
+		if(!registered)
 		{
 			Debug.Log("MonolithRuleSetting is already registered");
 		}
 		
-		flag = PhotonPeer.RegisterType(
+		registered = PhotonPeer.RegisterType(
 			typeof(MonolithPlayerSetting),
 			(byte)76,
 			MonolithPlayerSetting.Serialize,
 			MonolithPlayerSetting.Deserialize);
-		if(!flag)
+		if(!registered)
 		{
 			Debug.Log("MonolithPlayerSetting is already registered");
 		}
 
-		flag = PhotonPeer.RegisterType(
+		registered = PhotonPeer.RegisterType(
 			typeof(BattleDamageStockInfo),
 			(byte)77,
 			SerializeBattleDamageStockInfo,
 			DeserializeBattleDamageStockInfo);
-		if(!flag)
+		if(!registered)
 		{
 			Debug.Log("BattleDamageStockInfo is already registered");
 		}
@@ -251,34 +251,34 @@ public class MonolithNetManager : NetManager
 		BattleEventQueue value = (BattleEventQueue)customobject;
 		// Nine 4-byte fields give a 36-byte buffer; field order here must match the deserializer
 		// exactly.
-		byte[] staffBytes = new byte[9*4] ;
-		int staffIndex = 0;
-		Protocol.Serialize(value.time, staffBytes, ref staffIndex);
-		Protocol.Serialize(value.order, staffBytes, ref staffIndex);
-		Protocol.Serialize(value.action, staffBytes, ref staffIndex);
-		Protocol.Serialize(value.arg0, staffBytes, ref staffIndex);
-		Protocol.Serialize(value.arg1, staffBytes, ref staffIndex);
-		Protocol.Serialize(value.arg2, staffBytes, ref staffIndex);
-		Protocol.Serialize(value.arg3, staffBytes, ref staffIndex);
-		Protocol.Serialize(value.arg4, staffBytes, ref staffIndex);
-		Protocol.Serialize(value.arg5, staffBytes, ref staffIndex);
-		return staffBytes;
+		byte[] bytes = new byte[9*4] ;
+		int index = 0;
+		Protocol.Serialize(value.time, bytes, ref index);
+		Protocol.Serialize(value.order, bytes, ref index);
+		Protocol.Serialize(value.action, bytes, ref index);
+		Protocol.Serialize(value.arg0, bytes, ref index);
+		Protocol.Serialize(value.arg1, bytes, ref index);
+		Protocol.Serialize(value.arg2, bytes, ref index);
+		Protocol.Serialize(value.arg3, bytes, ref index);
+		Protocol.Serialize(value.arg4, bytes, ref index);
+		Protocol.Serialize(value.arg5, bytes, ref index);
+		return bytes;
 	}
 
 	private static object DeserializeBattleEventQueue(byte[] bytes) {
 
 		BattleEventQueue value = new BattleEventQueue();
 
-		int staffIndex = 0;
-		Protocol.Deserialize(out value.time, bytes, ref staffIndex);
-		Protocol.Deserialize(out value.order, bytes, ref staffIndex);
-		Protocol.Deserialize(out value.action, bytes, ref staffIndex);
-		Protocol.Deserialize(out value.arg0, bytes, ref staffIndex);
-		Protocol.Deserialize(out value.arg1, bytes, ref staffIndex);
-		Protocol.Deserialize(out value.arg2, bytes, ref staffIndex);
-		Protocol.Deserialize(out value.arg3, bytes, ref staffIndex);
-		Protocol.Deserialize(out value.arg4, bytes, ref staffIndex);
-		Protocol.Deserialize(out value.arg5, bytes, ref staffIndex);
+		int index = 0;
+		Protocol.Deserialize(out value.time, bytes, ref index);
+		Protocol.Deserialize(out value.order, bytes, ref index);
+		Protocol.Deserialize(out value.action, bytes, ref index);
+		Protocol.Deserialize(out value.arg0, bytes, ref index);
+		Protocol.Deserialize(out value.arg1, bytes, ref index);
+		Protocol.Deserialize(out value.arg2, bytes, ref index);
+		Protocol.Deserialize(out value.arg3, bytes, ref index);
+		Protocol.Deserialize(out value.arg4, bytes, ref index);
+		Protocol.Deserialize(out value.arg5, bytes, ref index);
 		return value;
 	}
 
@@ -286,35 +286,35 @@ public class MonolithNetManager : NetManager
 		BattleDamageStockInfo value = (BattleDamageStockInfo)customobject;
 		// Ten 4-byte fields give 40 bytes; the order is shared with
 		// DeserializeBattleDamageStockInfo.
-		byte[] staffBytes = new byte[10*4] ;
-		int staffIndex = 0;
-		Protocol.Serialize(value.totalDamage, staffBytes, ref staffIndex);
-		Protocol.Serialize(value.attackMax, staffBytes, ref staffIndex);
-		Protocol.Serialize(value.attackMin, staffBytes, ref staffIndex);
-		Protocol.Serialize(value.attackCount, staffBytes, ref staffIndex);
-		Protocol.Serialize(value.skillMax, staffBytes, ref staffIndex);
-		Protocol.Serialize(value.skillMin, staffBytes, ref staffIndex);
-		Protocol.Serialize(value.skillCount, staffBytes, ref staffIndex);
-		Protocol.Serialize(value.spMax, staffBytes, ref staffIndex);
-		Protocol.Serialize(value.spMin, staffBytes, ref staffIndex);
-		Protocol.Serialize(value.spCount, staffBytes, ref staffIndex);
-		return staffBytes;
+		byte[] bytes = new byte[10*4] ;
+		int index = 0;
+		Protocol.Serialize(value.totalDamage, bytes, ref index);
+		Protocol.Serialize(value.attackMax, bytes, ref index);
+		Protocol.Serialize(value.attackMin, bytes, ref index);
+		Protocol.Serialize(value.attackCount, bytes, ref index);
+		Protocol.Serialize(value.skillMax, bytes, ref index);
+		Protocol.Serialize(value.skillMin, bytes, ref index);
+		Protocol.Serialize(value.skillCount, bytes, ref index);
+		Protocol.Serialize(value.spMax, bytes, ref index);
+		Protocol.Serialize(value.spMin, bytes, ref index);
+		Protocol.Serialize(value.spCount, bytes, ref index);
+		return bytes;
 	}
 	
 	private static object DeserializeBattleDamageStockInfo(byte[] bytes) {
 		BattleDamageStockInfo value = new BattleDamageStockInfo();
 		
-		int staffIndex = 0;
-		Protocol.Deserialize(out value.totalDamage, bytes, ref staffIndex);
-		Protocol.Deserialize(out value.attackMax, bytes, ref staffIndex);
-		Protocol.Deserialize(out value.attackMin, bytes, ref staffIndex);
-		Protocol.Deserialize(out value.attackCount, bytes, ref staffIndex);
-		Protocol.Deserialize(out value.skillMax, bytes, ref staffIndex);
-		Protocol.Deserialize(out value.skillMin, bytes, ref staffIndex);
-		Protocol.Deserialize(out value.skillCount, bytes, ref staffIndex);
-		Protocol.Deserialize(out value.spMax, bytes, ref staffIndex);
-		Protocol.Deserialize(out value.spMin, bytes, ref staffIndex);
-		Protocol.Deserialize(out value.spCount, bytes, ref staffIndex);
+		int index = 0;
+		Protocol.Deserialize(out value.totalDamage, bytes, ref index);
+		Protocol.Deserialize(out value.attackMax, bytes, ref index);
+		Protocol.Deserialize(out value.attackMin, bytes, ref index);
+		Protocol.Deserialize(out value.attackCount, bytes, ref index);
+		Protocol.Deserialize(out value.skillMax, bytes, ref index);
+		Protocol.Deserialize(out value.skillMin, bytes, ref index);
+		Protocol.Deserialize(out value.skillCount, bytes, ref index);
+		Protocol.Deserialize(out value.spMax, bytes, ref index);
+		Protocol.Deserialize(out value.spMin, bytes, ref index);
+		Protocol.Deserialize(out value.spCount, bytes, ref index);
 		return value;
 	}
 
@@ -667,7 +667,7 @@ public class MonolithNetManager : NetManager
         }
 
         PhotonPlayer[] roomPlayers = PhotonNetwork.playerList;
-        int	SyncIdx = 0;
+        int	firstStatus = 0;
         for (int i = 0; i < roomPlayers.Length; i++)
         {
             string name = roomPlayers[i].name;
@@ -679,9 +679,9 @@ public class MonolithNetManager : NetManager
             }
             else if (i == 0)
             {
-                SyncIdx = sameStatus_[name];
+                firstStatus = sameStatus_[name];
             }
-            else if (sameStatus_[name] != SyncIdx)
+            else if (sameStatus_[name] != firstStatus)
             {
                 return false;
             }
