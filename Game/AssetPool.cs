@@ -10,7 +10,7 @@ public class AssetPool
 	/** テクスチャリスト */
 	private Dictionary<uint, Texture2D> texturePool_;
 	/** モデルリスト */
-	private Dictionary<uint, TextAsset > modelNameList_;
+	private Dictionary<uint, TextAsset > modelPool_;
 	private bool   isDestroyed_;
 
 	/// <summary>
@@ -21,7 +21,7 @@ public class AssetPool
 		// Both pools are keyed by the CRC32 of a name, so two names with the same hash count as
 		// one entry and the second is never stored.
 		texturePool_  = new Dictionary<uint, Texture2D>();
-		modelNameList_ = new Dictionary<uint, TextAsset>();
+		modelPool_ = new Dictionary<uint, TextAsset>();
 	}
 	
 	/// <summary>
@@ -49,14 +49,14 @@ public class AssetPool
 		{
 			Resources.UnloadAsset(pair.Value);
 		}
-		foreach (var pair in modelNameList_)
+		foreach (var pair in modelPool_)
 		{
 			Resources.UnloadAsset(pair.Value);
 		}
 		
 		// AssetPoolの破棄
 		texturePool_.Clear();
-		modelNameList_.Clear();
+		modelPool_.Clear();
 		// Pending loader callbacks read this flag. Any asset that arrives after clear is unloaded
 		// instead of being added to the emptied pools.
 		isDestroyed_ = true;
@@ -85,7 +85,7 @@ public class AssetPool
 		}
 		
 		uint modelHash = CRC32.compute(modelName);
-		if (modelNameList_.ContainsKey(modelHash) == false)
+		if (modelPool_.ContainsKey(modelHash) == false)
 		{			
 			res = load(SceneResources.load<TextAsset>(modelName + ".bytes"));
 		}
@@ -152,7 +152,7 @@ public class AssetPool
 		uint nameHash = CRC32.compute(asset.name);
 		// The key comes from asset.name, so a request for "x.gmbnrf.bytes" is matched later by
 		// "x.gmbnrf".
-		if (modelNameList_.ContainsKey(nameHash))
+		if (modelPool_.ContainsKey(nameHash))
 		{
 			return false;
 		}
@@ -164,7 +164,7 @@ public class AssetPool
 		}
 
 		// Poolに保持
-		modelNameList_.Add(nameHash, asset);
+		modelPool_.Add(nameHash, asset);
 		
 		return true;
 	}
@@ -179,7 +179,7 @@ public class AssetPool
 		checkDestroyed();
 		bool res = false;
 		uint modelHash = CRC32.compute(modelName);
-		if (modelNameList_.ContainsKey(modelHash))
+		if (modelPool_.ContainsKey(modelHash))
 		{
 			Debug.Log ("model is already registered.");
 			res = true;
@@ -221,14 +221,14 @@ public class AssetPool
 		}
 		bool res = false;
 		uint modelHash = CRC32.compute(modelName);
-		if (modelNameList_.ContainsKey(modelHash))
+		if (modelPool_.ContainsKey(modelHash))
 		{
 			// アンバインドする
 			binder.removeModel(modelHash);
 			// The binder is unbound before the asset is unloaded, so the engine is not left
 			// pointing at an unloaded asset.
-			Resources.UnloadAsset(modelNameList_[modelHash]);
-			modelNameList_.Remove(modelHash);
+			Resources.UnloadAsset(modelPool_[modelHash]);
+			modelPool_.Remove(modelHash);
 			res = true;
 		}
 		return res;
@@ -349,7 +349,7 @@ public class AssetPool
 		}
 		
 		uint modelHash = CRC32.compute(System.IO.Path.GetFileNameWithoutExtension(modelName));
-		if (modelNameList_.ContainsKey(modelHash))
+		if (modelPool_.ContainsKey(modelHash))
 		{
 			Debug.LogError("model is already registered. " + modelName);
 		}
@@ -510,7 +510,7 @@ public class AssetPool
 		}
 		
 		uint modelHash = CRC32.compute(System.IO.Path.GetFileNameWithoutExtension(modelName));
-		if (modelNameList_.ContainsKey(modelHash) == false)
+		if (modelPool_.ContainsKey(modelHash) == false)
 		{
 			assetLoader.load(assetName, modelName, string.Empty, delegate(TextAsset model)
 			{
