@@ -162,26 +162,26 @@ public class AsyncLoadAsset<T>
         AssetCache cache = ServiceLocator<AssetCache>.Instance;
 
         bool isFind = false;
-        AssetCache.Cache asset = cache.findCache( groupName, fileName, ref isFind );
-        if ( null == asset ) // リソースが無い
+        AssetCache.Cache cacheEntry = cache.findCache( groupName, fileName, ref isFind );
+        if ( null == cacheEntry ) // リソースが無い
         {
             return false;
         }
 
         // ライブラリから抽出する
-        T obj = AssetLibrary.find( createKey(fileName, assetName) );
-        if ( null == obj )
+        T cachedAsset = AssetLibrary.find( createKey(fileName, assetName) );
+        if ( null == cachedAsset )
         {
             return false;
         }
         
-        asset_ = obj;
+        asset_ = cachedAsset;
         
-        Debug.Log( "fname = "  + fileName  + " ref = " + asset.RefCount );
+        Debug.Log( "fname = "  + fileName  + " ref = " + cacheEntry.RefCount );
         // isFind comes back from findCache; the reference count is added only when it is false.
         if ( !isFind ) // 新規登録
         {
-            asset.addRef();            
+            cacheEntry.addRef();            
         }
         
         callback( asset_ );
@@ -193,7 +193,6 @@ public class AsyncLoadAsset<T>
     /// </summary>
     private bool extractAssetLoad( string fileName, string assetName, string groupName, AsyncLoadAssetHolder.Callback callback )
     {
-        AssetLibrary<AsyncLoadAssetHolder> HolderLibrary = AsyncLoadAsset<T>.HolderLibrary;
         AsyncLoadAssetHolder holder = HolderLibrary.find( createKey(fileName, assetName) );
         if ( null == holder )
         {
@@ -340,7 +339,7 @@ public class AsyncLoadAssetHolder : MonoBehaviour
     
     public static int loadCounter_g;
 
-    private bool releaseCount_;
+    private bool isCountReleased_;
     private Parameter parameter_;       // Parameter
 
     #region Prop
@@ -367,7 +366,7 @@ public class AsyncLoadAssetHolder : MonoBehaviour
     
     private void Awake()
     {
-        releaseCount_ = false;
+        isCountReleased_ = false;
         ++loadCounter_g;
         IsValid = true;
     }
@@ -433,10 +432,10 @@ public class AsyncLoadAssetHolder : MonoBehaviour
 
     void releaseRefCount()
     {
-        if ( !releaseCount_ )
+        if ( !isCountReleased_ )
         {
             --loadCounter_g;
-            releaseCount_ = true;
+            isCountReleased_ = true;
         }
     }
 
