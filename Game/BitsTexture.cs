@@ -56,8 +56,7 @@ public class BitsTexture
                 return false;
             }
             // The index is y * width + x. For example, x=3, y=2, width=10 gives bit 23.
-            bool pixel = pixels_[y * width_ + x];
-            return pixel;
+            return pixels_[y * width_ + x];
         }
     }
 
