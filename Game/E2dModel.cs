@@ -495,7 +495,7 @@ public class E2dModel
 	{
 		return setup(binder, modelNameHash, shadowModelHash_);
 	}
-	public unsafe bool setup(E2d.ModelBinder binder, uint modelName, uint shadowName)
+	public unsafe bool setup(E2d.ModelBinder binder, uint modelNameHash, uint shadowNameHash)
 	{
 		// model用処理
 		modelId_ = binder.alloc(modelListNode_);
@@ -506,13 +506,13 @@ public class E2dModel
 		modelBinder_ = binder;
 		// modelBinder_ must be assigned before resetProperties, because every property setter
 		// checks modelBinder_.IsValid first.
-		binder.setupModel(modelId_, modelName, shadowName);
+		binder.setupModel(modelId_, modelNameHash, shadowNameHash);
 
 		// 各種プロパティのリセット
 		resetProperties();
 
 		// モデル種類別の情報を登録
-		ModelKindInfo = Singleton<E2dCoreBinder>.InstanceOrNull.getModelKindInfo(modelName);
+		ModelKindInfo = Singleton<E2dCoreBinder>.InstanceOrNull.getModelKindInfo(modelNameHash);
 		return true;
 	}
 
@@ -763,14 +763,14 @@ public class E2dModel
 	//=========================================================================
 	// pause
 	//=========================================================================
-	public unsafe void pause(bool b)
+	public unsafe void pause(bool isPaused)
 	{
 		if (!modelBinder_.IsValid)
 		{
 			Debug.LogError("無効なモデルへの操作");
 			return;
 		}
-		if (b)
+		if (isPaused)
 		{
 			(*model_).isPause = 1;
 		}
