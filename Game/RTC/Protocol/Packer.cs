@@ -150,7 +150,7 @@ namespace RTC.Protocol
 		/// </summary>
 		/// <returns>The int.</returns>
 		/// <param name="value">Value.</param>
-        public void read(out Int32 value) { value = (Int32)((Buffer[Offset++] << 24) | (Buffer[Offset++] << 16) | (Buffer[Offset++] << 8) | (Buffer[Offset++])); }
+        public void read(out Int32 value) { value = (Buffer[Offset++] << 24) | (Buffer[Offset++] << 16) | (Buffer[Offset++] << 8) | (Buffer[Offset++]); }
 		/// <summary>
 		/// 写入整形
 		/// </summary>
@@ -217,7 +217,7 @@ namespace RTC.Protocol
 		/// </summary>
 		/// <returns>The long.</returns>
 		/// <param name="value">Value.</param>
-        public void read(out Int64 value) { value = (Int64)(((Int64)Buffer[Offset++] << 56) | ((Int64)Buffer[Offset++] << 48) | ((Int64)Buffer[Offset++] << 40) | ((Int64)Buffer[Offset++] << 32) | ((Int64)Buffer[Offset++] << 24) | ((Int64)Buffer[Offset++] << 16) | ((Int64)Buffer[Offset++] << 8) | (Int64)(Buffer[Offset++])); }
+        public void read(out Int64 value) { value = ((Int64)Buffer[Offset++] << 56) | ((Int64)Buffer[Offset++] << 48) | ((Int64)Buffer[Offset++] << 40) | ((Int64)Buffer[Offset++] << 32) | ((Int64)Buffer[Offset++] << 24) | ((Int64)Buffer[Offset++] << 16) | ((Int64)Buffer[Offset++] << 8) | (Int64)(Buffer[Offset++]); }
 		
 		/// <summary>
 		/// 写入长类型
