@@ -94,10 +94,10 @@ public class RoomTest : MonoBehaviour, ScenePrefab {
 		if(!isOnline())
 		{
 			GUI.Label(new Rect(200,48,200,32), "enter playerId");
-			String temp = GUI.TextField(new Rect(200,64,200,64), playerId_);
-			if(temp != playerId_)
+			String typedId = GUI.TextField(new Rect(200,64,200,64), playerId_);
+			if(typedId != playerId_)
 			{
-				playerId_ = temp;
+				playerId_ = typedId;
 			}
 			// The setup button connects with the typed player id.
 			if(GUI.Button(new Rect(64,64,128,64), "setup"))
@@ -148,10 +148,10 @@ public class RoomTest : MonoBehaviour, ScenePrefab {
 		  		nm_.kickFromRoom(kickId_);
 			}
 		  	GUI.Label(new Rect(200,368,200,32), "enter playerId for kick");
-		  	String temp = GUI.TextField(new Rect(200,384,200,64), kickId_);
-			if(temp != kickId_)
+		  	String typedId = GUI.TextField(new Rect(200,384,200,64), kickId_);
+			if(typedId != kickId_)
 			{
-				kickId_ = temp;
+				kickId_ = typedId;
 			}
 	  	}
 
@@ -168,10 +168,10 @@ public class RoomTest : MonoBehaviour, ScenePrefab {
 		if(isInRoom()){
 			// Only an actual change of the toggle sends a status, so the ready state is not
 			// re-sent on every OnGUI call.
-			bool _isReady = GUI.Toggle(new Rect(600,30,200,64),isReady_, "準備できたらpress", "button");
-			if(_isReady!=isReady_)
+			bool isReadyToggled = GUI.Toggle(new Rect(600,30,200,64),isReady_, "準備できたらpress", "button");
+			if(isReadyToggled!=isReady_)
 			{
-				isReady_ = _isReady;
+				isReady_ = isReadyToggled;
 				setReadyToNext(isReady_);
 			}
 		}
@@ -202,12 +202,12 @@ public class RoomTest : MonoBehaviour, ScenePrefab {
 	}
 
 	public bool connectPhoton(string playerId){
-        bool flag = false;
+        bool ret = false;
         if (nm_ != null)
         {
-            flag = nm_.setup(string.Empty, playerId);
+            ret = nm_.setup(string.Empty, playerId);
         }
-        return flag;
+        return ret;
 	}
 
     public bool createRoom(string playerId, RoomCreateOptions option)
@@ -284,11 +284,11 @@ public class RoomTest : MonoBehaviour, ScenePrefab {
 		return false;
 	}
 
-	public void setReadyToNext(bool okng){
+	public void setReadyToNext(bool isReady){
         if (isInRoom())
         {
 
-            if (!okng)
+            if (!isReady)
             {
                 nm_.updatePlayerSyncStatus(RoomTest.STATEINROOM);
             }
