@@ -59,11 +59,11 @@ namespace StateMachineBase.SimpleHFSM
             // state with a null source.
             if (this.currentStateTree_ == null)
             {
-                foreach (var i in nextTree)
+                foreach (var state in nextTree)
                 {
                     // Sets each level's currentState_ on its own parent, so a signal sent to the
                     // top Machine reaches every state down to nextState.
-                    i.Parent.currentState_ = i;
+                    state.Parent.currentState_ = state;
                 }
                 currentState_.processEvent(new SignalEnter(null, nextState));
                 this.currentStateTree_ = nextTree;
@@ -197,14 +197,14 @@ namespace StateMachineBase.SimpleHFSM
             this.parent_ = parent as Machine;
             // A parent that is itself a state passes on its own TopParent, so every state in a
             // nest shares one top Machine.
-            var ius = parent as IState;
-            if (ius == null)
+            var parentState = parent as IState;
+            if (parentState == null)
             {
                 this.topParent_ = parent as Machine;
             }
             else
             {
-                this.topParent_ = ius.TopParent;
+                this.topParent_ = parentState.TopParent;
             }
         }
 
