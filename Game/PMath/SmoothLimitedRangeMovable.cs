@@ -94,10 +94,10 @@ namespace PMath
                 float clampSnapLanding = Statics.calcRateByHalfLife(clampSnapEaseTimeLength * 0.06f, deltaT);
 
                 // 現在範囲内に収まるような値に強制的にスナップさせていく
-                T bottomSmoothed = opr_g.Min(opr_g.Max(pos, range.RangeBottom), range.RangeTop);
+                T clampedPos = opr_g.Min(opr_g.Max(pos, range.RangeBottom), range.RangeTop);
                 // Moves the position toward its clamped value by keeping only clampSnapLanding of
                 // the remaining gap each frame.
-                pos = opr_g.Add(bottomSmoothed, opr_g.MultFloat(opr_g.Minus(pos, bottomSmoothed), clampSnapLanding));
+                pos = opr_g.Add(clampedPos, opr_g.MultFloat(opr_g.Minus(pos, clampedPos), clampSnapLanding));
                 // Speed decays by both the snap rate and the normal half-life, so momentum dies
                 // out faster while outside.
                 speed = opr_g.MultFloat(opr_g.MultFloat(speed, clampSnapLanding), Statics.calcRateByHalfLife(shiftSpeedHalfLife, deltaT));
@@ -110,7 +110,7 @@ namespace PMath
                 // and speed is cleared, so the snap always ends.
                 if (clampSnapEaseTimeLength <= snapTweenElapsedTime)
                 {
-                    pos    = bottomSmoothed;
+                    pos    = clampedPos;
                     speed  = default(T);
                     isInside = true;
                 }
