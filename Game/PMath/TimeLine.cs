@@ -59,8 +59,8 @@ namespace PMath
 
                 // The fraction frame_/frameNum_ stays below 1 here; the end value is set by the
                 // branch above.
-                float value = easing_(0.0f, 1.0f, frame_ / frameNum_);
-                setValue(tl, Vector3.Lerp(beforeValue_, afterValue_, value));
+                float rate = easing_(0.0f, 1.0f, frame_ / frameNum_);
+                setValue(tl, Vector3.Lerp(beforeValue_, afterValue_, rate));
                 ++frame_;
                 return false;
             }
@@ -110,8 +110,8 @@ namespace PMath
                 }
 
 
-                float value = easing_(0.0f, 1.0f, frame_ / frameNum_);
-                setValue(tl, Vector3.Lerp(beforeValue_, afterValue_, value));
+                float rate = easing_(0.0f, 1.0f, frame_ / frameNum_);
+                setValue(tl, Vector3.Lerp(beforeValue_, afterValue_, rate));
                 ++frame_;
                 return false;
             }
@@ -437,9 +437,9 @@ namespace PMath
         }
         public TimeLine setColor(Color32 color, float frame)
         {
-            ColorChanger mover = new ColorChanger();
-            mover.setup(color, frame);
-            return add(mover);
+            ColorChanger changer = new ColorChanger();
+            changer.setup(color, frame);
+            return add(changer);
         }
         public TimeLine moveTo(Vector3 pos, float frame, NTweener.TweenerFunc easing)
         {
@@ -476,9 +476,9 @@ namespace PMath
         }
         public TimeLine scaleTo(Vector3 scale, float frame, NTweener.TweenerFunc easing)
         {
-            ScaleChanger mover = new ScaleChanger();
-            mover.setup(scale, frame, easing);
-            return add(mover);
+            ScaleChanger changer = new ScaleChanger();
+            changer.setup(scale, frame, easing);
+            return add(changer);
         }
         public TimeLine scaleTo(Vector3 scale, float frame)
         {
@@ -518,9 +518,9 @@ namespace PMath
         }
         public TimeLine then(Action func)
         {
-            FuncExector mover = new FuncExector();
-            mover.setup(func);
-            return add(mover);
+            FuncExector executor = new FuncExector();
+            executor.setup(func);
+            return add(executor);
         }
         public TimeLine loop()
         {
