@@ -149,10 +149,10 @@ public class AnimationOperator : MonoBehaviour
 	/// <summary>
 	/// アニメーション再生
 	/// </summary>
-	public bool playState( int stateName, System.Action callback = null )
+	public bool playState( int stateNameHash, System.Action callback = null )
 	{
 		if( null == animation_ ) return false;
-		animation_.Play( stateName, -1, 0f );
+		animation_.Play( stateNameHash, -1, 0f );
 		playParticle();
 		if( callback != null )
 		{
