@@ -9,9 +9,9 @@ public class BattleLogicalSoldier
 	{
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 			break;
-		case -2:
+		case FSM.ON_UPDATE:
 		{
 			BattleMain instance = ServiceLocator<BattleMain>.Instance;
 			BattleLogicalSoldier battleLogicalSoldier = null;
@@ -44,7 +44,7 @@ public class BattleLogicalSoldier
 			}
 			break;
 		}
-		case -1:
+		case FSM.ON_EXIT:
 			break;
 		}
 		return 0;
@@ -54,7 +54,7 @@ public class BattleLogicalSoldier
 	{
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 			if (this.canAttack() && this.state_ != BattleSoldierState.MainAttacking)
 			{
 				this.state_ = BattleSoldierState.MainAttacking;
@@ -65,7 +65,7 @@ public class BattleLogicalSoldier
 				}
 			}
 			break;
-		case -2:
+		case FSM.ON_UPDATE:
 		{
 			this.counter_--;
 			int animationLoopCount = (*this.sharedInfo_).view.animationLoopCount;
@@ -83,7 +83,7 @@ public class BattleLogicalSoldier
 			}
 			break;
 		}
-		case -1:
+		case FSM.ON_EXIT:
 			break;
 		}
 		return 0;
@@ -94,7 +94,7 @@ public class BattleLogicalSoldier
 		BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 		{
 			this.workPosition_ = this.logicalPosition_;
 			int num = Mathf.RoundToInt(this.logicalPosition_.x + (float)(*this.sharedInfo_).specs.front);
@@ -133,7 +133,7 @@ public class BattleLogicalSoldier
 			}
 			break;
 		}
-		case -2:
+		case FSM.ON_UPDATE:
 		{
 			if (this.canAttack() && this.state_ != BattleSoldierState.MainAttacking)
 			{
@@ -179,7 +179,7 @@ public class BattleLogicalSoldier
 			}
 			break;
 		}
-		case -1:
+		case FSM.ON_EXIT:
 			// Snaps the view to the logical cell on exit, unless the unit died while moving. In
 			// that case the death states keep control of position_.
 			if (0 < this.life_)
@@ -196,7 +196,7 @@ public class BattleLogicalSoldier
 		BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 			this.state_ = BattleSoldierState.Dying;
 			instanceOrNull.LogicalWorld.remove(this);
 			instanceOrNull.SoldierManager.getByHandle(this.Handle).resetTarget();
@@ -237,7 +237,7 @@ public class BattleLogicalSoldier
 				instance3.playBattleVoiceRandom(soldierId, 6);
 			}
 			break;
-		case -2:
+		case FSM.ON_UPDATE:
 			this.elapsed_ += TimeKeeper.DeltaTime;
 			this.position_ = this.calcElapsedPosition(this.savedPosition_, this.workPosition_);
 			if (this.elapsed_ >= this.arrive_)
@@ -245,7 +245,7 @@ public class BattleLogicalSoldier
 				this.fsm_.transition(new FSMBase.State(this.stateDead));
 			}
 			break;
-		case -1:
+		case FSM.ON_EXIT:
 			break;
 		}
 		return 0;
@@ -255,7 +255,7 @@ public class BattleLogicalSoldier
 	{
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 			this.state_ = BattleSoldierState.Dying;
 			this.life_ = 0;
 			// Waits 10 frames via counter_ and count_, and then also waits for a non-looping
@@ -266,7 +266,7 @@ public class BattleLogicalSoldier
 			this.setAnimationId(BattleSoldierAnimationTypes.Glad, false, true);
 			ServiceLocator<BattleMain>.InstanceOrNull.LogicalWorld.remove(this);
 			break;
-		case -2:
+		case FSM.ON_UPDATE:
 		{
 			this.elapsed_ += TimeKeeper.DeltaTime;
 			this.counter_++;
@@ -277,7 +277,7 @@ public class BattleLogicalSoldier
 			}
 			break;
 		}
-		case -1:
+		case FSM.ON_EXIT:
 			break;
 		}
 		return 0;
@@ -288,7 +288,7 @@ public class BattleLogicalSoldier
 		BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 			this.state_ = BattleSoldierState.Dead;
 			if (this.IsBerserk)
 			{
@@ -315,8 +315,8 @@ public class BattleLogicalSoldier
 			}
 			this.ai_ = null;
 			break;
-		case -2:
-		case -1:
+		case FSM.ON_UPDATE:
+		case FSM.ON_EXIT:
 			break;
 		}
 		return 0;
@@ -327,7 +327,7 @@ public class BattleLogicalSoldier
 		BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 			this.fsmSub_.transition(new FSMBase.State(this.stateEmpty));
 			this.state_ = BattleSoldierState.Dying;
 			this.life_ = 0;
@@ -338,7 +338,7 @@ public class BattleLogicalSoldier
 			instanceOrNull.SoldierManager.getByHandle(this.Handle).resetTarget();
 			instanceOrNull.SoldierManager.getByHandle(this.Handle).shadowOn();
 			break;
-		case -2:
+		case FSM.ON_UPDATE:
 		{
 			BattleSoldier byHandle = instanceOrNull.SoldierManager.getByHandle(this.Handle);
 			// The first fadeOutAlpha result is discarded. Only the value computed for the colour
@@ -359,7 +359,7 @@ public class BattleLogicalSoldier
 			}
 			break;
 		}
-		case -1:
+		case FSM.ON_EXIT:
 			break;
 		}
 		return 0;
@@ -369,7 +369,7 @@ public class BattleLogicalSoldier
 	{
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 			if (this.moveTo(this.moving_.x, this.moving_.z))
 			{
 				// A non-positive speed would divide by zero. Instead, arrive_ is 0, which
@@ -395,7 +395,7 @@ public class BattleLogicalSoldier
 				this.fsm_.transition(new FSMBase.State(this.stateManeuvering));
 			}
 			break;
-		case -2:
+		case FSM.ON_UPDATE:
 			this.elapsed_ += TimeKeeper.DeltaTime;
 			if (this.elapsed_ >= this.arrive_)
 			{
@@ -408,7 +408,7 @@ public class BattleLogicalSoldier
 				this.position_ = this.calcElapsedPosition(this.workPosition_, this.logicalPosition_);
 			}
 			break;
-		case -1:
+		case FSM.ON_EXIT:
 			break;
 		}
 		return 0;
@@ -418,11 +418,11 @@ public class BattleLogicalSoldier
 	{
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 			this.execSkillUse();
 			this.fsmSub_.transition(new FSMBase.State(this.stateEmpty));
 			break;
-		case -2:
+		case FSM.ON_UPDATE:
 		{
 			this.counter_--;
 			int animationLoopCount = (*this.sharedInfo_).view.animationLoopCount;
@@ -432,7 +432,7 @@ public class BattleLogicalSoldier
 			}
 			break;
 		}
-		case -1:
+		case FSM.ON_EXIT:
 			break;
 		}
 		return 0;
@@ -443,7 +443,7 @@ public class BattleLogicalSoldier
 		BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 		{
 			float x_g = -ProgressManager.scrollPoint_g;
 			BattleSoldierManager soldierManager = instanceOrNull.SoldierManager;
@@ -486,7 +486,7 @@ public class BattleLogicalSoldier
 			}
 			break;
 		}
-		case -2:
+		case FSM.ON_UPDATE:
 			this.elapsed_ += TimeKeeper.DeltaTime;
 			if (this.elapsed_ >= this.arrive_)
 			{
@@ -501,7 +501,7 @@ public class BattleLogicalSoldier
 				this.position_ = this.calcElapsedPosition(this.workPosition_, this.savedPosition_);
 			}
 			break;
-		case -1:
+		case FSM.ON_EXIT:
 			this.isKnockback_ = false;
 			break;
 		}
@@ -512,7 +512,7 @@ public class BattleLogicalSoldier
 	{
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 			if (0 >= this.life_)
 			{
 				this.fsm_.transition(new FSMBase.State(this.stateDying));
@@ -525,14 +525,14 @@ public class BattleLogicalSoldier
 				this.setNextAnimationId(BattleSoldierAnimationTypes.WeakIdling, true);
 			}
 			break;
-		case -2:
+		case FSM.ON_UPDATE:
 			this.stunTime_ -= TimeKeeper.DeltaTime;
 			if (this.stunTime_ <= 0f)
 			{
 				this.returnPreviousState();
 			}
 			break;
-		case -1:
+		case FSM.ON_EXIT:
 			this.isKnockback_ = false;
 			break;
 		}
@@ -569,14 +569,14 @@ public class BattleLogicalSoldier
 		BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 			this.state_ = BattleSoldierState.TankBeam;
 			this.fsmSub_.transition(new FSMBase.State(this.stateEmpty));
 			this.sptime_ = 0f;
 			this.arrive_ = 0f;
 			this.counter2_ = 1;
 			break;
-		case -2:
+		case FSM.ON_UPDATE:
 		{
 			this.sptime_ += TimeKeeper.DeltaTime;
 			Tank_PartsTableAccessor instance = Singleton<Tank_PartsTableAccessor>.Instance;
@@ -619,7 +619,7 @@ public class BattleLogicalSoldier
 			}
 			break;
 		}
-		case -1:
+		case FSM.ON_EXIT:
 			break;
 		}
 		return 0;
@@ -634,7 +634,7 @@ public class BattleLogicalSoldier
 		string baseCountry = instance.getBaseCountry(soldierId);
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 			this.state_ = BattleSoldierState.TankBeam;
 			this.fsmSub_.transition(new FSMBase.State(this.stateEmpty));
 			this.counter_ = 4;
@@ -642,7 +642,7 @@ public class BattleLogicalSoldier
 			this.sptime_ = 0f;
 			this.tankBeam();
 			break;
-		case -2:
+		case FSM.ON_UPDATE:
 		{
 			this.sptime_ += TimeKeeper.DeltaTime;
 			// In phase 3, turbinia starts Skill3 after 0.3 seconds. Every other country goes
@@ -697,7 +697,7 @@ public class BattleLogicalSoldier
 			}
 			break;
 		}
-		case -1:
+		case FSM.ON_EXIT:
 			// Leaving the beam state in any way clears CanCorpsAttack.
 			this.CanCorpsAttack = false;
 			break;
@@ -719,10 +719,10 @@ public class BattleLogicalSoldier
 	{
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 			this.aiBeginPreSkill();
 			break;
-		case -2:
+		case FSM.ON_UPDATE:
 			if (this.life_ == 0)
 			{
 				this.fsm_.transition(new FSMBase.State(this.stateDying));
@@ -738,7 +738,7 @@ public class BattleLogicalSoldier
 				}
 			}
 			break;
-		case -1:
+		case FSM.ON_EXIT:
 			break;
 		}
 		return 0;
@@ -748,10 +748,10 @@ public class BattleLogicalSoldier
 	{
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 			this.enemySkillStepUpPreset();
 			break;
-		case -2:
+		case FSM.ON_UPDATE:
 			if (this.life_ == 0)
 			{
 				this.fsm_.transition(new FSMBase.State(this.stateDying));
@@ -762,7 +762,7 @@ public class BattleLogicalSoldier
 				this.enemySkillStepUpElapseStanding(new FSMBase.State(this.stateManeuvering));
 			}
 			break;
-		case -1:
+		case FSM.ON_EXIT:
 			break;
 		}
 		return 0;
@@ -773,7 +773,7 @@ public class BattleLogicalSoldier
 		BattleLogicalSoldierManager logicalSoldierManager = ServiceLocator<BattleMain>.InstanceOrNull.LogicalSoldierManager;
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 			this.state_ = BattleSoldierState.BattlePhaseEnd;
 			if (this.isTank())
 			{
@@ -785,7 +785,7 @@ public class BattleLogicalSoldier
 			}
 			this.fsmSub_.transition(new FSMBase.State(this.stateEmpty));
 			break;
-		case -2:
+		case FSM.ON_UPDATE:
 		{
 			List<int> list = logicalSoldierManager.activeSoldierHandles(new BattleLogicalSoldierManager.LogicalSoldierFilter((BattleLogicalSoldier sol) => sol.isPlayerSide()));
 			int num = 0;
@@ -818,7 +818,7 @@ public class BattleLogicalSoldier
 			}
 			break;
 		}
-		case -1:
+		case FSM.ON_EXIT:
 			break;
 		}
 		return 0;
@@ -838,9 +838,9 @@ public class BattleLogicalSoldier
 	{
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 			break;
-		case -2:
+		case FSM.ON_UPDATE:
 			if (this.isTank())
 			{
 				this.fsm_.transition(new FSMBase.State(this.stateWaitMoveDefault));
@@ -855,7 +855,7 @@ public class BattleLogicalSoldier
 				this.fsm_.transition(new FSMBase.State(this.stateMoveDefault));
 			}
 			break;
-		case -1:
+		case FSM.ON_EXIT:
 			break;
 		}
 		return 0;
@@ -866,11 +866,11 @@ public class BattleLogicalSoldier
 		BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 			this.state_ = BattleSoldierState.WaitTank;
 			this.setIdlingAnimation();
 			break;
-		case -2:
+		case FSM.ON_UPDATE:
 		{
 			List<int> list = instanceOrNull.LogicalSoldierManager.activeSoldierHandles(new BattleLogicalSoldierManager.LogicalSoldierFilter((BattleLogicalSoldier sol) => sol.isTank()));
 			List<int> list2 = instanceOrNull.LogicalSoldierManager.activeSoldierHandles(new BattleLogicalSoldierManager.LogicalSoldierFilter((BattleLogicalSoldier sol) => sol.isTank() && sol.getState() == BattleSoldierState.MoveNextPhase));
@@ -887,7 +887,7 @@ public class BattleLogicalSoldier
 			}
 			break;
 		}
-		case -1:
+		case FSM.ON_EXIT:
 			break;
 		}
 		return 0;
@@ -897,7 +897,7 @@ public class BattleLogicalSoldier
 	{
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 		{
 			this.state_ = BattleSoldierState.MoveDefault;
 			this.workPosition_ = this.position_;
@@ -942,7 +942,7 @@ public class BattleLogicalSoldier
 			}
 			break;
 		}
-		case -2:
+		case FSM.ON_UPDATE:
 			this.elapsed_ += TimeKeeper.DeltaTime;
 			this.position_ = this.calcElapsedPosition(this.workPosition_, this.logicalPosition_);
 			if (this.elapsed_ >= this.arrive_)
@@ -957,7 +957,7 @@ public class BattleLogicalSoldier
 				}
 			}
 			break;
-		case -1:
+		case FSM.ON_EXIT:
 			this.position_ = this.logicalPosition_;
 			this.workPosition_ = this.logicalPosition_;
 			break;
@@ -973,9 +973,9 @@ public class BattleLogicalSoldier
 		byte playerHash = this.getPlayerHash();
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 			break;
-		case -2:
+		case FSM.ON_UPDATE:
 		{
 			ObjID objID = new ObjID((int)playerHash);
 			short uniqueId = objID.UID;
@@ -1016,7 +1016,7 @@ public class BattleLogicalSoldier
 			}
 			break;
 		}
-		case -1:
+		case FSM.ON_EXIT:
 			break;
 		}
 		return 0;
@@ -1026,7 +1026,7 @@ public class BattleLogicalSoldier
 	{
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 		{
 			BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
 			BattleLogicalSoldier battleLogicalSoldier = instanceOrNull.LogicalSoldierManager.searchBackSoldier(new BattleLogicalSoldierManager.LogicalSoldierFilter((BattleLogicalSoldier sol) => !sol.isTank() && sol.isPlayerSide() && this.getPlayerHash() == sol.getPlayerHash() && !sol.isRidingTank()));
@@ -1057,7 +1057,7 @@ public class BattleLogicalSoldier
 			}
 			break;
 		}
-		case -2:
+		case FSM.ON_UPDATE:
 			this.elapsed_ += TimeKeeper.DeltaTime;
 			this.position_ = this.calcElapsedPosition(this.workPosition_, this.logicalPosition_);
 			if (this.elapsed_ >= this.arrive_)
@@ -1065,7 +1065,7 @@ public class BattleLogicalSoldier
 				this.fsm_.transition(new FSMBase.State(this.stateAllTankWait));
 			}
 			break;
-		case -1:
+		case FSM.ON_EXIT:
 			this.position_ = this.logicalPosition_;
 			this.workPosition_ = this.logicalPosition_;
 			break;
@@ -1077,16 +1077,16 @@ public class BattleLogicalSoldier
 	{
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 			this.state_ = BattleSoldierState.AllWaitTank;
 			break;
-		case -2:
+		case FSM.ON_UPDATE:
 			if (ProgressManager.Instance.NowPhase == ProgressManager.Phase.Move)
 			{
 				this.fsm_.transition(new FSMBase.State(this.stateMoveNextPhase));
 			}
 			break;
-		case -1:
+		case FSM.ON_EXIT:
 			break;
 		}
 		return 0;
@@ -1098,7 +1098,7 @@ public class BattleLogicalSoldier
 		EnemyUnitManager enemyUnitManager = instanceOrNull.EnemyUnitManager;
 		switch (signal)
 		{
-		case -3:
+		case FSM.ON_ENTER:
 		{
 			this.state_ = BattleSoldierState.MoveNextPhase;
 			int realWave = instanceOrNull.StatePlayer.EnemyCardAutoEjector.RealWave;
@@ -1153,7 +1153,7 @@ public class BattleLogicalSoldier
 			}
 			break;
 		}
-		case -2:
+		case FSM.ON_UPDATE:
 			this.elapsed_ += TimeKeeper.DeltaTime;
 			this.position_ = this.calcElapsedPosition(this.workPosition_, this.logicalPosition_);
 			// In wave 0 the unit steps cell by cell until the battle phase starts. In later waves
@@ -1181,7 +1181,7 @@ public class BattleLogicalSoldier
 				this.fsm_.transition(new FSMBase.State(this.stateMoveNextPhase));
 			}
 			break;
-		case -1:
+		case FSM.ON_EXIT:
 			break;
 		}
 		return 0;
@@ -1695,9 +1695,9 @@ public class BattleLogicalSoldier
             setNextAnimationId(BattleSoldierAnimationTypes.DamageInMoving, true);
             break;
         case FSM.ON_UPDATE:
-            // Animation id 16 is compared directly. Any other id puts the damage-in-motion loop
+            // The DamageInMoving id is compared directly. Any other id puts the damage-in-motion loop
             // back in place.
-            if (ServiceLocator<BattleMain>.InstanceOrNull.SoldierManager.getByHandle(Handle).getRealAnimationId() != 16) {
+            if (ServiceLocator<BattleMain>.InstanceOrNull.SoldierManager.getByHandle(Handle).getRealAnimationId() != (int)BattleSoldierAnimationTypes.DamageInMoving) {
                 cancelAnimation();
                 setNextAnimationId(BattleSoldierAnimationTypes.DamageInMoving, true);
             }
