@@ -13,28 +13,28 @@ public class BattleLogicalSoldier
 			break;
 		case FSM.ON_UPDATE:
 		{
-			BattleMain instance = ServiceLocator<BattleMain>.Instance;
-			BattleLogicalSoldier battleLogicalSoldier = null;
+			BattleMain battleMain = ServiceLocator<BattleMain>.Instance;
+			BattleLogicalSoldier referenceSoldier = null;
 			if (this.isTank())
 			{
 				// A tank takes the rearmost soldier of its own player who is on foot. A soldier
 				// takes the frontmost unit of its side that has an enemy target.
-				battleLogicalSoldier = instance.LogicalSoldierManager.searchBackSoldier(new BattleLogicalSoldierManager.LogicalSoldierFilter((BattleLogicalSoldier sol) => !sol.isTank() && sol.isPlayerSide() && this.getPlayerHash() == sol.getPlayerHash() && !sol.isRidingTank()));
+				referenceSoldier = battleMain.LogicalSoldierManager.searchBackSoldier(new BattleLogicalSoldierManager.LogicalSoldierFilter((BattleLogicalSoldier sol) => !sol.isTank() && sol.isPlayerSide() && this.getPlayerHash() == sol.getPlayerHash() && !sol.isRidingTank()));
 			}
 			else
 			{
-				battleLogicalSoldier = instance.LogicalSoldierManager.searchFrontSoldier(new BattleLogicalSoldierManager.LogicalSoldierFilter((BattleLogicalSoldier sol) =>
+				referenceSoldier = battleMain.LogicalSoldierManager.searchFrontSoldier(new BattleLogicalSoldierManager.LogicalSoldierFilter((BattleLogicalSoldier sol) =>
 				{
 					int target = sol.searchTargetEnemy();
 					return sol.isSide(this.getSide()) && target != -1;
 				}));
 			}
-			BattleLogicalSoldier byHandle = instance.LogicalSoldierManager.getByHandle(this.targetEnemyHandle_);
+			BattleLogicalSoldier targetEnemy = battleMain.LogicalSoldierManager.getByHandle(this.targetEnemyHandle_);
 			// The unit attacks while moving only if all of these hold: a suitable reference
 			// soldier exists and is not this unit, that soldier is at least DefX ahead of the
 			// tank, the unit is locked on, and the target is alive but beyond attack range. In
 			// every other case it attacks while standing.
-			if (battleLogicalSoldier != null && (object)battleLogicalSoldier != (object)this && battleLogicalSoldier.diffTank() >= battleLogicalSoldier.DefX && this.isLockOn_ && byHandle != null && byHandle.getLife() > 0 && !this.isTargetInBattleRange(byHandle))
+			if (referenceSoldier != null && referenceSoldier != this && referenceSoldier.diffTank() >= referenceSoldier.DefX && this.isLockOn_ && targetEnemy != null && targetEnemy.getLife() > 0 && !this.isTargetInBattleRange(targetEnemy))
 			{
 				this.fsmSub_.transition(new FSMBase.State(this.stateMainAttackActionWithMoving));
 			}
@@ -91,31 +91,30 @@ public class BattleLogicalSoldier
 
 	private unsafe int stateMainAttackActionWithMoving(int signal)
 	{
-		BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
+		BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
 		switch (signal)
 		{
 		case FSM.ON_ENTER:
 		{
 			this.workPosition_ = this.logicalPosition_;
-			int num = Mathf.RoundToInt(this.logicalPosition_.x + (float)(*this.sharedInfo_).specs.front);
-			int num2 = Mathf.RoundToInt(this.logicalPosition_.z);
-			int num3 = this.searchTargetEnemy();
-			if (num3 == -1)
+			int x = Mathf.RoundToInt(this.logicalPosition_.x + (float)(*this.sharedInfo_).specs.front);
+			int z = Mathf.RoundToInt(this.logicalPosition_.z);
+			int targetHandle = this.searchTargetEnemy();
+			if (targetHandle == -1)
 			{
-				this.targetEnemyHandle_ = num3;
+				this.targetEnemyHandle_ = targetHandle;
 				this.fsm_.transition(new FSMBase.State(this.stateManeuvering));
 			}
 			else
 			{
-				this.preMove(ref num, ref num2);
-				if (num == Mathf.RoundToInt(this.logicalPosition_.x) && num2 == Mathf.RoundToInt(this.logicalPosition_.z))
+				this.preMove(ref x, ref z);
+				if (x == Mathf.RoundToInt(this.logicalPosition_.x) && z == Mathf.RoundToInt(this.logicalPosition_.z))
 				{
 					this.fsmSub_.transition(new FSMBase.State(this.stateMainAttackActionWithStanding));
 				}
 				else
 				{
-					bool flag = this.sideMoveTo(num, num2);
-					if (!flag)
+					if (!this.sideMoveTo(x, z))
 					{
 						this.fsmSub_.transition(new FSMBase.State(this.stateMainAttackActionWithStanding));
 					}
@@ -139,7 +138,7 @@ public class BattleLogicalSoldier
 			{
 				this.state_ = BattleSoldierState.MainAttacking;
 				this.execAttack(this.targetEnemyHandle_);
-				if (this.isPlayerSide() && !this.isTank() && instanceOrNull.IsChainTimeMode)
+				if (this.isPlayerSide() && !this.isTank() && battleMain.IsChainTimeMode)
 				{
 					this.addChain();
 				}
@@ -148,7 +147,7 @@ public class BattleLogicalSoldier
 			int animationLoopCount = (*this.sharedInfo_).view.animationLoopCount;
 			// The walk animation resumes only once the attack has finished a loop. During chain
 			// time, including the extra time, the attack pose is kept.
-			if (this.counter_ <= 0 && this.state_ == BattleSoldierState.MainAttacking && animationLoopCount != 0 && !instanceOrNull.IsChainTimeMode && !instanceOrNull.IsChainTimeAdditionalTime)
+			if (this.counter_ <= 0 && this.state_ == BattleSoldierState.MainAttacking && animationLoopCount != 0 && !battleMain.IsChainTimeMode && !battleMain.IsChainTimeAdditionalTime)
 			{
 				this.state_ = BattleSoldierState.Maneuvering;
 				this.setNextAnimationId(BattleSoldierAnimationTypes.Moving, true);
@@ -160,7 +159,7 @@ public class BattleLogicalSoldier
 			{
 				// Arriving at the side's goal column ends this unit through stateDying instead of
 				// returning to maneuvering.
-				if (instanceOrNull.LogicalWorld.getGoalX(this.getSide()) == (int)this.logicalPosition_.x)
+				if (battleMain.LogicalWorld.getGoalX(this.getSide()) == (int)this.logicalPosition_.x)
 				{
 					this.fsm_.transition(new FSMBase.State(this.stateDying));
 				}
@@ -193,19 +192,19 @@ public class BattleLogicalSoldier
 
 	private int stateAssociateDying(int signal)
 	{
-		BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
+		BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
 		switch (signal)
 		{
 		case FSM.ON_ENTER:
 			this.state_ = BattleSoldierState.Dying;
-			instanceOrNull.LogicalWorld.remove(this);
-			instanceOrNull.SoldierManager.getByHandle(this.Handle).resetTarget();
+			battleMain.LogicalWorld.remove(this);
+			battleMain.SoldierManager.getByHandle(this.Handle).resetTarget();
 			this.elapsed_ = 0f;
 			this.arrive_ = 2f;
 			this.savedPosition_ = this.Position;
 			// The dying slide goes 16 units back along x over the 2 seconds set in arrive_.
 			this.workPosition_ = this.Position - new Vector3(16f, 0f, 0f);
-			instanceOrNull.SoldierManager.getByHandle(this.Handle).backward();
+			battleMain.SoldierManager.getByHandle(this.Handle).backward();
 			this.cancelAnimation();
 			this.setNextAnimationId(BattleSoldierAnimationTypes.Dying, true);
 			this.addAssociateDyingEventQueue();
@@ -213,28 +212,28 @@ public class BattleLogicalSoldier
 			{
 				BattleExecParam battleParam = ServiceLocator<UserStatus>.InstanceOrNull.BattleParam;
 				string tankBaseId = battleParam.playerParams[this.getPlayerHash()].deckInfo.tankBaseId;
-				Tank_PartsTableAccessor instance = Singleton<Tank_PartsTableAccessor>.Instance;
-				Voice_PrincessTableAccessor instance2 = Singleton<Voice_PrincessTableAccessor>.Instance;
-				instance2.playVoiceRandom(instanceOrNull.PrincessVoice[instance.getBaseCountry(tankBaseId)], 0x10);
+				Tank_PartsTableAccessor tankParts = Singleton<Tank_PartsTableAccessor>.Instance;
+				Voice_PrincessTableAccessor princessVoice = Singleton<Voice_PrincessTableAccessor>.Instance;
+				princessVoice.playVoiceRandom(battleMain.PrincessVoice[tankParts.getBaseCountry(tankBaseId)], 0x10);
 			}
 			else
 			{
-				SoldierTableAccessor instance3 = Singleton<SoldierTableAccessor>.Instance;
-				BattleExecParam battleParam2 = ServiceLocator<UserStatus>.InstanceOrNull.BattleParam;
+				SoldierTableAccessor soldierTable = Singleton<SoldierTableAccessor>.Instance;
+				BattleExecParam battleParam = ServiceLocator<UserStatus>.InstanceOrNull.BattleParam;
 				ObjID objID = new ObjID(this.getUnitId());
 				// UID0 is 1-based. Slots 0 to 3 are the player's own soldiers, and any higher slot
 				// is taken as the support unit.
-				int num = objID.UID0 - 1;
+				int slot = objID.UID0 - 1;
 				string soldierId;
-				if (num < 4)
+				if (slot < 4)
 				{
-					soldierId = battleParam2.playerParams[this.getPlayerHash()].getSoldierId(num);
+					soldierId = battleParam.playerParams[this.getPlayerHash()].getSoldierId(slot);
 				}
 				else
 				{
-					soldierId = battleParam2.SingleStartStageResult.SupportUnit.MasterUnitId;
+					soldierId = battleParam.SingleStartStageResult.SupportUnit.MasterUnitId;
 				}
-				instance3.playBattleVoiceRandom(soldierId, 6);
+				soldierTable.playBattleVoiceRandom(soldierId, 6);
 			}
 			break;
 		case FSM.ON_UPDATE:
@@ -285,7 +284,7 @@ public class BattleLogicalSoldier
 
 	private int stateDead(int signal)
 	{
-		BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
+		BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
 		switch (signal)
 		{
 		case FSM.ON_ENTER:
@@ -297,13 +296,13 @@ public class BattleLogicalSoldier
 			}
 			if (this.isOwned())
 			{
-				BattleSoldier byHandle = instanceOrNull.SoldierManager.getByHandle(this.Handle);
+				BattleSoldier battleSoldier = battleMain.SoldierManager.getByHandle(this.Handle);
 				// The continuous effects are copied into StatusOnDead keyed by unit id. A copy is
 				// used so later changes to the live list do not alter the saved one.
-				if (0 < byHandle.DamageParameter.baseParam.status.Count)
+				if (0 < battleSoldier.DamageParameter.baseParam.status.Count)
 				{
 					int unitId = this.getUnitId();
-					instanceOrNull.StatusOnDead[unitId] = new List<BattleContinuousEffect>(byHandle.DamageParameter.baseParam.status);
+					battleMain.StatusOnDead[unitId] = new List<BattleContinuousEffect>(battleSoldier.DamageParameter.baseParam.status);
 				}
 			}
 			// The AI and the AIUnitManager component are torn down, then ai_ is set to null. This
@@ -311,7 +310,7 @@ public class BattleLogicalSoldier
 			if (this.ai_ != null)
 			{
 				this.ai_.delete();
-				global::UnityEngine.Object.Destroy(instanceOrNull.gameObject.GetComponent<AIUnitManager>());
+				global::UnityEngine.Object.Destroy(battleMain.gameObject.GetComponent<AIUnitManager>());
 			}
 			this.ai_ = null;
 			break;
@@ -324,7 +323,7 @@ public class BattleLogicalSoldier
 
 	private int stateDisconnectOut(int signal)
 	{
-		BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
+		BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
 		switch (signal)
 		{
 		case FSM.ON_ENTER:
@@ -334,22 +333,22 @@ public class BattleLogicalSoldier
 			this.elapsed_ = 0f;
 			this.arrive_ = 1f;
 			this.removeAttackDelayedEffect();
-			instanceOrNull.LogicalWorld.remove(this);
-			instanceOrNull.SoldierManager.getByHandle(this.Handle).resetTarget();
-			instanceOrNull.SoldierManager.getByHandle(this.Handle).shadowOn();
+			battleMain.LogicalWorld.remove(this);
+			battleMain.SoldierManager.getByHandle(this.Handle).resetTarget();
+			battleMain.SoldierManager.getByHandle(this.Handle).shadowOn();
 			break;
 		case FSM.ON_UPDATE:
 		{
-			BattleSoldier byHandle = instanceOrNull.SoldierManager.getByHandle(this.Handle);
+			BattleSoldier battleSoldier = battleMain.SoldierManager.getByHandle(this.Handle);
 			// The first fadeOutAlpha result is discarded. Only the value computed for the colour
 			// is used.
 			this.fadeOutAlpha(this.elapsed_, this.arrive_);
-			if (byHandle != null)
+			if (battleSoldier != null)
 			{
 				// Alpha 0 to 1 maps to 0 to 255 on every channel. For example, 0.5 gives 127, so
 				// the unit darkens while it fades.
-				byte b = (byte)(this.fadeOutAlpha(this.elapsed_, this.arrive_) * 255f);
-				byHandle.setColor(new Color32(b, b, b, b));
+				byte alpha = (byte)(this.fadeOutAlpha(this.elapsed_, this.arrive_) * 255f);
+				battleSoldier.setColor(new Color32(alpha, alpha, alpha, alpha));
 			}
 			// Time advances after the colour is set, so the first frame draws with elapsed 0.
 			this.elapsed_ += TimeKeeper.DeltaTime;
@@ -440,13 +439,13 @@ public class BattleLogicalSoldier
 
 	private unsafe int stateKnockBack(int signal)
 	{
-		BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
+		BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
 		switch (signal)
 		{
 		case FSM.ON_ENTER:
 		{
-			float x_g = -ProgressManager.scrollPoint_g;
-			BattleSoldierManager soldierManager = instanceOrNull.SoldierManager;
+			float screenLeftX = -ProgressManager.scrollPoint_g;
+			BattleSoldierManager soldierManager = battleMain.SoldierManager;
 			if (0 >= this.life_)
 			{
 				this.fsm_.transition(new FSMBase.State(this.stateDying));
@@ -459,8 +458,8 @@ public class BattleLogicalSoldier
 				moving.z = Mathf.RoundToInt(this.logicalPosition_.z);
 				for (i = 1; this.sideMoveTo(Mathf.RoundToInt((float)moving.x - (float)i * (*this.sharedInfo_).specs.front), moving.z) && i < this.knockbackDistance_; i++)
 				{
-					Vector3 viewPositionFromLogicalPosition = soldierManager.getViewPositionFromLogicalPosition(this.logicalPosition_, this.getSide());
-					if (viewPositionFromLogicalPosition.x < x_g)
+					Vector3 viewPosition = soldierManager.getViewPositionFromLogicalPosition(this.logicalPosition_, this.getSide());
+					if (viewPosition.x < screenLeftX)
 					{
 						break;
 					}
@@ -566,7 +565,7 @@ public class BattleLogicalSoldier
 
 	private unsafe int stateTankBeamFire(int signal)
 	{
-		BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
+		BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
 		switch (signal)
 		{
 		case FSM.ON_ENTER:
@@ -579,9 +578,9 @@ public class BattleLogicalSoldier
 		case FSM.ON_UPDATE:
 		{
 			this.sptime_ += TimeKeeper.DeltaTime;
-			Tank_PartsTableAccessor instance = Singleton<Tank_PartsTableAccessor>.Instance;
-			string soldierId = instanceOrNull.SoldierManager.getSoldierId(this.getSoldierHash());
-			string baseCountry = instance.getBaseCountry(soldierId);
+			Tank_PartsTableAccessor tankParts = Singleton<Tank_PartsTableAccessor>.Instance;
+			string soldierId = battleMain.SoldierManager.getSoldierId(this.getSoldierHash());
+			string baseCountry = tankParts.getBaseCountry(soldierId);
 			// counter2_ holds the phase. 1 is the wind-up; turbinia waits 0.3 seconds, and the
 			// other countries wait 0.1 seconds and then start Skill3. 2 waits arrive_, which is
 			// 0.1 or 0.9 seconds, before firing.
@@ -627,11 +626,11 @@ public class BattleLogicalSoldier
 
 	private unsafe int stateTankBeam(int signal)
 	{
-		BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
-		BattleLogicalSoldierManager logicalSoldierManager = instanceOrNull.LogicalSoldierManager;
-		Tank_PartsTableAccessor instance = Singleton<Tank_PartsTableAccessor>.Instance;
-		string soldierId = instanceOrNull.SoldierManager.getSoldierId(this.getSoldierHash());
-		string baseCountry = instance.getBaseCountry(soldierId);
+		BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
+		BattleLogicalSoldierManager logicalSoldierManager = battleMain.LogicalSoldierManager;
+		Tank_PartsTableAccessor tankParts = Singleton<Tank_PartsTableAccessor>.Instance;
+		string soldierId = battleMain.SoldierManager.getSoldierId(this.getSoldierHash());
+		string baseCountry = tankParts.getBaseCountry(soldierId);
 		switch (signal)
 		{
 		case FSM.ON_ENTER:
@@ -669,7 +668,7 @@ public class BattleLogicalSoldier
 				// PreSkill3, and moves to phase 5.
 				this.counter_--;
 				int animationLoopCount = (*this.sharedInfo_).view.animationLoopCount;
-				if (0 >= this.counter_ && animationLoopCount != 0 && !instanceOrNull.IsChainTimeMode)
+				if (0 >= this.counter_ && animationLoopCount != 0 && !battleMain.IsChainTimeMode)
 				{
 					this.cancelAnimation();
 					this.setNextAnimationId(BattleSoldierAnimationTypes.PreSkill3, true);
@@ -707,12 +706,12 @@ public class BattleLogicalSoldier
 
 	private void tankBeam()
 	{
-		BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
-		BattleLogicalSoldierManager logicalSoldierManager = instanceOrNull.LogicalSoldierManager;
+		BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
+		BattleLogicalSoldierManager logicalSoldierManager = battleMain.LogicalSoldierManager;
 		logicalSoldierManager.stopParticle(this.Handle);
 		// The skill effect is applied before the enemies are told to move.
 		this.skillUse();
-		instanceOrNull.enemyMove();
+		battleMain.enemyMove();
 	}
 
 	private int stateEnemyPreSkill(int signal)
@@ -787,23 +786,23 @@ public class BattleLogicalSoldier
 			break;
 		case FSM.ON_UPDATE:
 		{
-			List<int> list = logicalSoldierManager.activeSoldierHandles(new BattleLogicalSoldierManager.LogicalSoldierFilter((BattleLogicalSoldier sol) => sol.isPlayerSide()));
-			int num = 0;
+			List<int> playerHandles = logicalSoldierManager.activeSoldierHandles(new BattleLogicalSoldierManager.LogicalSoldierFilter((BattleLogicalSoldier sol) => sol.isPlayerSide()));
+			int index = 0;
 			// The loop breaks on the first other active player unit that still has a queued state,
 			// is not riding a tank, and has not reached a wave-end state. Only when no such unit
-			// is found does num reach list.Count, and the formation begins.
-			for (num = 0; num < list.Count; num++)
+			// is found does index reach playerHandles.Count, and the formation begins.
+			for (index = 0; index < playerHandles.Count; index++)
 			{
-				BattleLogicalSoldier byHandle = logicalSoldierManager.getByHandle(list[num]);
-				if (byHandle != null)
+				BattleLogicalSoldier other = logicalSoldierManager.getByHandle(playerHandles[index]);
+				if (other != null)
 				{
-					if (!byHandle.Equals(this))
+					if (!other.Equals(this))
 					{
-						if (byHandle.hasNextFsm())
+						if (other.hasNextFsm())
 						{
-							if (!byHandle.isRidingTank())
+							if (!other.isRidingTank())
 							{
-								if (!this.isNowWaveEnd(byHandle.getState()))
+								if (!this.isNowWaveEnd(other.getState()))
 								{
 									break;
 								}
@@ -812,7 +811,7 @@ public class BattleLogicalSoldier
 					}
 				}
 			}
-			if (num == list.Count)
+			if (index == playerHandles.Count)
 			{
 				this.fsm_.transition(new FSMBase.State(this.stateDefaultFormation));
 			}
@@ -863,7 +862,7 @@ public class BattleLogicalSoldier
 
 	private int stateWaitTank(int signal)
 	{
-		BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
+		BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
 		switch (signal)
 		{
 		case FSM.ON_ENTER:
@@ -872,11 +871,11 @@ public class BattleLogicalSoldier
 			break;
 		case FSM.ON_UPDATE:
 		{
-			List<int> list = instanceOrNull.LogicalSoldierManager.activeSoldierHandles(new BattleLogicalSoldierManager.LogicalSoldierFilter((BattleLogicalSoldier sol) => sol.isTank()));
-			List<int> list2 = instanceOrNull.LogicalSoldierManager.activeSoldierHandles(new BattleLogicalSoldierManager.LogicalSoldierFilter((BattleLogicalSoldier sol) => sol.isTank() && sol.getState() == BattleSoldierState.MoveNextPhase));
+			List<int> tankHandles = battleMain.LogicalSoldierManager.activeSoldierHandles(new BattleLogicalSoldierManager.LogicalSoldierFilter((BattleLogicalSoldier sol) => sol.isTank()));
+			List<int> movingOnTankHandles = battleMain.LogicalSoldierManager.activeSoldierHandles(new BattleLogicalSoldierManager.LogicalSoldierFilter((BattleLogicalSoldier sol) => sol.isTank() && sol.getState() == BattleSoldierState.MoveNextPhase));
 			// The move to the next phase starts only when every active tank is already in
 			// MoveNextPhase. With no tanks, both counts are 0, so this holds.
-			if (ProgressManager.Instance.NowPhase == ProgressManager.Phase.Move && list.Count == list2.Count)
+			if (ProgressManager.Instance.NowPhase == ProgressManager.Phase.Move && tankHandles.Count == movingOnTankHandles.Count)
 			{
 				this.cancelAnimation();
 				this.fsm_.transition(new FSMBase.State(this.stateMoveNextPhase));
@@ -901,26 +900,25 @@ public class BattleLogicalSoldier
 		{
 			this.state_ = BattleSoldierState.MoveDefault;
 			this.workPosition_ = this.position_;
-			int num = Mathf.RoundToInt(this.logicalPosition_.x + (float)(*this.sharedInfo_).specs.front);
-			int num2 = Mathf.RoundToInt(this.logicalPosition_.z);
-			int num3 = this.searchTargetEnemy();
-			if (num3 != -1)
+			int x = Mathf.RoundToInt(this.logicalPosition_.x + (float)(*this.sharedInfo_).specs.front);
+			int z = Mathf.RoundToInt(this.logicalPosition_.z);
+			int targetHandle = this.searchTargetEnemy();
+			if (targetHandle != -1)
 			{
-				this.targetEnemyHandle_ = num3;
+				this.targetEnemyHandle_ = targetHandle;
 				this.fsm_.transition(new FSMBase.State(this.stateMainAttack));
 			}
 			else
 			{
-				this.preMove(ref num, ref num2);
+				this.preMove(ref x, ref z);
 				bool crossing = false;
 				// The move counts as crossing only when both x and z change, which is a diagonal
 				// step for decideMoveTime.
-				if (num != Mathf.RoundToInt(this.logicalPosition_.x) && num2 != Mathf.RoundToInt(this.logicalPosition_.z))
+				if (x != Mathf.RoundToInt(this.logicalPosition_.x) && z != Mathf.RoundToInt(this.logicalPosition_.z))
 				{
 					crossing = true;
 				}
-				bool flag = this.sideMoveTo(num, num2);
-				if (!flag)
+				if (!this.sideMoveTo(x, z))
 				{
 					this.fsm_.transition(new FSMBase.State(this.stateWaitTank));
 				}
@@ -967,9 +965,9 @@ public class BattleLogicalSoldier
 
 	private int stateWaitMoveDefault(int signal)
 	{
-		BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
-		BattleLogicalSoldierManager logicalSoldierManager = instanceOrNull.LogicalSoldierManager;
-		BattleSoldierManager soldierManager = instanceOrNull.SoldierManager;
+		BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
+		BattleLogicalSoldierManager logicalSoldierManager = battleMain.LogicalSoldierManager;
+		BattleSoldierManager soldierManager = battleMain.SoldierManager;
 		byte playerHash = this.getPlayerHash();
 		switch (signal)
 		{
@@ -979,21 +977,20 @@ public class BattleLogicalSoldier
 		{
 			ObjID objID = new ObjID((int)playerHash);
 			short uniqueId = objID.UID;
-			int num = 1;
-			for (num = 1; num < logicalSoldierManager.MaxMyUnit; num++)
+			int slot = 1;
+			for (slot = 1; slot < logicalSoldierManager.MaxMyUnit; slot++)
 			{
-				int num2 = ObjID.calcUID2((byte)num, uniqueId);
-				BattleLogicalSoldierManager battleLogicalSoldierManager = logicalSoldierManager;
+				int unitId = ObjID.calcUID2((byte)slot, uniqueId);
 				// The stop condition checks for a unit that is not in WaitTank and is either on
 				// foot or riding a tank whose view is still active. Such a unit blocks the tank,
 				// and the loop breaks before reaching MaxMyUnit.
-				ObjID objID2 = new ObjID(ObjID.OBJTYPE.Player, num2);
-				BattleLogicalSoldier battleLogicalSoldier = battleLogicalSoldierManager.searchLogicalUnitFromObjid(objID2.UniqueId);
-				if (battleLogicalSoldier != null)
+				ObjID unitObjId = new ObjID(ObjID.OBJTYPE.Player, unitId);
+				BattleLogicalSoldier unit = logicalSoldierManager.searchLogicalUnitFromObjid(unitObjId.UniqueId);
+				if (unit != null)
 				{
-					if (battleLogicalSoldier.getState() != BattleSoldierState.WaitTank)
+					if (unit.getState() != BattleSoldierState.WaitTank)
 					{
-						if (!battleLogicalSoldier.isRidingTank() || soldierManager.getByHandle(battleLogicalSoldier.Handle).IsActive)
+						if (!unit.isRidingTank() || soldierManager.getByHandle(unit.Handle).IsActive)
 						{
 							break;
 						}
@@ -1003,9 +1000,9 @@ public class BattleLogicalSoldier
 			// The tank moves on only when the scan ran to the end. That means every own unit in
 			// slots 1 to MaxMyUnit-1 is either waiting for the tank, riding an inactive tank, or
 			// absent.
-			if (num == logicalSoldierManager.MaxMyUnit)
+			if (slot == logicalSoldierManager.MaxMyUnit)
 			{
-				if (instanceOrNull.StatePlayer.MissionProgressState == BattleStatePlayer.State.EndGame)
+				if (battleMain.StatePlayer.MissionProgressState == BattleStatePlayer.State.EndGame)
 				{
 					this.fsm_.transition(new FSMBase.State(this.stateGladStart));
 				}
@@ -1028,26 +1025,26 @@ public class BattleLogicalSoldier
 		{
 		case FSM.ON_ENTER:
 		{
-			BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
-			BattleLogicalSoldier battleLogicalSoldier = instanceOrNull.LogicalSoldierManager.searchBackSoldier(new BattleLogicalSoldierManager.LogicalSoldierFilter((BattleLogicalSoldier sol) => !sol.isTank() && sol.isPlayerSide() && this.getPlayerHash() == sol.getPlayerHash() && !sol.isRidingTank()));
-			if (battleLogicalSoldier == null)
+			BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
+			BattleLogicalSoldier referenceSoldier = battleMain.LogicalSoldierManager.searchBackSoldier(new BattleLogicalSoldierManager.LogicalSoldierFilter((BattleLogicalSoldier sol) => !sol.isTank() && sol.isPlayerSide() && this.getPlayerHash() == sol.getPlayerHash() && !sol.isRidingTank()));
+			if (referenceSoldier == null)
 			{
-				battleLogicalSoldier = instanceOrNull.LogicalSoldierManager.searchFrontSoldier(new BattleLogicalSoldierManager.LogicalSoldierFilter((BattleLogicalSoldier sol) => sol.isTank()));
+				referenceSoldier = battleMain.LogicalSoldierManager.searchFrontSoldier(new BattleLogicalSoldierManager.LogicalSoldierFilter((BattleLogicalSoldier sol) => sol.isTank()));
 			}
-			int num = 0;
-			if (battleLogicalSoldier != null && (object)battleLogicalSoldier != (object)this)
+			int gap = 0;
+			if (referenceSoldier != null && referenceSoldier != this)
 			{
 				// The tank lines up DefX behind the reference unit. If no other unit is found, the
 				// tank stays in place and arrive_ becomes 0.
-				int num2 = Mathf.RoundToInt(battleLogicalSoldier.logicalPosition_.x - (float)battleLogicalSoldier.DefX);
-				num = Mathf.RoundToInt((float)num2 - this.logicalPosition_.x);
-				this.sideMoveTo(num2, Mathf.RoundToInt(this.logicalPosition_.z));
+				int x = Mathf.RoundToInt(referenceSoldier.logicalPosition_.x - (float)referenceSoldier.DefX);
+				gap = Mathf.RoundToInt((float)x - this.logicalPosition_.x);
+				this.sideMoveTo(x, Mathf.RoundToInt(this.logicalPosition_.z));
 			}
 			this.workPosition_ = this.Position;
 			this.elapsed_ = 0f;
 			// A gap of more than 2 columns is covered at knockback speed so the tank catches up
 			// quickly. Smaller gaps use the normal speed.
-			if (num > 2)
+			if (gap > 2)
 			{
 				this.arrive_ = Mathf.Abs((this.logicalPosition_.x - this.workPosition_.x) / (*this.sharedInfo_).specs.knockbackSpeed);
 			}
@@ -1094,24 +1091,24 @@ public class BattleLogicalSoldier
 
 	private unsafe int stateMoveNextPhase(int signal)
 	{
-		BattleMain instanceOrNull = ServiceLocator<BattleMain>.InstanceOrNull;
-		EnemyUnitManager enemyUnitManager = instanceOrNull.EnemyUnitManager;
+		BattleMain battleMain = ServiceLocator<BattleMain>.InstanceOrNull;
+		EnemyUnitManager enemyUnitManager = battleMain.EnemyUnitManager;
 		switch (signal)
 		{
 		case FSM.ON_ENTER:
 		{
 			this.state_ = BattleSoldierState.MoveNextPhase;
-			int realWave = instanceOrNull.StatePlayer.EnemyCardAutoEjector.RealWave;
+			int realWave = battleMain.StatePlayer.EnemyCardAutoEjector.RealWave;
 			// After the last wave the unit celebrates instead of advancing.
-			if (realWave == instanceOrNull.StatePlayer.EnemyCardAutoEjector.WaveCount)
+			if (realWave == battleMain.StatePlayer.EnemyCardAutoEjector.WaveCount)
 			{
 				this.fsm_.transition(new FSMBase.State(this.stateGladStart));
 				break;
 			}
 			this.cancelAnimation();
 			this.setNextAnimationId(BattleSoldierAnimationTypes.Dash, true);
-			BattleLogicalSoldierManager logicalSoldierManager = instanceOrNull.LogicalSoldierManager;
-			BattleSoldierManager soldierManager = instanceOrNull.SoldierManager;
+			BattleLogicalSoldierManager logicalSoldierManager = battleMain.LogicalSoldierManager;
+			BattleSoldierManager soldierManager = battleMain.SoldierManager;
 			if (this.isTank())
 			{
 				logicalSoldierManager.playParticle(this.Handle, soldierManager.getEffectHash("efp2_04_006_01.bin"), 0, true);
@@ -1121,30 +1118,30 @@ public class BattleLogicalSoldier
 				logicalSoldierManager.playParticle(this.Handle, soldierManager.getEffectHash("efp2_02_013_01.bin"), 0, true);
 			}
 			this.workPosition_ = this.position_;
-			int num = this.searchTargetEnemy();
-			if (num != -1)
+			int targetHandle = this.searchTargetEnemy();
+			if (targetHandle != -1)
 			{
-				this.targetEnemyHandle_ = num;
+				this.targetEnemyHandle_ = targetHandle;
 				this.fsm_.transition(new FSMBase.State(this.stateMainAttack));
 			}
 			else
 			{
-				int num2 = Mathf.RoundToInt(this.logicalPosition_.x + (float)(*this.sharedInfo_).specs.front);
-				int num3 = Mathf.RoundToInt(this.logicalPosition_.z);
-				this.preMove(ref num2, ref num3);
+				int x = Mathf.RoundToInt(this.logicalPosition_.x + (float)(*this.sharedInfo_).specs.front);
+				int z = Mathf.RoundToInt(this.logicalPosition_.z);
+				this.preMove(ref x, ref z);
 				bool crossing = false;
-				if (num2 != (int)this.logicalPosition_.x || num3 != (int)this.logicalPosition_.z)
+				if (x != (int)this.logicalPosition_.x || z != (int)this.logicalPosition_.z)
 				{
-					if (num2 != Mathf.RoundToInt(this.logicalPosition_.x) && num3 != Mathf.RoundToInt(this.logicalPosition_.z))
+					if (x != Mathf.RoundToInt(this.logicalPosition_.x) && z != Mathf.RoundToInt(this.logicalPosition_.z))
 					{
 						crossing = true;
 					}
-					this.sideMoveTo(num2, num3);
+					this.sideMoveTo(x, z);
 				}
 				float specSpeed = this.getSpecSpeed();
 				// Wave 0 uses the base spec speed. Later waves use getMoveSpeed, which may include
 				// modifiers.
-				if (instanceOrNull.StatePlayer.EnemyCardAutoEjector.NowWave != 0)
+				if (battleMain.StatePlayer.EnemyCardAutoEjector.NowWave != 0)
 				{
 					specSpeed = this.getMoveSpeed();
 				}
@@ -1158,7 +1155,7 @@ public class BattleLogicalSoldier
 			this.position_ = this.calcElapsedPosition(this.workPosition_, this.logicalPosition_);
 			// In wave 0 the unit steps cell by cell until the battle phase starts. In later waves
 			// the battle phase interrupts the move right away.
-			if (instanceOrNull.StatePlayer.EnemyCardAutoEjector.NowWave == 0)
+			if (battleMain.StatePlayer.EnemyCardAutoEjector.NowWave == 0)
 			{
 				if (this.elapsed_ >= this.arrive_)
 				{
@@ -1570,8 +1567,8 @@ public class BattleLogicalSoldier
                 position_ = calcElapsedPosition(tank.getLogicalPosition(), logicalPosition_);
                 // The alpha from fadeInAlpha is scaled to 0..255 and also applied to RGB, so the
                 // soldier brightens from black as it fades in.
-                byte a = (byte)(fadeInAlpha(elapsed_, arrive_) * 255);
-                battleSoldier.setColor(new UnityEngine.Color32(a, a, a, a));
+                byte alpha = (byte)(fadeInAlpha(elapsed_, arrive_) * 255);
+                battleSoldier.setColor(new UnityEngine.Color32(alpha, alpha, alpha, alpha));
             }
             break;
         case FSM.ON_EXIT:
