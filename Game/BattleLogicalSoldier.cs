@@ -1591,16 +1591,16 @@ public class BattleLogicalSoldier
                 battleMain.BattleUI.renewalUiRidingMember(objId.UID, new ObjID(getUnitId()).UID0, false);
                 cancelAnimation();
                 setNextAnimationId(BattleSoldierAnimationTypes.PreSkill3, false);
-                workPosition_.x = (int)moving_.x;
+                workPosition_.x = moving_.x;
                 logicalPosition_.x = workPosition_.x;
                 int x;
-                for (x = 0; (logicalPosition_.x - workPosition_.x) < DefX && sideMoveTo((int)(moving_.x + 2 + 1 + x), moving_.z); ++x) {
+                for (x = 0; (logicalPosition_.x - workPosition_.x) < DefX && sideMoveTo(moving_.x + 2 + 1 + x, moving_.z); ++x) {
                 }
                 // If the soldier ended up less than one cell ahead of its start, it instead
                 // searches backward from moving_.x for the first free side cell.
                 if ((logicalPosition_.x - workPosition_.x) < 1) {
-                    logicalPosition_.x = (int)moving_.x;
-                    for (x = 0; !sideMoveTo((int)(moving_.x - x), moving_.z); ++x) {
+                    logicalPosition_.x = moving_.x;
+                    for (x = 0; !sideMoveTo(moving_.x - x, moving_.z); ++x) {
                     }
                 }
                 elapsed_ = 0;
