@@ -571,48 +571,48 @@ public class BattleLogicalSoldier
 		case FSM.ON_ENTER:
 			this.state_ = BattleSoldierState.TankBeam;
 			this.fsmSub_.transition(new FSMBase.State(this.stateEmpty));
-			this.sptime_ = 0f;
+			this.beamTime_ = 0f;
 			this.arrive_ = 0f;
-			this.counter2_ = 1;
+			this.beamPhase_ = 1;
 			break;
 		case FSM.ON_UPDATE:
 		{
-			this.sptime_ += TimeKeeper.DeltaTime;
+			this.beamTime_ += TimeKeeper.DeltaTime;
 			Tank_PartsTableAccessor tankParts = Singleton<Tank_PartsTableAccessor>.Instance;
 			string soldierId = battleMain.SoldierManager.getSoldierId(this.getSoldierHash());
 			string baseCountry = tankParts.getBaseCountry(soldierId);
-			// counter2_ holds the phase. 1 is the wind-up; turbinia waits 0.3 seconds, and the
+			// beamPhase_ holds the phase. 1 is the wind-up; turbinia waits 0.3 seconds, and the
 			// other countries wait 0.1 seconds and then start Skill3. 2 waits arrive_, which is
 			// 0.1 or 0.9 seconds, before firing.
-			if (this.counter2_ == 1)
+			if (this.beamPhase_ == 1)
 			{
 				if (baseCountry == "turbinia")
 				{
-					if (this.sptime_ >= 0.3f)
+					if (this.beamTime_ >= 0.3f)
 					{
-						this.counter2_ = 2;
+						this.beamPhase_ = 2;
 						this.arrive_ = 0.1f;
-						this.sptime_ = 0f;
+						this.beamTime_ = 0f;
 					}
 				}
-				else if (this.sptime_ >= 0.1f)
+				else if (this.beamTime_ >= 0.1f)
 				{
 					this.cancelAnimation();
 					this.setNextAnimationId(BattleSoldierAnimationTypes.Skill3, false);
-					this.counter2_ = 2;
+					this.beamPhase_ = 2;
 					this.arrive_ = 0.9f;
-					this.sptime_ = 0f;
+					this.beamTime_ = 0f;
 				}
 			}
 			else if (baseCountry == "organum")
 			{
 				int animationLoopCount = (*this.sharedInfo_).view.animationLoopCount;
-				if (this.sptime_ >= this.arrive_ && animationLoopCount != 0)
+				if (this.beamTime_ >= this.arrive_ && animationLoopCount != 0)
 				{
 					this.fsm_.transition(new FSMBase.State(this.stateTankBeam));
 				}
 			}
-			else if (this.sptime_ >= this.arrive_)
+			else if (this.beamTime_ >= this.arrive_)
 			{
 				this.fsm_.transition(new FSMBase.State(this.stateTankBeam));
 			}
@@ -637,32 +637,32 @@ public class BattleLogicalSoldier
 			this.state_ = BattleSoldierState.TankBeam;
 			this.fsmSub_.transition(new FSMBase.State(this.stateEmpty));
 			this.counter_ = 4;
-			this.counter2_ = 3;
-			this.sptime_ = 0f;
+			this.beamPhase_ = 3;
+			this.beamTime_ = 0f;
 			this.tankBeam();
 			break;
 		case FSM.ON_UPDATE:
 		{
-			this.sptime_ += TimeKeeper.DeltaTime;
+			this.beamTime_ += TimeKeeper.DeltaTime;
 			// In phase 3, turbinia starts Skill3 after 0.3 seconds. Every other country goes
 			// straight to phase 4.
-			if (this.counter2_ == 3)
+			if (this.beamPhase_ == 3)
 			{
 				if (baseCountry == "turbinia")
 				{
-					if (this.sptime_ >= 0.3f)
+					if (this.beamTime_ >= 0.3f)
 					{
 						this.cancelAnimation();
 						this.setNextAnimationId(BattleSoldierAnimationTypes.Skill3, false);
-						this.counter2_ = 4;
+						this.beamPhase_ = 4;
 					}
 				}
 				else
 				{
-					this.counter2_ = 4;
+					this.beamPhase_ = 4;
 				}
 			}
-			if (this.counter2_ == 4)
+			if (this.beamPhase_ == 4)
 			{
 				// Phase 4 lasts at least 4 frames. It then holds during chain time, plays
 				// PreSkill3, and moves to phase 5.
@@ -672,8 +672,8 @@ public class BattleLogicalSoldier
 				{
 					this.cancelAnimation();
 					this.setNextAnimationId(BattleSoldierAnimationTypes.PreSkill3, true);
-					this.counter2_ = 5;
-					this.sptime_ = 0f;
+					this.beamPhase_ = 5;
+					this.beamTime_ = 0f;
 					// For turbinia the final pose is 0.3 seconds shorter, 2.0 instead of 2.3,
 					// which makes up for its earlier 0.3-second wait.
 					this.arrive_ = 2.3f;
@@ -684,7 +684,7 @@ public class BattleLogicalSoldier
 					logicalSoldierManager.stopParticle(this.Handle);
 				}
 			}
-			else if (this.counter2_ == 5 && this.sptime_ >= this.arrive_)
+			else if (this.beamPhase_ == 5 && this.beamTime_ >= this.arrive_)
 			{
 				logicalSoldierManager.stopParticle(this.Handle);
 				this.cancelAnimation();
@@ -1993,14 +1993,14 @@ public class BattleLogicalSoldier
     int handle_ = -1;
     int life_;
     int counter_;
-    int counter2_;
+    int beamPhase_;
     int count_;
     int targetEnemyHandle_ = -1;
     int knockbackDistance_;
     int aiAttackTimes_;
     float elapsed_;
     float arrive_;
-    float sptime_;
+    float beamTime_;
     float stunTime_;
     float lastAttackTime_;
     Vector3 position_;
