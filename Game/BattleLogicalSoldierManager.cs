@@ -571,11 +571,11 @@ public class BattleLogicalSoldierManager
 	{
 		//ロジックのキャラが戦闘中のものがいるかどうか調査する（ボスゲージONOFFに使用）
 		//プレイヤーサイド/(攻撃中or被ダメ中)が存在すれば敵が出現していることにする。
-		BattleLogicalSoldier obj = activeSoldiers_.Find(
+		BattleLogicalSoldier battling = activeSoldiers_.Find(
 		(BattleLogicalSoldier x) => {
 			return (x.isPlayerSide() && (x.getState() == BattleSoldierState.MainAttacking || x.getState() == BattleSoldierState.Damaging));
 		});
-		if (obj != null)
+		if (battling != null)
 			return true;
 		return false;
 	}
@@ -600,17 +600,17 @@ public class BattleLogicalSoldierManager
 	public BattleLogicalSoldier searchBackSoldier(LogicalSoldierFilter filter)
 	{
 		List<BattleLogicalSoldier> list = new List<BattleLogicalSoldier>();
-		BattleLogicalSoldier obj = null;
+		BattleLogicalSoldier back = null;
 		for (int i=0,m=activeSoldiers_.Count;i<m;++i)
 		{
 			if (filter(activeSoldiers_[i]))
 				list.Add(activeSoldiers_[i]);
 		}
 		if (list.Count>0)
-			obj = list[list.Count-1];
+			back = list[list.Count-1];
 			
 		list = null;
-		return obj;
+		return back;
 	}
 	
 	public delegate bool LogicalSoldierFilter(BattleLogicalSoldier logicalSoldier);
@@ -633,8 +633,8 @@ public class BattleLogicalSoldierManager
 	{
 		short player_uid = new ObjID( ProgressManager.Instance.MyPlayerId ).UID;
 		for( int setupIndex=0 ; setupIndex<MaxMyUnit ; setupIndex++ ) {
-			int index = ObjID.calcUID2((byte)setupIndex, player_uid);
-			ObjID id = new ObjID( ObjID.OBJTYPE.Player, index );
+			int unitId = ObjID.calcUID2((byte)setupIndex, player_uid);
+			ObjID id = new ObjID( ObjID.OBJTYPE.Player, unitId );
 			BattleLogicalSoldier logical_solder = searchLogicalUnitFromObjid( id.UniqueId );
 			if( logical_solder == null ) {
 				continue;
@@ -677,10 +677,10 @@ public class BattleLogicalSoldierManager
 	/// </summary>
 	public void killAllySoldiers()
 	{
-		List<int> enemies = activeSoldierHandles( (LogicalSoldierFilter)((BattleLogicalSoldier sol ) => {
+		List<int> allies = activeSoldierHandles( (LogicalSoldierFilter)((BattleLogicalSoldier sol ) => {
 			return sol.isPlayerSide();
 		}) );
-		foreach( int handle in enemies ) {
+		foreach( int handle in allies ) {
 			BattleLogicalSoldier soldier = getByHandle( handle );
 			soldier.die();
 		}
