@@ -164,25 +164,24 @@ public class BattleLogicalLocationMap
 
     unsafe public bool moveTo(int id, int side, int oldX, int oldZ, int newX, int newZ)
     {
-        int index1 = newZ * width_ + newX;
+        int newIndex = newZ * width_ + newX;
         // Returns false without changes when the target cell is taken, even by id itself.
-        if (*(cells_ + index1) != -1)
+        if (*(cells_ + newIndex) != -1)
         {
             return false;
         }
-        int index2 = oldZ * width_ + oldX;
-        if (id == *(cells_ + index2))
+        int oldIndex = oldZ * width_ + oldX;
+        if (id == *(cells_ + oldIndex))
         {
-            *(cells_ + index2) = -1;
+            *(cells_ + oldIndex) = -1;
         }
-        *(cells_ + index1) = id;
+        *(cells_ + newIndex) = id;
         return true;
     }
 
     public bool moveTo(int id, int side, int oldX, int oldZ, int newX, int newZ, int size)
     {
-        bool ok = isSpace(id, side, newX, newZ, size);
-        if (!ok)
+        if (!isSpace(id, side, newX, newZ, size))
         {
             return false;
         }
