@@ -66,13 +66,11 @@ public class BattleLogicalWorld
 		// A size-1 soldier takes the single-cell overload. Larger soldiers move their whole
 		// footprint.
 		if( size == 1 ) {
-			bool result = locationMap_.moveTo( soldier.Handle, side, posX, posZ, newX, newZ );
-			if( result == false ) {
+			if( !locationMap_.moveTo( soldier.Handle, side, posX, posZ, newX, newZ ) ) {
 				return false;
 			}
 		} else {
-			bool result = locationMap_.moveTo( soldier.Handle, side, posX, posZ, newX, newZ, size );
-			if( result == false ) {
+			if( !locationMap_.moveTo( soldier.Handle, side, posX, posZ, newX, newZ, size ) ) {
 				return false;
 			}
 		}
