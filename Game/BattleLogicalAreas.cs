@@ -12,8 +12,7 @@ public class BattleLogicalAreas
         areas_ = new List<BattleLogicalArea>(BattleLogicalWorld.maxArea_g);
         for (int i = 0; i < BattleLogicalWorld.maxArea_g; i++)
         {
-            BattleLogicalArea a = new BattleLogicalArea();
-            areas_.Add(a);
+            areas_.Add(new BattleLogicalArea());
         }
     }
 
