@@ -599,8 +599,7 @@ public class DamageParameter
 	}
 	
 	public float getKnockBackForce() {
-		float ret = attack.nockbackForce;
-		return ret;
+		return attack.nockbackForce;
 	}
 
 	public void updateStatus( float deltaTime ) {
@@ -741,7 +740,7 @@ public class DamageParameter
 		ret.attack.nockbackForce = acc.getNockbackAttackForce( name );
 		// Priority is: the listed Panzer effect names, then skill effects, then names starting
 		// "effect_gatling", then Normal. attack itself stays 0.
-		ret.attack.kind = isPanzerAttack( name ) ? Defs.Damage.Kind.Panzer : (Defs.Damage.Kind)(acc.getIsSkill( name ) ? Defs.Damage.Kind.SkillShot : name.StartsWith("effect_gatling") ? Defs.Damage.Kind.Gatling : Defs.Damage.Kind.Normal );
+		ret.attack.kind = isPanzerAttack( name ) ? Defs.Damage.Kind.Panzer : (acc.getIsSkill( name ) ? Defs.Damage.Kind.SkillShot : name.StartsWith("effect_gatling") ? Defs.Damage.Kind.Gatling : Defs.Damage.Kind.Normal );
 		return ret;
 	}
 
