@@ -444,17 +444,17 @@ namespace WebApi
 				// Requests go through the shared RpcQueue's sequential entry, not straight to a
 				// Client, so their ordering is left to the queue. The lambda body does not run
 				// until the queue invokes it.
-				ServiceLocator<RpcQueue>.Instance.sequential(delegate(object s)
+				ServiceLocator<RpcQueue>.Instance.sequential(delegate(object sender)
 				{
 					// The queue passes its worker as object, and it must be a Client, or this cast
 					// throws before any request is sent. The Client method is looked up and called
 					// in one step on that instance.
-					apiSelecter((Client)s)(param, delegate(object r)
+					apiSelecter((Client)sender)(param, delegate(object reply)
 					{
 						// With the class constraint, a null reply casts to null and reaches res as
 						// null. A reply object of another type throws InvalidCastException here,
 						// and that exception escapes into whatever code invoked the responder.
-						res((T)((object)r));
+						res((T)reply);
 					}, isUseMsgPack);
 				});
 				// In fire-and-forget mode, callers always get null back. Yielding on it in a
@@ -471,18 +471,18 @@ namespace WebApi
 				// coroutine.
 				result = useCoroutine.StartCoroutine(Caller.callerCroutine(delegate(Action callback)
 				{
-					ServiceLocator<RpcQueue>.Instance.sequential(delegate(object s)
+					ServiceLocator<RpcQueue>.Instance.sequential(delegate(object sender)
 					{
 						// This is the same dispatch as the fire-and-forget branch. The only
 						// difference is the extra callback in the responder that ends the
 						// coroutine's wait.
-						apiSelecter((Client)s)(param, delegate(object r)
+						apiSelecter((Client)sender)(param, delegate(object reply)
 						{
 							// The user callback runs before the wait flag is released. If res
 							// throws, callback() is never reached and the waiting coroutine keeps
 							// yielding every frame until its MonoBehaviour stops it or is
 							// destroyed.
-							res((T)((object)r));
+							res((T)reply);
 							// This releases the wait in callerCroutine. It must stay the last
 							// step, so that a script resuming after the yield sees every effect of
 							// res.
@@ -506,17 +506,17 @@ namespace WebApi
 			// This local is captured by the completion delegate, so setting it from inside the
 			// responder is seen by the loop below. Each run of the coroutine gets its own flag, so
 			// concurrent waits do not interfere.
-			bool c = false;
-			// If caller invokes the completion action synchronously, before returning, c is
+			bool done = false;
+			// If caller invokes the completion action synchronously, before returning, done is
 			// already true. The loop is then skipped and the coroutine ends without yielding at
 			// all.
 			caller(delegate
 			{
-				c = true;
+				done = true;
 			});
 			// The flag is polled once per frame. Resumption therefore happens on the first frame
 			// update after the reply, not at the exact moment of the callback.
-			while (!c)
+			while (!done)
 			{
 				// Yielding null waits exactly one frame in Unity's coroutine scheduler.
 				yield return null;
