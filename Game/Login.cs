@@ -51,8 +51,8 @@ public class Login : MonoBehaviour
         this.isRunning_ = true;
 
         var keeper = ServiceLocator<SessionKeeper>.Instance;
-        var c = ServiceLocator<Configs>.Instance;
-        c.loadPerfs();
+        var configs = ServiceLocator<Configs>.Instance;
+        configs.loadPerfs();
         Configs.loadServerUrl();
 
         // The first state is server discovery. Every other state is reached from here through
@@ -156,13 +156,13 @@ public class Login : MonoBehaviour
             return null;
         }
 
-        var menu = (Dictionary<string, object>)MiniJSON.Json.Deserialize(loadJson);
-        if (false == menu.ContainsKey("server_address"))
+        var root = (Dictionary<string, object>)MiniJSON.Json.Deserialize(loadJson);
+        if (false == root.ContainsKey("server_address"))
         {
             return null;
         }
 
-        return (Dictionary<string, object>)menu["server_address"];
+        return (Dictionary<string, object>)root["server_address"];
     }
 
     private string debugLoginId_ = string.Empty;
