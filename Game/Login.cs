@@ -281,9 +281,9 @@ public class Login : MonoBehaviour
 
     private int fsmDecideServer(int signal)
     {
-        // The signal codes are -3 for entering a state, -2 for each update and -1 for none. Every
-        // fsm method repeats these values.
-        const int none = -1;
+        // The signal codes are -3 for entering a state, -2 for each update and -1 for leaving it.
+        // Every fsm method repeats these values.
+        const int exit = -1;
         const int enter = -3;
         const int exec = -2;
 
@@ -322,7 +322,7 @@ public class Login : MonoBehaviour
                 );
             break;
 
-            case none:
+            case exit:
             break;
         }
 
@@ -331,7 +331,7 @@ public class Login : MonoBehaviour
 
     private int fsmIdle(int signal)
     {
-        const int none = -1;
+        const int exit = -1;
         const int enter = -3;
         const int exec = -2;
 
@@ -368,7 +368,7 @@ public class Login : MonoBehaviour
                 }
             break;
 
-            case none:
+            case exit:
             break;
         }
 
@@ -377,9 +377,9 @@ public class Login : MonoBehaviour
 
     private int fsmDebugMenu(int signal)
     {
-        // Only the none signal is ignored. Enter and exec both draw the menu, so it renders on the
+        // Only the exit signal is ignored. Enter and exec both draw the menu, so it renders on the
         // entering call too.
-        if (-1 == signal)
+        if (FSMBase.ON_EXIT == signal)
         {
             return 0;
         }
@@ -515,7 +515,7 @@ public class Login : MonoBehaviour
 
     private int fsmCheckStatus(int signal)
     {
-        const int none = -1;
+        const int exit = -1;
         const int enter = -3;
         const int exec = -2;
 
@@ -560,7 +560,7 @@ public class Login : MonoBehaviour
                 this.state_.transition(state);
             break;
 
-            case none:
+            case exit:
             break;
         }
 
@@ -598,7 +598,7 @@ public class Login : MonoBehaviour
 
     private int fsmWaitMaintenance(int signal)
     {
-        const int none = -1;
+        const int exit = -1;
         const int enter = -3;
         const int exec = -2;
 
@@ -628,7 +628,7 @@ public class Login : MonoBehaviour
                 this.state_.transition(new FSMBase.State(this.fsmIdle));
             break;
 
-            case none:
+            case exit:
             break;
         }
 
@@ -637,7 +637,7 @@ public class Login : MonoBehaviour
 
     private int fsmWaitUpdateExec(int signal)
     {
-        const int none = -1;
+        const int exit = -1;
         const int enter = -3;
         const int exec = -2;
 
@@ -668,7 +668,7 @@ public class Login : MonoBehaviour
                 this.isRunning_ = true;
             break;
 
-            case none:
+            case exit:
             break;
         }
 
@@ -677,7 +677,7 @@ public class Login : MonoBehaviour
 
     private int fsmDrawPolicy(int signal)
     {
-        const int none = -1;
+        const int exit = -1;
         const int enter = -3;
         const int exec = -2;
 
@@ -706,7 +706,7 @@ public class Login : MonoBehaviour
                 }
             break;
 
-            case none:
+            case exit:
             break;
         }
 
@@ -717,7 +717,7 @@ public class Login : MonoBehaviour
     private int errorCode_;
     private int fsmLogin(int signal)
     {
-        const int none = -1;
+        const int exit = -1;
         const int enter = -3;
         const int exec = -2;
 
@@ -779,7 +779,7 @@ public class Login : MonoBehaviour
                 this.state_.transition(new FSMBase.State(this.fsmGoNextScene));
             break;
 
-            case none:
+            case exit:
             break;
         }
 
@@ -807,7 +807,7 @@ public class Login : MonoBehaviour
     private bool isQuit_;
     private int fsmDispAccountBang(int signal)
     {
-        const int none = -1;
+        const int exit = -1;
         const int enter = -3;
         const int exec = -2;
 
@@ -831,7 +831,7 @@ public class Login : MonoBehaviour
                 this.state_.transition(new FSMBase.State(this.fsmIdle));
                 break;
 
-            case none:
+            case exit:
             break;
         }
 
@@ -840,7 +840,7 @@ public class Login : MonoBehaviour
 
     private int fsmErrorLogin(int signal)
     {
-        const int none = -1;
+        const int exit = -1;
         const int enter = -3;
         const int exec = -2;
 
@@ -862,7 +862,7 @@ public class Login : MonoBehaviour
                 this.state_.transition(new FSMBase.State(this.fsmIdle));
             break;
 
-            case none:
+            case exit:
             break;
         }
 
@@ -873,7 +873,7 @@ public class Login : MonoBehaviour
     {
         var configs = ServiceLocator<Configs>.InstanceOrNull;
 
-        const int none = -1;
+        const int exit = -1;
         const int enter = -3;
         const int exec = -2;
         switch (signal)
@@ -903,7 +903,7 @@ public class Login : MonoBehaviour
             case exec:
             break;
 
-            case none:
+            case exit:
             break;
         }
 
