@@ -948,14 +948,13 @@ public class RaidManager
 		}
 	}
 
-	public string getCurrentRaidCode()
+	public string getCurrentRaidEnemyId()
 	{
 		if (this.RaidSchedule == null)
 		{
 			return string.Empty;
 		}
-		// Without one's own boss, falls back to the mission under key "0" in the schedule. Returns
-		// an enemy id, not a raid code.
+		// Without one's own boss, falls back to the mission under key "0" in the schedule.
 		string missionId = (this.MyRaidEnemyData != null) ? this.MyRaidEnemyData.enemyData.id : this.RaidSchedule.Missions["0"];
 		return this.getRaidEnemyId(this.RaidMissionTable.getRaidCode(missionId), 1f);
 	}
