@@ -498,14 +498,13 @@ public class Login : MonoBehaviour
         var downloadTargetMsg = configs.IsLocalHostDownload ? "Local" : "Server";
         if (GUILayout.Button("DownloadTarget: " + downloadTargetMsg, GUILayout.MinHeight(butt_sizey)))
         {
-            // Flips the flag. The ternary and the comparison reduce to a logical not.
-            configs.IsLocalHostDownload = 0 != (configs.IsLocalHostDownload ? 0 : 1);
+            configs.IsLocalHostDownload = !configs.IsLocalHostDownload;
         }
 
         var useMessagePackMsg = configs.IsUseMessagePack ? "MessagePack" : "JSON";
         if (GUILayout.Button("WebApi: " + useMessagePackMsg, GUILayout.MinHeight(butt_sizey)))
         {
-            configs.IsUseMessagePack = 0 != (configs.IsUseMessagePack ? 0 : 1);
+            configs.IsUseMessagePack = !configs.IsUseMessagePack;
         }
 
         GUILayout.EndArea();
