@@ -789,7 +789,7 @@ public class E2dModel
 				return false;
 			}
 			// Any nonzero native value counts as paused.
-			return (*model_).isPause == 0 ? false : true;
+			return (*model_).isPause != 0;
 		}
 	}
 	#endregion Methods
